@@ -1,0 +1,13 @@
+namespace MerchantBLLWPF.Modelos.Fedex.Quotes
+{
+    /// <summary>
+    /// Representa un objeto que contiene los atributos necesarios para realizar una solicitud de cotización de envío a través de la API de Fedex, incluyendo información sobre el destinatario del cobro.
+    /// </summary>
+    public class CodRecipient
+    {
+        /// <summary>
+        /// Número de cuenta del destinatario.
+        /// </summary>
+        public AccountNumber accountNumber { get; set; }
+    }
+}
