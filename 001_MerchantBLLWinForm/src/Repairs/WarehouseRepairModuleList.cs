@@ -125,9 +125,9 @@ namespace MerchantBLLWinForm.Repairs
 
                 // Action 1 creates the repair; the new repair id comes back in the first cell of
                 // the first row and is handed to the detail form.
-                DataTable resultRepair = _repoRepairs.GetRepair(accion: 1, 
+                DataTable resultRepair = _repoRepairs.GetRepair(option: 1, 
                                                                 repairId: "", 
-                                                                repairerId: "", 
+                                                                palletId: "", 
                                                                 batch: randBatch.ToString() + DateTime.Now.ToString("yyyyMMdd"), 
                                                                 userId: CurrentUserId);
 
@@ -165,8 +165,8 @@ namespace MerchantBLLWinForm.Repairs
                 int result = _servListRepairs.SearchRepairs(search: TBX_search.Text, 
                                                                     dateFrom: DTP_dateFrom.Value.ToString("yyyy-MM-dd"), 
                                                                     dateTo: DTP_dateTo.Value.ToString("yyyy-MM-dd"), 
-                                                                    repairType: 1, 
-                                                                    dgRepairsList: ref DG_repairsList);
+                                                                    option: 1, 
+                                                                    DGV_repairs: ref DG_repairsList);
 
                 LBL_repairsCount.Text = string.Format("Registros: {0}", result);
             }
@@ -181,7 +181,7 @@ namespace MerchantBLLWinForm.Repairs
             try
             {
                 // Ejecutar Merchant Action
-                _servListRepairs.ApplyActionMerch(cbxMerchActions: ref CBX_merchActions, dgRepairsList: ref DG_repairsList);
+                _servListRepairs.ApplyActionMerch(actionsMerch: ref CBX_merchActions, DG_repairsList: ref DG_repairsList);
 
                 // The grid is rebuilt with the same filters so rows touched by the action show
                 // their new state.
@@ -189,8 +189,8 @@ namespace MerchantBLLWinForm.Repairs
                 int result = _servListRepairs.SearchRepairs(search: TBX_search.Text,
                                                                     dateFrom: DTP_dateFrom.Value.ToString("yyyy-MM-dd"),
                                                                     dateTo: DTP_dateTo.Value.ToString("yyyy-MM-dd"),
-                                                                    repairType: 1,
-                                                                    dgRepairsList: ref DG_repairsList);
+                                                                    option: 1,
+                                                                    DGV_repairs: ref DG_repairsList);
 
                 LBL_repairsCount.Text = string.Format("Registros: {0}", result);
             }
@@ -234,9 +234,9 @@ namespace MerchantBLLWinForm.Repairs
 
                 // Action 5 returns the accumulated time in the first cell; action 6 below returns
                 // the average in column avgTime.
-                DataTable result = _repoRepairs.GetRepair(accion: 5,
+                DataTable result = _repoRepairs.GetRepair(option: 5,
                                                           repairId: repairId,
-                                                          repairerId: "",
+                                                          palletId: "",
                                                           batch: "",
                                                           userId: "");
 
@@ -250,9 +250,9 @@ namespace MerchantBLLWinForm.Repairs
                     TXB_daysLED.Text = string.Format("{0} - {1}:{2}:{3}", totalTime.Days, totalTime.Hours.ToString("00"), totalTime.Minutes.ToString("00"), totalTime.Seconds.ToString("00"));
                 }
                                 
-                result = _repoRepairs.GetRepair(accion: 6,
+                result = _repoRepairs.GetRepair(option: 6,
                                                           repairId: repairId,
-                                                          repairerId: "",
+                                                          palletId: "",
                                                           batch: "",
                                                           userId: "");
 

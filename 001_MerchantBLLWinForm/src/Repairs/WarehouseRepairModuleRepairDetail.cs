@@ -1,9 +1,5 @@
-using MerchantBLLWinForm.Components.Alerts.Repositories;
-using MerchantBLLWinForm.Components.Alerts.Services;
 using MerchantBLLWinForm.Repairs.Repository;
 using MerchantBLLWinForm.Repairs.Service;
-using MerchantBLLWinForm.SuppliesReceptk;
-using MerchantBLLWinForm.Utils;
 using MerchantBLLWPF.Modelos;
 using MySqlConnector;
 using Syncfusion.Data.Extensions;
@@ -15,7 +11,6 @@ using System.Drawing.Printing;
 using System.Linq;
 using System.Windows.Forms;
 using Telerik.WinControls;
-using Telerik.WinControls.Data;
 using Telerik.WinControls.UI;
 using Microsoft.VisualBasic;
 
