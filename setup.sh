@@ -29,3 +29,33 @@ if ! pgrep -x Xvfb >/dev/null; then
   (Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &)
   sleep 1
 fi
+
+# The outside-world stand-in: a local CA and a certificate for the hosts the code names, trusted by the
+# system and Mono; the hosts point at this machine; the stand-in is built and (re)started.
+hosts="api.mercadolibre.com liverpool-prod.mirakl.net coppel.mirakl.net totalplaymx-prod.mirakl.net
+  marketplace.walmartapis.com selfservice.claroshop.com elektra.mysellercenter.com sellercenter-api.linio.com.mx
+  ws.fedex.com apis.fedex.com api-prod.moova.io ienvios.app pos-sales.example"
+certs=stubs/Outside/certs
+mkdir -p "$certs"
+if [ ! -f "$certs/outside.pfx" ] || [ "$(cat "$certs/hosts" 2>/dev/null)" != "$hosts" ]; then
+  [ -f "$certs/ca.key" ] || openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=Merchant local CA" \
+    -keyout "$certs/ca.key" -out "$certs/ca.crt" 2>/dev/null
+  san="DNS:localhost,IP:127.0.0.1$(for h in $hosts; do printf ',DNS:%s' "$h"; done)"
+  openssl req -newkey rsa:2048 -nodes -subj "/CN=outside" -keyout "$certs/outside.key" -out "$certs/outside.csr" 2>/dev/null
+  printf 'subjectAltName=%s\n' "$san" > "$certs/ext.cnf"
+  openssl x509 -req -in "$certs/outside.csr" -CA "$certs/ca.crt" -CAkey "$certs/ca.key" -CAcreateserial -days 3650 \
+    -extfile "$certs/ext.cnf" -out "$certs/outside.crt" 2>/dev/null
+  openssl pkcs12 -export -in "$certs/outside.crt" -inkey "$certs/outside.key" -out "$certs/outside.pfx" -passout pass:outside
+  echo "$hosts" > "$certs/hosts"
+fi
+if ! cmp -s "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt; then
+  cp "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt
+  update-ca-certificates >/dev/null 2>&1
+fi
+for h in $hosts; do grep -q "^127.0.0.1 $h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts; done
+
+dotnet build stubs/Outside/Outside.csproj -nologo -v q -c Release >/dev/null
+pkill -f "Outside.dll" 2>/dev/null || true
+sleep 0.5
+(cd stubs/Outside && nohup dotnet bin/Release/net10.0/Outside.dll > outside.log 2>&1 &)
+for i in $(seq 1 60); do curl -s -o /dev/null http://127.0.0.1/_mundo/x/y && break; sleep 0.5; done

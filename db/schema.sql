@@ -1,0 +1,511 @@
+-- Esquema de la base merchantu
+
+-- Reparaciones y tarimas (WarehouseRepairModule*, RepairsRepository, PalletRepository)
+-- Los nombres con acento (SP_InsertPälletHeader, textos del catálogo) requieren utf8mb4 en la carga.
+SET NAMES utf8mb4;
+
+-- Usuarios. repair_role marca a quién lista SP_RMA_GetRepairers: 1 reparador, 2 mesa de trabajo.
+CREATE TABLE `user` (
+  user_id     INT NOT NULL AUTO_INCREMENT,
+  user_name   VARCHAR(100) NOT NULL,
+  email       VARCHAR(150) NULL,
+  repair_role TINYINT NULL,
+  active      TINYINT NOT NULL DEFAULT 1,
+  PRIMARY KEY (user_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE product (
+  product_id INT NOT NULL AUTO_INCREMENT,
+  seller_sku VARCHAR(100) NOT NULL,
+  codebar    VARCHAR(100) NULL,
+  name       VARCHAR(255) NOT NULL,
+  provider   VARCHAR(150) NULL,
+  PRIMARY KEY (product_id),
+  KEY ix_product_seller_sku (seller_sku),
+  KEY ix_product_codebar (codebar)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Costos agregados a un producto; el último (mayor id_costo) es el vigente.
+CREATE TABLE product_cost (
+  id_costo     INT NOT NULL AUTO_INCREMENT,
+  product_id   INT NOT NULL,
+  cost         DECIMAL(12,2) NOT NULL,
+  date_created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (id_costo),
+  KEY ix_product_cost_product (product_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE sale_order_header (
+  sale_order_id          INT NOT NULL AUTO_INCREMENT,
+  reference_order_number VARCHAR(100) NULL,
+  tracking_number        VARCHAR(100) NULL,
+  date_add               DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (sale_order_id),
+  KEY ix_soh_reference (reference_order_number),
+  KEY ix_soh_tracking (tracking_number)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE sale_order_detail (
+  sale_order_detail_id INT NOT NULL AUTO_INCREMENT,
+  sale_order_id        INT NOT NULL,
+  product_id           INT NOT NULL,
+  quantity             INT NOT NULL DEFAULT 1,
+  PRIMARY KEY (sale_order_detail_id),
+  KEY ix_sod_sale_order (sale_order_id),
+  KEY ix_sod_product (product_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Estatus de reparación (encabezado y detalle). 3 = Terminado: la opción 3 y la 7 de SP_RMA_CRUD2 lo envían.
+CREATE TABLE repair_status (
+  status_id   INT NOT NULL,
+  status_name VARCHAR(50) NOT NULL,
+  PRIMARY KEY (status_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Razones. La pantalla guarda la posición de la razón en su lista (con el renglón 0 de SP_RMA_GetReasons
+-- delante), así que los id deben ir de 1 en 1 sin huecos.
+CREATE TABLE repair_reason (
+  id              INT NOT NULL,
+  reason_category VARCHAR(100) NOT NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Ubicaciones destino. La pantalla fija los id por el texto: Stock 1, Scrap 9, Devoluciones Segunda 10.
+CREATE TABLE repair_location_type (
+  id            INT NOT NULL,
+  location_name VARCHAR(100) NOT NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Encabezado de reparación: un batch. repairer_id/workbench_id/date_assigned son los de la última asignación.
+CREATE TABLE repairs (
+  repair_id     INT NOT NULL AUTO_INCREMENT,
+  pallet_id     INT NULL,
+  batch         VARCHAR(50) NOT NULL,
+  status_id     INT NOT NULL DEFAULT 1,
+  user_id       INT NOT NULL,
+  repairer_id   INT NULL,
+  workbench_id  INT NULL,
+  date_created  DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  date_assigned DATETIME NULL,
+  date_end      DATETIME NULL,
+  PRIMARY KEY (repair_id),
+  KEY ix_repairs_batch (batch),
+  KEY ix_repairs_pallet (pallet_id),
+  KEY ix_repairs_date_created (date_created)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Artículos de una reparación. repaired es TINYINT sin (1): con TINYINT(1) el conector devolvería
+-- True/False y la pantalla compara el texto con "0".
+CREATE TABLE repairs_detail (
+  id               INT NOT NULL AUTO_INCREMENT,
+  repair_id        INT NOT NULL,
+  sale_order_id    INT NULL,
+  product_id       INT NULL,
+  part1_id         INT NULL,
+  part2_id         INT NULL,
+  part3_id         INT NULL,
+  status_id        INT NOT NULL DEFAULT 1,
+  repaired         TINYINT NULL,
+  repairer_id      INT NULL,
+  workbench_id     INT NULL,
+  reason_id        INT NULL,
+  location_type_id INT NULL,
+  comment          VARCHAR(1000) NULL,
+  date_created     DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  date_assigned    DATETIME NULL,
+  date_end         DATETIME NULL,
+  PRIMARY KEY (id),
+  KEY ix_repairs_detail_repair (repair_id),
+  KEY ix_repairs_detail_sale_order (sale_order_id),
+  CONSTRAINT fk_repairs_detail_repair FOREIGN KEY (repair_id) REFERENCES repairs (repair_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Tarimas. PalletRepository siempre envía 6 y 34 como primer y último argumento del encabezado;
+-- se guardan tal cual en warehouse_id y status_id.
+CREATE TABLE pallet_header (
+  id           INT NOT NULL AUTO_INCREMENT,
+  warehouse_id INT NULL,
+  batch        VARCHAR(50) NOT NULL,
+  user_id      INT NULL,
+  workbench_id INT NULL,
+  status_id    INT NULL,
+  date_created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_pallet_header_batch (batch)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE pallet_detail (
+  id           INT NOT NULL AUTO_INCREMENT,
+  pallet_id    INT NOT NULL,
+  codebar      VARCHAR(100) NULL,
+  product_id   INT NULL,
+  seller_sku   VARCHAR(100) NULL,
+  provider     VARCHAR(150) NULL,
+  quantity     INT NOT NULL DEFAULT 1,
+  id_costo     INT NULL,
+  ultimo_costo DECIMAL(12,2) NULL,
+  product_name VARCHAR(255) NULL,
+  date_created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (id),
+  KEY ix_pallet_detail_pallet (pallet_id),
+  CONSTRAINT fk_pallet_detail_header FOREIGN KEY (pallet_id) REFERENCES pallet_header (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+INSERT INTO repair_status (status_id, status_name) VALUES
+  (1, 'Pendiente'),
+  (2, 'En proceso'),
+  (3, 'Terminado');
+
+INSERT INTO repair_reason (id, reason_category) VALUES
+  (1, 'No enciende'),
+  (2, 'Pantalla dañada'),
+  (3, 'Falla de funcionamiento'),
+  (4, 'Piezas o accesorios faltantes'),
+  (5, 'Daño estético'),
+  (6, 'Empaque dañado'),
+  (7, 'Sin falla'),
+  (8, 'Otro');
+
+INSERT INTO repair_location_type (id, location_name) VALUES
+  (1, 'Stock'),
+  (9, 'Scrap'),
+  (10, 'Devoluciones Segunda');
+
+DELIMITER $$
+
+-- Todos los argumentos llegan como texto (salvo la opción); '' equivale a NULL.
+--  1 crea la reparación (batch, user_id[, pallet_id]) y devuelve su id en la columna 0
+--  2 artículos de la reparación (repair_id; batch si no hay repair_id), 22 columnas en el orden de la rejilla
+--  3 termina un artículo: status_id, repairer_id, workbench_id, reason_id, comments,
+--    product_id = ubicación, part1_id = reparado '1'/'0', detail_id
+--  4 agrega un artículo: repair_id, sale_order_id, product_id
+--  5 tiempo corrido de la reparación (TIME) en la columna 0
+--  6 tiempo promedio de los artículos terminados, columna avgTime (repair_id; batch si no hay repair_id)
+--  7 cierra el batch: status_id (3) y fecha de término
+--  8 corrige un artículo: mismos campos que la 3 sin cambiar estatus ni fechas
+-- 11 artículo por pallet_id y detail_id, con sale_order_id y seller_sku (EndRepairByCodebar)
+CREATE PROCEDURE SP_RMA_CRUD2(
+  IN var_option        INT,
+  IN var_pallet_id     VARCHAR(255),
+  IN var_batch         VARCHAR(255),
+  IN var_status_id     VARCHAR(255),
+  IN var_user_id       VARCHAR(255),
+  IN var_date_created  VARCHAR(255),
+  IN var_date_assigned VARCHAR(255),
+  IN var_date_end      VARCHAR(255),
+  IN var_repair_id     VARCHAR(255),
+  IN var_sale_order_id VARCHAR(255),
+  IN var_product_id    VARCHAR(255),
+  IN var_part1_id      VARCHAR(255),
+  IN var_part2_id      VARCHAR(255),
+  IN var_part3_id      VARCHAR(255),
+  IN var_reason_id     VARCHAR(255),
+  IN var_comments      TEXT,
+  IN var_repairer_id   VARCHAR(255),
+  IN var_workbench_id  VARCHAR(255),
+  IN var_detail_id     VARCHAR(255))
+BEGIN
+  DECLARE v_pallet_id    INT DEFAULT NULLIF(TRIM(var_pallet_id), '');
+  DECLARE v_batch        VARCHAR(50) DEFAULT NULLIF(TRIM(var_batch), '');
+  DECLARE v_status_id    INT DEFAULT NULLIF(TRIM(var_status_id), '');
+  DECLARE v_user_id      INT DEFAULT NULLIF(TRIM(var_user_id), '');
+  DECLARE v_repair_id    INT DEFAULT NULLIF(TRIM(var_repair_id), '');
+  DECLARE v_detail_id    INT DEFAULT NULLIF(TRIM(var_detail_id), '');
+  DECLARE v_repairer_id  INT DEFAULT NULLIF(TRIM(var_repairer_id), '');
+  DECLARE v_workbench_id INT DEFAULT NULLIF(TRIM(var_workbench_id), '');
+  DECLARE v_reason_id    INT DEFAULT NULLIF(TRIM(var_reason_id), '');
+  DECLARE v_comment      VARCHAR(1000) DEFAULT NULLIF(var_comments, '');
+
+  CASE var_option
+    WHEN 1 THEN
+      INSERT INTO repairs (pallet_id, batch, status_id, user_id, date_created)
+      VALUES (v_pallet_id, v_batch, COALESCE(v_status_id, 1), v_user_id, NOW());
+      SELECT LAST_INSERT_ID() AS repair_id;
+
+    WHEN 2 THEN
+      SELECT rd.id                 AS _detail_id,
+             rd.repair_id          AS _repair_id,
+             r.pallet_id           AS _pallet_id,
+             r.batch               AS _batch,
+             rd.sale_order_id      AS _sale_order_id,
+             rd.product_id         AS _product_id,
+             p.seller_sku          AS _seller_sku,
+             p.name                AS _description,
+             COALESCE(uc.user_name, CONVERT(r.user_id, CHAR)) AS _user_name,
+             ur.user_name          AS _repairer_name,
+             uw.user_name          AS _workbench_name,
+             rd.part1_id           AS _part1_id,
+             rd.part2_id           AS _part2_id,
+             rd.part3_id           AS _part3_id,
+             s.status_name         AS _status_name,
+             rd.date_created       AS _date_created,
+             rd.date_assigned      AS _date_assigned,
+             rd.date_end           AS _date_end,
+             rr.reason_category    AS _reason,
+             lt.location_name      AS _location,
+             SEC_TO_TIME(TIMESTAMPDIFF(SECOND, rd.date_created, COALESCE(rd.date_end, NOW()))) AS _time,
+             rd.comment            AS _comment
+        FROM repairs_detail rd
+        JOIN repairs r ON r.repair_id = rd.repair_id
+        JOIN repair_status s ON s.status_id = rd.status_id
+        LEFT JOIN product p ON p.product_id = rd.product_id
+        LEFT JOIN `user` uc ON uc.user_id = r.user_id
+        LEFT JOIN `user` ur ON ur.user_id = rd.repairer_id
+        LEFT JOIN `user` uw ON uw.user_id = rd.workbench_id
+        LEFT JOIN repair_reason rr ON rr.id = rd.reason_id
+        LEFT JOIN repair_location_type lt ON lt.id = rd.location_type_id
+       WHERE (v_repair_id IS NOT NULL AND rd.repair_id = v_repair_id)
+          OR (v_repair_id IS NULL AND r.batch = v_batch)
+       ORDER BY rd.id;
+
+    WHEN 3 THEN
+      UPDATE repairs_detail
+         SET status_id        = COALESCE(v_status_id, 3),
+             repairer_id      = v_repairer_id,
+             workbench_id     = v_workbench_id,
+             reason_id        = v_reason_id,
+             comment          = v_comment,
+             location_type_id = NULLIF(TRIM(var_product_id), ''),
+             repaired         = NULLIF(TRIM(var_part1_id), ''),
+             date_assigned    = COALESCE(date_assigned, NOW()),
+             date_end         = COALESCE(date_end, NOW())
+       WHERE id = v_detail_id
+         AND (v_repair_id IS NULL OR repair_id = v_repair_id);
+      UPDATE repairs r
+        JOIN repairs_detail rd ON rd.repair_id = r.repair_id
+         SET r.repairer_id   = v_repairer_id,
+             r.workbench_id  = v_workbench_id,
+             r.date_assigned = COALESCE(r.date_assigned, NOW()),
+             r.status_id     = IF(r.status_id = 1, 2, r.status_id)
+       WHERE rd.id = v_detail_id;
+
+    WHEN 4 THEN
+      INSERT INTO repairs_detail (repair_id, sale_order_id, product_id, part1_id, part2_id, part3_id,
+                                  status_id, repairer_id, workbench_id, date_created)
+      VALUES (v_repair_id, NULLIF(TRIM(var_sale_order_id), ''), NULLIF(TRIM(var_product_id), ''),
+              NULLIF(TRIM(var_part1_id), ''), NULLIF(TRIM(var_part2_id), ''), NULLIF(TRIM(var_part3_id), ''),
+              COALESCE(v_status_id, 1), v_repairer_id, v_workbench_id, NOW());
+
+    WHEN 5 THEN
+      SELECT SEC_TO_TIME(TIMESTAMPDIFF(SECOND, r.date_created, COALESCE(r.date_end, NOW()))) AS totalTime
+        FROM repairs r
+       WHERE r.repair_id = v_repair_id;
+
+    WHEN 6 THEN
+      SELECT SEC_TO_TIME(ROUND(AVG(TIMESTAMPDIFF(SECOND, rd.date_created, rd.date_end)))) AS avgTime
+        FROM repairs_detail rd
+        JOIN repairs r ON r.repair_id = rd.repair_id
+       WHERE rd.date_end IS NOT NULL
+         AND ((v_repair_id IS NOT NULL AND rd.repair_id = v_repair_id)
+          OR (v_repair_id IS NULL AND r.batch = v_batch));
+
+    WHEN 7 THEN
+      UPDATE repairs
+         SET status_id = COALESCE(v_status_id, 3),
+             date_end  = IF(COALESCE(v_status_id, 3) = 3, COALESCE(date_end, NOW()), date_end)
+       WHERE batch = v_batch;
+
+    WHEN 8 THEN
+      UPDATE repairs_detail
+         SET repairer_id      = v_repairer_id,
+             workbench_id     = v_workbench_id,
+             reason_id        = v_reason_id,
+             comment          = v_comment,
+             location_type_id = NULLIF(TRIM(var_product_id), ''),
+             repaired         = NULLIF(TRIM(var_part1_id), '')
+       WHERE id = v_detail_id
+         AND (v_repair_id IS NULL OR repair_id = v_repair_id);
+      UPDATE repairs r
+        JOIN repairs_detail rd ON rd.repair_id = r.repair_id
+         SET r.repairer_id  = v_repairer_id,
+             r.workbench_id = v_workbench_id
+       WHERE rd.id = v_detail_id;
+
+    WHEN 11 THEN
+      SELECT rd.id            AS detail_id,
+             rd.repair_id     AS repair_id,
+             r.pallet_id      AS pallet_id,
+             r.batch          AS batch,
+             rd.sale_order_id AS sale_order_id,
+             rd.product_id    AS product_id,
+             p.seller_sku     AS seller_sku,
+             s.status_name    AS status_name
+        FROM repairs_detail rd
+        JOIN repairs r ON r.repair_id = rd.repair_id
+        JOIN repair_status s ON s.status_id = rd.status_id
+        LEFT JOIN product p ON p.product_id = rd.product_id
+       WHERE rd.id = v_detail_id
+         AND IFNULL(r.pallet_id, 0) = IFNULL(v_pallet_id, 0);
+
+    ELSE
+      SIGNAL SQLSTATE '45000' SET MESSAGE_TEXT = 'SP_RMA_CRUD2: opción no válida';
+  END CASE;
+END$$
+
+-- Listado de reparaciones. Opciones:
+--  1 por repair_id o batch exactos (las fechas no aplican); con búsqueda vacía actúa como la 2
+--  2 por rango de fechas de creación (date_from .. date_to, ambos días completos)
+--  3 batch LIKE '%búsqueda%' (las fechas no aplican)
+--  4, 5, 6 estatus / reparador / mesa igual a la búsqueda, o batch LIKE '%búsqueda%', dentro del rango de fechas
+CREATE PROCEDURE SP_Merch_GetRepairs(
+  IN var_batch_or_repair VARCHAR(255),
+  IN var_date_from       VARCHAR(255),
+  IN var_date_to         VARCHAR(255),
+  IN var_option          INT)
+BEGIN
+  DECLARE v_search VARCHAR(255) DEFAULT NULLIF(TRIM(var_batch_or_repair), '');
+  DECLARE v_like   VARCHAR(300) DEFAULT CONCAT('%', IFNULL(NULLIF(TRIM(var_batch_or_repair), ''), ''), '%');
+  DECLARE v_from   DATE DEFAULT CAST(NULLIF(TRIM(var_date_from), '') AS DATE);
+  DECLARE v_to     DATE DEFAULT CAST(NULLIF(TRIM(var_date_to), '') AS DATE);
+  DECLARE v_option INT DEFAULT IF(var_option = 1 AND NULLIF(TRIM(var_batch_or_repair), '') IS NULL, 2, var_option);
+
+  SELECT r.repair_id                                       AS _repair_id,
+         r.batch                                           AS _batch,
+         COALESCE(uc.user_name, CONVERT(r.user_id, CHAR))  AS _user_id,
+         ur.user_name                                      AS _repairer_id,
+         uw.user_name                                      AS _workbench_name,
+         s.status_name                                     AS _status_name,
+         r.date_created                                    AS _date_created,
+         r.date_assigned                                   AS _date_assigned,
+         r.date_end                                        AS _date_end,
+         IFNULL(d.processed, 0)                            AS _processed,
+         IFNULL(d.total, 0)                                AS _total
+    FROM repairs r
+    JOIN repair_status s ON s.status_id = r.status_id
+    LEFT JOIN `user` uc ON uc.user_id = r.user_id
+    LEFT JOIN `user` ur ON ur.user_id = r.repairer_id
+    LEFT JOIN `user` uw ON uw.user_id = r.workbench_id
+    LEFT JOIN (SELECT repair_id, COUNT(*) AS total, COUNT(CASE WHEN status_id = 3 THEN 1 END) AS processed
+                 FROM repairs_detail
+                GROUP BY repair_id) d ON d.repair_id = r.repair_id
+   WHERE CASE v_option
+           WHEN 1 THEN CONVERT(r.repair_id, CHAR) = v_search OR r.batch = v_search
+           WHEN 3 THEN r.batch LIKE v_like
+           ELSE v_option IN (2, 4, 5, 6)
+                AND (v_from IS NULL OR r.date_created >= v_from)
+                AND (v_to IS NULL OR r.date_created < v_to + INTERVAL 1 DAY)
+                AND CASE v_option
+                      WHEN 2 THEN TRUE
+                      WHEN 4 THEN CONVERT(r.status_id, CHAR) = v_search OR r.batch LIKE v_like
+                      WHEN 5 THEN CONVERT(r.repairer_id, CHAR) = v_search OR r.batch LIKE v_like
+                      WHEN 6 THEN CONVERT(r.workbench_id, CHAR) = v_search OR r.batch LIKE v_like
+                    END
+         END
+   ORDER BY r.repair_id DESC;
+END$$
+
+-- Busca lo escaneado como id de orden, referencia de orden o guía; si no hay orden, como código de
+-- barras o seller_sku de un producto (sin orden).
+CREATE PROCEDURE SP_RMA_SearchSKU(IN var_search VARCHAR(255))
+BEGIN
+  DECLARE v_search VARCHAR(255) DEFAULT NULLIF(TRIM(var_search), '');
+
+  IF EXISTS (SELECT 1 FROM sale_order_header so
+              WHERE CONVERT(so.sale_order_id, CHAR) = v_search
+                 OR so.reference_order_number = v_search
+                 OR so.tracking_number = v_search) THEN
+    SELECT so.sale_order_id AS _sale_order_id,
+           p.codebar        AS _codebar,
+           p.product_id     AS _product_id,
+           p.seller_sku     AS _seller_sku,
+           p.provider       AS _provider,
+           p.name           AS _item,
+           pc.id_costo      AS _id_costo,
+           pc.cost          AS _UltimoCostoAgregado
+      FROM sale_order_header so
+      JOIN sale_order_detail sd ON sd.sale_order_id = so.sale_order_id
+      JOIN product p ON p.product_id = sd.product_id
+      LEFT JOIN product_cost pc ON pc.id_costo = (SELECT MAX(c.id_costo) FROM product_cost c
+                                                   WHERE c.product_id = p.product_id)
+     WHERE CONVERT(so.sale_order_id, CHAR) = v_search
+        OR so.reference_order_number = v_search
+        OR so.tracking_number = v_search
+     ORDER BY so.sale_order_id, sd.sale_order_detail_id;
+  ELSE
+    SELECT NULL             AS _sale_order_id,
+           p.codebar        AS _codebar,
+           p.product_id     AS _product_id,
+           p.seller_sku     AS _seller_sku,
+           p.provider       AS _provider,
+           p.name           AS _item,
+           pc.id_costo      AS _id_costo,
+           pc.cost          AS _UltimoCostoAgregado
+      FROM product p
+      LEFT JOIN product_cost pc ON pc.id_costo = (SELECT MAX(c.id_costo) FROM product_cost c
+                                                   WHERE c.product_id = p.product_id)
+     WHERE p.codebar = v_search
+        OR p.seller_sku = v_search
+     ORDER BY p.product_id;
+  END IF;
+END$$
+
+-- 1 reparadores, 2 mesas de trabajo. La pantalla muestra email y vuelve a buscar el id por ese texto.
+CREATE PROCEDURE SP_RMA_GetRepairers(IN var_kind INT)
+BEGIN
+  SELECT u.user_id, u.email
+    FROM `user` u
+   WHERE u.repair_role = var_kind
+     AND u.active = 1
+     AND IFNULL(u.email, '') <> ''
+   ORDER BY u.user_id;
+END$$
+
+-- El renglón 0 va primero: la pantalla rechaza la posición 0 y guarda la posición como reason_id.
+CREATE PROCEDURE SP_RMA_GetReasons()
+BEGIN
+  SELECT 0 AS id, '- Seleccione razón -' AS reason_category
+  UNION ALL
+  SELECT id, reason_category FROM repair_reason
+  ORDER BY id;
+END$$
+
+-- El renglón 0 va primero: la pantalla rechaza cualquier texto que no sea una ubicación.
+CREATE PROCEDURE SP_RMA_GetLocations()
+BEGIN
+  SELECT 0 AS id, '- Seleccione ubicación -' AS reason_category
+  UNION ALL
+  SELECT id, location_name FROM repair_location_type
+  ORDER BY id;
+END$$
+
+CREATE PROCEDURE SP_GetBatch(IN var_batch VARCHAR(255))
+BEGIN
+  SELECT ph.id AS Id, ph.warehouse_id, ph.batch, ph.user_id, ph.workbench_id, ph.status_id, ph.date_created
+    FROM pallet_header ph
+   WHERE ph.batch = var_batch;
+END$$
+
+CREATE PROCEDURE SP_InsertPälletHeader(
+  IN var_warehouse_id INT,
+  IN var_batch        VARCHAR(255),
+  IN var_user_id      VARCHAR(255),
+  IN var_workbench_id VARCHAR(255),
+  IN var_status_id    INT)
+BEGIN
+  INSERT INTO pallet_header (warehouse_id, batch, user_id, workbench_id, status_id, date_created)
+  VALUES (var_warehouse_id, var_batch, NULLIF(TRIM(var_user_id), ''), NULLIF(TRIM(var_workbench_id), ''),
+          var_status_id, NOW());
+  SELECT LAST_INSERT_ID() AS Id;
+END$$
+
+CREATE PROCEDURE SP_InsertPalletDetail(
+  IN var_pallet_id    VARCHAR(255),
+  IN var_codebar      VARCHAR(255),
+  IN var_product_id   VARCHAR(255),
+  IN var_seller_sku   VARCHAR(255),
+  IN var_provider     VARCHAR(255),
+  IN var_quantity     INT,
+  IN var_id_costo     VARCHAR(255),
+  IN var_ultimo_costo VARCHAR(255),
+  IN var_product_name VARCHAR(255))
+BEGIN
+  INSERT INTO pallet_detail (pallet_id, codebar, product_id, seller_sku, provider, quantity, id_costo,
+                             ultimo_costo, product_name, date_created)
+  VALUES (NULLIF(TRIM(var_pallet_id), ''), NULLIF(var_codebar, ''), NULLIF(TRIM(var_product_id), ''),
+          NULLIF(var_seller_sku, ''), NULLIF(var_provider, ''), COALESCE(var_quantity, 1),
+          NULLIF(TRIM(var_id_costo), ''), NULLIF(TRIM(var_ultimo_costo), ''), NULLIF(var_product_name, ''),
+          NOW());
+END$$
+
+DELIMITER ;

@@ -1,0 +1,13 @@
+#!/usr/bin/env bash
+# Sets the machine up, builds everything and runs the xunit tests under Mono.
+set -euo pipefail
+cd "$(dirname "$0")"
+./setup.sh
+dotnet build stubs/PresentationFramework/PresentationFramework.csproj -nologo -v q -c Release
+dotnet build tests/MerchantTests.csproj -nologo -v q -c Release
+out=tests/bin/Release/net48
+cp stubs/PresentationFramework/bin/Release/net48/PresentationFramework.dll "$out/"
+runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)
+export DISPLAY=:99 MONO_IOMAP=all
+mkdir -p tests/run && cd tests/run
+mono "$runner/xunit.console.exe" "../../$out/MerchantTests.dll" -parallel none -noshadow "$@"
