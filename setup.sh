@@ -26,7 +26,7 @@ mariadb merchantu < db/schema.sql
 
 # Xvfb
 if ! pgrep -x Xvfb >/dev/null; then
-  (Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &)
+  setsid Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 < /dev/null &
   sleep 1
 fi
 
@@ -57,5 +57,5 @@ for h in $hosts; do grep -q "^127.0.0.1 $h\$" /etc/hosts || echo "127.0.0.1 $h" 
 dotnet build stubs/Outside/Outside.csproj -nologo -v q -c Release >/dev/null
 pkill -f "Outside.dll" 2>/dev/null || true
 sleep 0.5
-(cd stubs/Outside && nohup dotnet bin/Release/net10.0/Outside.dll > outside.log 2>&1 &)
+(cd stubs/Outside && exec setsid dotnet bin/Release/net10.0/Outside.dll) > stubs/Outside/outside.log 2>&1 < /dev/null &
 for i in $(seq 1 60); do curl -s -o /dev/null http://127.0.0.1/_mundo/x/y && break; sleep 0.5; done

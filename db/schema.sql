@@ -1,4 +1,32 @@
 -- Esquema de la base merchantu
+-- Cada sección agrega lo que leen y escriben sus trabajos; las tablas compartidas se crean con IF NOT EXISTS
+-- y cada sección agrega sus columnas con ADD COLUMN IF NOT EXISTS.
+
+-- Configuración (m_configuration: valores sueltos; m_configuration_apis: endpoints con sus encabezados y parámetros)
+CREATE TABLE IF NOT EXISTS m_configuration (
+  id    INT NOT NULL AUTO_INCREMENT,
+  name  VARCHAR(100) NOT NULL,
+  value TEXT NULL,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_m_configuration_name (name)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS m_configuration_apis (
+  id             INT NOT NULL AUTO_INCREMENT,
+  nombreEndpoint VARCHAR(100) NOT NULL,
+  url            VARCHAR(500) NULL,
+  method_type    VARCHAR(10) NULL,
+  header_key     TEXT NULL,
+  header_values  TEXT NULL,
+  params_key     TEXT NULL,
+  params_values  TEXT NULL,
+  body_template  TEXT NULL,
+  body_key       TEXT NULL,
+  class_response VARCHAR(200) NULL,
+  activo         TINYINT NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  KEY ix_m_configuration_apis_nombre (nombreEndpoint)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Reparaciones y tarimas (WarehouseRepairModule*, RepairsRepository, PalletRepository)
 -- Los nombres con acento (SP_InsertPälletHeader, textos del catálogo) requieren utf8mb4 en la carga.

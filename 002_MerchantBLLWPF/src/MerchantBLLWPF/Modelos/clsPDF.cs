@@ -2049,7 +2049,7 @@ namespace MerchantBLLWPF.Modelos {
                 // page without conversion.
                 if (string.Compare(carrier, "Estafeta", StringComparison.CurrentCultureIgnoreCase) == 0)
                 {
-                    var document = new Document(PageSize.LETTER);
+                    var document = new Document(PageSize.Letter);
                     var copy = new PdfCopy(document, stream);
                     document.Open();
                     foreach (string _archivo in archivos) {
@@ -2060,7 +2060,7 @@ namespace MerchantBLLWPF.Modelos {
                             image.Write(outputStream, ImageMagick.MagickFormat.Pdf);
                             // Each rasterized page becomes a one-page PDF that is appended in
                             // order, so page order follows the input order.
-                            copy.AddDocument(new PdfReader(outputStream.GetBuffer()));
+                            { var r = new PdfReader(outputStream.GetBuffer()); for (int p = 1; p <= r.NumberOfPages; p++) copy.AddPage(copy.GetImportedPage(r, p)); }
                         }
                     }
                     document.Close();
@@ -2072,7 +2072,7 @@ namespace MerchantBLLWPF.Modelos {
                     document.Open();
                     foreach (string _archivo in archivos) {
                         PdfReader reader = new PdfReader(Convert.FromBase64String(_archivo));
-                        copy.AddDocument(reader);
+                        for (int p = 1; p <= reader.NumberOfPages; p++) copy.AddPage(copy.GetImportedPage(reader, p));
                         reader.Close();
                     }
                     document.Close();
@@ -2112,8 +2112,8 @@ namespace MerchantBLLWPF.Modelos {
                                 MemoryStream outputStream = new MemoryStream();
                                 images[i].Write(outputStream, ImageMagick.MagickFormat.Png);
                                 BarcodeReader reader = new BarcodeReader();
-                                Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
-                                foreach (Result _result in results) {
+                                ZXing.Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
+                                foreach (ZXing.Result _result in results) {
                                     if (int.Parse(dtCustomer["carrier_id"].ToString()) == 5) {
                                         // For carrier id 5, only decoded texts starting with "JJD"
                                         // are taken, whole, as the tracking number.
@@ -2148,12 +2148,12 @@ namespace MerchantBLLWPF.Modelos {
                                 MemoryStream outputStream = new MemoryStream();
                                 images[i].Write(outputStream, ImageMagick.MagickFormat.Png);
                                 BarcodeReader reader = new BarcodeReader();
-                                Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
+                                ZXing.Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
                                 // The current order's page replaces the return value. With several
                                 // units, the last matching page wins.
                                 if (String.Compare(sale_order_id, _dt["sale_order_id"].ToString(), StringComparison.CurrentCultureIgnoreCase) == 0) _base64 = Convert.ToBase64String(File.ReadAllBytes(archivos[i]));
                                 bool encontrada = false;
-                                foreach (Result _result in results) {
+                                foreach (ZXing.Result _result in results) {
                                     if (int.Parse(dtCustomer["carrier_id"].ToString()) == 5) {
                                         if (_result.Text.StartsWith("JJD")) {
                                             encontrada = BuscaShippingLabelInfoXTrackingNumber(_dt["sale_order_id"].ToString(), _result.Text, user_id, int.Parse(dtCustomer["carrier_id"].ToString()));
@@ -2220,7 +2220,7 @@ namespace MerchantBLLWPF.Modelos {
         public string ConviertePDFEditable(string origenBase64) {
             try {
                 MemoryStream ms = new MemoryStream();
-                Document document = new Document(PageSize.LETTER);
+                Document document = new Document(PageSize.Letter);
                 PdfCopy copy = new PdfCopy(document, ms);
 
                 document.Open();
@@ -2230,7 +2230,7 @@ namespace MerchantBLLWPF.Modelos {
                 foreach (var image in images) {
                     var outputStream = new MemoryStream();
                     image.Write(outputStream, ImageMagick.MagickFormat.Pdf);
-                    copy.AddDocument(new PdfReader(outputStream.GetBuffer()));
+                    { var r = new PdfReader(outputStream.GetBuffer()); for (int p = 1; p <= r.NumberOfPages; p++) copy.AddPage(copy.GetImportedPage(r, p)); }
                 }
                 document.Close();
 
@@ -2259,9 +2259,9 @@ namespace MerchantBLLWPF.Modelos {
                     int newWidth = 100;
                     int newHeight = 100;
                     // Magick resizes to fit inside 100 × 100 pixels and keeps the aspect ratio.
-                    image.Resize(newWidth, newHeight);
+                    image.Resize((uint)newWidth, (uint)newHeight);
                     image.Write(outputStream, ImageMagick.MagickFormat.Pdf);
-                    copy.AddDocument(new PdfReader(outputStream.GetBuffer()));
+                    { var r = new PdfReader(outputStream.GetBuffer()); for (int p = 1; p <= r.NumberOfPages; p++) copy.AddPage(copy.GetImportedPage(r, p)); }
                 }
                 document.Close();
                 string result = Convert.ToBase64String(ms.GetBuffer());
@@ -2277,7 +2277,7 @@ namespace MerchantBLLWPF.Modelos {
         public string ConviertePDFEditabletoFile(string file) {
             try {
                 MemoryStream ms = new MemoryStream();
-                Document document = new Document(PageSize.LETTER);
+                Document document = new Document(PageSize.Letter);
                 PdfCopy copy = new PdfCopy(document, ms);
 
                 document.Open();
@@ -2287,7 +2287,7 @@ namespace MerchantBLLWPF.Modelos {
                 foreach (var image in images) {
                     var outputStream = new MemoryStream();
                     image.Write(outputStream, ImageMagick.MagickFormat.Pdf);
-                    copy.AddDocument(new PdfReader(outputStream.GetBuffer()));
+                    { var r = new PdfReader(outputStream.GetBuffer()); for (int p = 1; p <= r.NumberOfPages; p++) copy.AddPage(copy.GetImportedPage(r, p)); }
                 }
                 document.Close();
                 string result = Convert.ToBase64String(ms.GetBuffer());
@@ -2317,7 +2317,7 @@ namespace MerchantBLLWPF.Modelos {
                     float _ancho = rectangle.Width;
                     float _alto = rectangle.Height;
 
-                    iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance(MerchantBLLWPF.Properties.Resources.Rappi_Transparente, System.Drawing.Imaging.ImageFormat.Png);
+                    iTextSharp.text.Image image = iTextSharp.text.Image.GetInstance((byte[])new System.Drawing.ImageConverter().ConvertTo(MerchantBLLWPF.Properties.Resources.Rappi_Transparente, typeof(byte[])));
                     image.SetAbsolutePosition(50, 50);
                     over.AddImage(image, false);
                 }
@@ -2615,52 +2615,52 @@ namespace MerchantBLLWPF.Modelos {
                     for (int i = 0; i < nPaginas_agregadas; i++) {
 
                         doc.NewPage();
-                        Font fuentenormal = FontFactory.GetFont("Helvetica", 14, BaseColor.BLACK);
+                        Font fuentenormal = FontFactory.GetFont("Helvetica", 14, BaseColor.Black);
                         Phrase fraseVacio = new Phrase(" ", fuentenormal);
                         Paragraph paragraphvacio = new Paragraph(fraseVacio);
                         paragraphvacio.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphvacio);
                         doc.Add(paragraphvacio);
 
-                        Font fuentetitulo = FontFactory.GetFont("Helvetica", 48, BaseColor.BLACK);
+                        Font fuentetitulo = FontFactory.GetFont("Helvetica", 48, BaseColor.Black);
                         Phrase fraseTitulo = new Phrase("KIT", fuentetitulo);
                         Paragraph paragraphtitulo = new Paragraph(fraseTitulo);
                         paragraphtitulo.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphtitulo);
 
-                        Font fuentenormalSo = FontFactory.GetFont("Helvetica", 24, BaseColor.BLACK);
+                        Font fuentenormalSo = FontFactory.GetFont("Helvetica", 24, BaseColor.Black);
                         Phrase frasesaleorderid = new Phrase("S.O: " + sale_order_id, fuentenormalSo);
                         Paragraph paragraphsaleorder = new Paragraph(frasesaleorderid);
                         paragraphsaleorder.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphsaleorder);
 
-                        Font fuentenormalSKU = FontFactory.GetFont("Helvetica", 10, BaseColor.BLACK);
+                        Font fuentenormalSKU = FontFactory.GetFont("Helvetica", 10, BaseColor.Black);
                         Phrase frasesku = new Phrase("ID: " + product_id + " - " + seller_sku + " : " + quantity.ToString(), fuentenormalSKU);
                         Paragraph paragraphsku = new Paragraph(frasesku);
                         paragraphsku.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphsku);
 
-                        Font fuentenormalRefenrencia = FontFactory.GetFont("Helvetica", 12, BaseColor.BLACK);
+                        Font fuentenormalRefenrencia = FontFactory.GetFont("Helvetica", 12, BaseColor.Black);
                         Phrase fraserefereece = new Phrase("Referencia : " + reference_order_number, fuentenormalRefenrencia);
                         Paragraph paragraphreference = new Paragraph(fraserefereece);
                         paragraphreference.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphreference);
                         doc.Add(paragraphvacio);
 
-                        Font fuentekit = FontFactory.GetFont("Helvetica", 14, BaseColor.BLACK);
+                        Font fuentekit = FontFactory.GetFont("Helvetica", 14, BaseColor.Black);
                         Phrase infoKit = new Phrase("DETALLE DEL KIT", fuentekit);
                         Paragraph paragraphinfokit = new Paragraph(infoKit);
                         paragraphinfokit.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphinfokit);
 
-                        Font fuentesep = FontFactory.GetFont("Helvetica", 14, BaseColor.BLACK);
+                        Font fuentesep = FontFactory.GetFont("Helvetica", 14, BaseColor.Black);
                         Phrase infosep = new Phrase("---------------------------------", fuentesep);
                         Paragraph paragraphinfosep = new Paragraph(infosep);
                         paragraphinfosep.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphinfosep);
                         doc.Add(paragraphvacio);
 
-                        Font fuentedata = FontFactory.GetFont("Helvetica", 12, BaseColor.BLACK);
+                        Font fuentedata = FontFactory.GetFont("Helvetica", 12, BaseColor.Black);
 
 
 
@@ -2668,7 +2668,7 @@ namespace MerchantBLLWPF.Modelos {
                         System.Data.DataTable dsKitData = _Get_Info_Kit(sale_order_id, product_id);
 
                         if (dsKitData == null) {
-                            Font fuentedatamensaje = FontFactory.GetFont("Helvetica", 12, BaseColor.BLACK);
+                            Font fuentedatamensaje = FontFactory.GetFont("Helvetica", 12, BaseColor.Black);
                             Phrase infomensaje = new Phrase("No se pudieron obtener los detalles de los componentes", fuentedatamensaje);
                             Paragraph paragraphinfomensaje = new Paragraph(infomensaje);
                             paragraphinfomensaje.Alignment = Element.ALIGN_CENTER;
@@ -2708,7 +2708,7 @@ namespace MerchantBLLWPF.Modelos {
 
                             DataTable dsKitDataGuias = _Get_Info_Kit_Guias(sale_order_id);
                             if (dsKitDataGuias == null) {
-                                Font fuentedatamensaje2 = FontFactory.GetFont("Helvetica", 12, BaseColor.BLACK);
+                                Font fuentedatamensaje2 = FontFactory.GetFont("Helvetica", 12, BaseColor.Black);
                                 Phrase infomensaje2 = new Phrase("No se pudieron obtener las guias", fuentedatamensaje2);
                                 Paragraph paragraphinfomensaje2 = new Paragraph(infomensaje2);
                                 paragraphinfomensaje2.Alignment = Element.ALIGN_CENTER;
@@ -2716,7 +2716,7 @@ namespace MerchantBLLWPF.Modelos {
 
                             } else {
 
-                                Font fuentekitgui = FontFactory.GetFont("Helvetica", 14, BaseColor.BLACK);
+                                Font fuentekitgui = FontFactory.GetFont("Helvetica", 14, BaseColor.Black);
                                 Phrase frasetotalguias = new Phrase("Total Guias : " + dsKitDataGuias.Rows.Count.ToString(), fuentekitgui);
                                 Paragraph paragraphtotalguias = new Paragraph(frasetotalguias);
                                 paragraphtotalguias.Alignment = Element.ALIGN_CENTER;
@@ -2862,59 +2862,59 @@ namespace MerchantBLLWPF.Modelos {
                     for (int i = 0; i < nPaginas_agregadas; i++) {
 
                         doc.NewPage();
-                        Font fuentenormal = FontFactory.GetFont("Helvetica", 14, BaseColor.BLACK);
+                        Font fuentenormal = FontFactory.GetFont("Helvetica", 14, BaseColor.Black);
                         Phrase fraseVacio = new Phrase(" ", fuentenormal);
                         Paragraph paragraphvacio = new Paragraph(fraseVacio);
                         paragraphvacio.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphvacio);
                         doc.Add(paragraphvacio);
 
-                        Font fuentetitulo = FontFactory.GetFont("Helvetica", 48, BaseColor.BLACK);
+                        Font fuentetitulo = FontFactory.GetFont("Helvetica", 48, BaseColor.Black);
                         Phrase fraseTitulo = new Phrase("KIT", fuentetitulo);
                         Paragraph paragraphtitulo = new Paragraph(fraseTitulo);
                         paragraphtitulo.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphtitulo);
 
-                        Font fuentenormalSo = FontFactory.GetFont("Helvetica", 24, BaseColor.BLACK);
+                        Font fuentenormalSo = FontFactory.GetFont("Helvetica", 24, BaseColor.Black);
                         Phrase frasesaleorderid = new Phrase("S.O: " + sale_order_id, fuentenormalSo);
                         Paragraph paragraphsaleorder = new Paragraph(frasesaleorderid);
                         paragraphsaleorder.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphsaleorder);
 
-                        Font fuentenormalSKU = FontFactory.GetFont("Helvetica", 10, BaseColor.BLACK);
+                        Font fuentenormalSKU = FontFactory.GetFont("Helvetica", 10, BaseColor.Black);
                         Phrase frasesku = new Phrase("ID: " + product_id + " - " + seller_sku + " : " + quantity.ToString(), fuentenormalSKU);
                         Paragraph paragraphsku = new Paragraph(frasesku);
                         paragraphsku.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphsku);
 
-                        Font fuentenormalRefenrencia = FontFactory.GetFont("Helvetica", 12, BaseColor.BLACK);
+                        Font fuentenormalRefenrencia = FontFactory.GetFont("Helvetica", 12, BaseColor.Black);
                         Phrase fraserefereece = new Phrase("Referencia : " + reference_order_number, fuentenormalRefenrencia);
                         Paragraph paragraphreference = new Paragraph(fraserefereece);
                         paragraphreference.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphreference);
                         doc.Add(paragraphvacio);
 
-                        Font fuentekit = FontFactory.GetFont("Helvetica", 14, BaseColor.BLACK);
+                        Font fuentekit = FontFactory.GetFont("Helvetica", 14, BaseColor.Black);
                         Phrase infoKit = new Phrase("DETALLE DEL KIT", fuentekit);
                         Paragraph paragraphinfokit = new Paragraph(infoKit);
                         paragraphinfokit.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphinfokit);
 
-                        Font fuentesep = FontFactory.GetFont("Helvetica", 14, BaseColor.BLACK);
+                        Font fuentesep = FontFactory.GetFont("Helvetica", 14, BaseColor.Black);
                         Phrase infosep = new Phrase("---------------------------------", fuentesep);
                         Paragraph paragraphinfosep = new Paragraph(infosep);
                         paragraphinfosep.Alignment = Element.ALIGN_CENTER;
                         doc.Add(paragraphinfosep);
                         doc.Add(paragraphvacio);
 
-                        Font fuentedata = FontFactory.GetFont("Helvetica", 12, BaseColor.BLACK);
+                        Font fuentedata = FontFactory.GetFont("Helvetica", 12, BaseColor.Black);
 
 
                         // Obtener los datos del componentes del product kit
                         System.Data.DataTable dsKitData = _Get_Info_Kit(sale_order_id, product_id);
 
                         if (dsKitData == null) {
-                            Font fuentedatamensaje = FontFactory.GetFont("Helvetica", 12, BaseColor.BLACK);
+                            Font fuentedatamensaje = FontFactory.GetFont("Helvetica", 12, BaseColor.Black);
                             Phrase infomensaje = new Phrase("No se pudieron obtener los detalles de los componentes", fuentedatamensaje);
                             Paragraph paragraphinfomensaje = new Paragraph(infomensaje);
                             paragraphinfomensaje.Alignment = Element.ALIGN_CENTER;
@@ -2952,7 +2952,7 @@ namespace MerchantBLLWPF.Modelos {
 
                             DataTable dsKitDataGuias = _Get_Info_Kit_Guias(sale_order_id);
                             if (dsKitDataGuias == null) {
-                                Font fuentedatamensaje2 = FontFactory.GetFont("Helvetica", 12, BaseColor.BLACK);
+                                Font fuentedatamensaje2 = FontFactory.GetFont("Helvetica", 12, BaseColor.Black);
                                 Phrase infomensaje2 = new Phrase("No se pudieron obtener las guias", fuentedatamensaje2);
                                 Paragraph paragraphinfomensaje2 = new Paragraph(infomensaje2);
                                 paragraphinfomensaje2.Alignment = Element.ALIGN_CENTER;
@@ -2960,7 +2960,7 @@ namespace MerchantBLLWPF.Modelos {
 
                             } else {
 
-                                Font fuentekitgui = FontFactory.GetFont("Helvetica", 14, BaseColor.BLACK);
+                                Font fuentekitgui = FontFactory.GetFont("Helvetica", 14, BaseColor.Black);
                                 Phrase frasetotalguias = new Phrase("Total Guias : " + dsKitDataGuias.Rows.Count.ToString(), fuentekitgui);
                                 Paragraph paragraphtotalguias = new Paragraph(frasetotalguias);
                                 paragraphtotalguias.Alignment = Element.ALIGN_CENTER;

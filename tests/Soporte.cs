@@ -1,0 +1,146 @@
+// Test support: the database, the outside-world stand-in's data, and screens run on their own UI thread
+// with the user's answers to the dialogs they open.
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using MerchantBLLWPF.Modelos;
+using MySqlConnector;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace MerchantTests
+{
+    public static class Bd
+    {
+        /// <summary>Runs SQL whose values go as @p0, @p1...; returns the rows.</summary>
+        public static DataTable Consulta(string sql, params object[] valores)
+        {
+            return new clsConexion().TraeDataTable(sql, valores.Select((v, i) => new MySqlParameter("@p" + i, v)).ToArray(), CommandType.Text);
+        }
+
+        public static object Valor(string sql, params object[] valores)
+        {
+            DataTable t = Consulta(sql, valores);
+            return t.Rows.Count == 0 ? null : t.Rows[0][0];
+        }
+    }
+
+    /// <summary>The outside world's data held by stubs/Outside.</summary>
+    public static class Mundo
+    {
+        public static void Pon(string coleccion, string clave, object valor)
+        {
+            using (WebClient web = new WebClient())
+            {
+                web.Headers[HttpRequestHeader.ContentType] = "application/json";
+                web.UploadString("http://127.0.0.1/_mundo/" + coleccion + "/" + Uri.EscapeDataString(clave), "PUT", JsonConvert.SerializeObject(valor));
+            }
+        }
+
+        public static JToken Toma(string coleccion, string clave)
+        {
+            using (WebClient web = new WebClient())
+            {
+                try { return JToken.Parse(web.DownloadString("http://127.0.0.1/_mundo/" + coleccion + "/" + Uri.EscapeDataString(clave))); }
+                catch (WebException) { return null; }
+            }
+        }
+    }
+
+    /// <summary>Runs screen code on its own UI thread and answers, in order, the modal dialogs it opens.</summary>
+    public class Pantalla
+    {
+        private readonly Queue<Action<Form>> _respuestas = new Queue<Action<Form>>();
+        private readonly HashSet<Form> _vistos = new HashSet<Form>();
+
+        /// <summary>Texts of the message boxes shown, in order.</summary>
+        public List<string> Mensajes { get; } = new List<string>();
+
+        /// <summary>The next message box is answered with this button.</summary>
+        public Pantalla Responde(DialogResult boton)
+        {
+            _respuestas.Enqueue(f => f.DialogResult = boton);
+            return this;
+        }
+
+        /// <summary>The next modal form is handed to this action (which must close it).</summary>
+        public Pantalla Responde(Action<Form> accion)
+        {
+            _respuestas.Enqueue(accion);
+            return this;
+        }
+
+        public void Ejecuta(Action accion)
+        {
+            Exception error = null;
+            Thread hilo = new Thread(() =>
+            {
+                using (System.Windows.Forms.Timer reloj = new System.Windows.Forms.Timer { Interval = 50 })
+                {
+                    reloj.Tick += (s, e) => Revisa();
+                    reloj.Start();
+                    try { accion(); }
+                    catch (Exception ex) { error = ex; }
+                    reloj.Stop();
+                }
+            });
+            hilo.SetApartmentState(ApartmentState.STA);
+            hilo.Start();
+            if (!hilo.Join(TimeSpan.FromMinutes(2)))
+                throw new TimeoutException("La pantalla no terminó; mensajes: " + string.Join(" | ", Mensajes));
+            if (error != null)
+                throw new Exception("Error en la pantalla", error);
+        }
+
+        private void Revisa()
+        {
+            foreach (Form forma in Application.OpenForms.Cast<Form>().ToList())
+            {
+                if (!forma.Modal || !forma.Visible || _vistos.Contains(forma))
+                    continue;
+                _vistos.Add(forma);
+                string texto = TextoDe(forma);
+                if (texto != null)
+                    Mensajes.Add(texto);
+                if (_respuestas.Count > 0)
+                    _respuestas.Dequeue()(forma);
+                else
+                    forma.DialogResult = texto != null ? DialogResult.OK : DialogResult.Cancel;
+            }
+        }
+
+        private static string TextoDe(Form forma)
+        {
+            FieldInfo campo = forma.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (campo != null)
+                return (string)campo.GetValue(forma);
+            if (forma.Name == "RadMessageBox")
+                return forma.Controls.OfType<Label>().First().Text;
+            return null;
+        }
+
+        /// <summary>Calls a private event handler of a form or service.</summary>
+        public static void Invoca(object objeto, string metodo, params object[] argumentos)
+        {
+            try
+            {
+                objeto.GetType().GetMethod(metodo, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(objeto, argumentos);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        public static T Campo<T>(object objeto, string nombre)
+        {
+            return (T)objeto.GetType().GetField(nombre, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(objeto);
+        }
+    }
+}
