@@ -90,8 +90,7 @@ CREATE TABLE repair_status (
   PRIMARY KEY (status_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- Razones. La pantalla guarda la posición de la razón en su lista (con el renglón 0 de SP_RMA_GetReasons
--- delante), así que los id deben ir de 1 en 1 sin huecos.
+-- Razones. SP_RMA_GetReasons pone delante el renglón 0 "- Seleccione razón -", que la pantalla rechaza.
 CREATE TABLE repair_reason (
   id              INT NOT NULL,
   reason_category VARCHAR(100) NOT NULL,

@@ -28,10 +28,10 @@ namespace Telerik.WinControls
 
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, RadMessageIcon icon)
         {
-            using (Form caja = new Form { Text = caption, Name = "RadMessageBox", ShowInTaskbar = ShowInTaskbar, FormBorderStyle = FormBorderStyle.FixedDialog,
+            using (Form caja = new Form { Text = icon + ": " + caption, Name = "RadMessageBox", ShowInTaskbar = ShowInTaskbar, FormBorderStyle = FormBorderStyle.FixedDialog,
                 StartPosition = FormStartPosition.CenterScreen, MinimizeBox = false, MaximizeBox = false, ClientSize = new Size(420, 130) })
             {
-                caja.Controls.Add(new Label { Text = icon + ": " + text, Location = new Point(12, 12), Size = new Size(396, 70) });
+                caja.Controls.Add(new Label { Text = text, Location = new Point(12, 12), Size = new Size(396, 70) });
                 DialogResult[] respuestas = buttons == MessageBoxButtons.YesNo ? new[] { DialogResult.Yes, DialogResult.No } : new[] { DialogResult.OK };
                 for (int i = 0; i < respuestas.Length; i++)
                     caja.Controls.Add(new Button { Text = respuestas[i].ToString(), DialogResult = respuestas[i], Location = new Point(240 + 90 * i - 90 * (respuestas.Length - 1), 92) });

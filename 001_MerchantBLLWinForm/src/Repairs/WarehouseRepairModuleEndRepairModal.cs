@@ -102,7 +102,7 @@ namespace MerchantBLLWinForm.Repairs
                         break;
                 }
                 repaired = CHK_repaired.Checked;
-                reason_id = CMBX_reason.Items.ToList().Select((val, index) => new { val, index }).Where(x => x.val.Text == CMBX_reason.Text).Select(x => x.index).FirstOrDefault();
+                reason_id = Convert.ToInt32(CMBX_reason.SelectedValue);
                 comment = TBX_comment.Text.ToString();
                 // The caller should treat the choices as valid only when Response is true: a known
                 // location and a nonzero reason_id.

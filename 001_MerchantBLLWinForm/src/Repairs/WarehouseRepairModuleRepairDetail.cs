@@ -182,8 +182,8 @@ namespace MerchantBLLWinForm.Repairs
 
                 TBX_search.Text = "";
                 TBX_search.Focus();
-                TBX_totalCount.Text = DGV_repairsDetail.RowCount.ToString();
                 RefreshDataGrid();
+                TBX_totalCount.Text = DGV_repairsDetail.RowCount.ToString();
 
             }
             catch (Exception ex)

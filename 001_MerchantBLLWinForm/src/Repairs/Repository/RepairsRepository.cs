@@ -44,8 +44,6 @@ namespace MerchantBLLWinForm.Repairs.Repository
                 String _detail_id = _splitInput[2];
                 String _pallet_id = _splitInput[3];
 
-                // GetRepair has no case 11, so this always returns null and the method stops at
-                // the error message.
                 _transientDt = GetRepair(@option:11, @palletId: _pallet_id, @detailId: _detail_id);
                 if (_transientDt == null || !(_transientDt.Rows.Count > 0))
                 {
@@ -303,7 +301,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             String batch = "",
             String userId = "")
         {
-            // Cases 1, 2, 5 and 6 are supported; anything else returns null.
+            // Cases 1, 2, 5, 6 and 11 are supported; anything else returns null.
             try
             {
                 switch (option)
@@ -335,6 +333,13 @@ namespace MerchantBLLWinForm.Repairs.Repository
                                     option: 6,
                                     var_batch: batch,
                                     var_repair_id: repairId
+                                    );
+                        break;
+                    case 11:
+                        _transientDt = CRUDRepairs<DataTable>(
+                                    option: 11,
+                                    var_pallet_id: palletId,
+                                    var_detail_id: detailId
                                     );
                         break;
                     default:

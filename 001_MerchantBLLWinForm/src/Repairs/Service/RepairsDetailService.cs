@@ -68,7 +68,7 @@ namespace MerchantBLLWinForm.Repairs.Service
                     // run on them.
                     if (_repstatus =="Terminado" && CBX_actions.Text =="Terminar")
                     {
-                        Microsoft.VisualBasic.Interaction.MsgBox("El Detail ID " + sRow.Cells[2].Value.ToString()+ 
+                        Microsoft.VisualBasic.Interaction.MsgBox("El Detail ID " + sRow.Cells[1].Value.ToString()+ 
                             " ya se encuentra como Terminado",
                             Microsoft.VisualBasic.MsgBoxStyle.Exclamation, "Advertencia");
                     }
