@@ -6,6 +6,30 @@ using Newtonsoft.Json;
 namespace MerchantBLLWPF.Modelos
 {
     /// <summary>
+    /// Shape of a Linio order-items reply whose OrderItem is one object, as mdlLinio reads it. The item
+    /// is the same as in clsPedidoLinio2.
+    /// </summary>
+    public class clsPedidoLinio
+    {
+        public SuccessResponseLinio SuccessResponse { get; set; }
+    }
+    public class SuccessResponseLinio
+    {
+        [JsonProperty("Body")]
+        public BodyLinio Body { get; set; }
+    }
+    public class BodyLinio
+    {
+        [JsonProperty("OrderItems")]
+        public OrderItemsLinio OrderItems { get; set; }
+    }
+    public class OrderItemsLinio
+    {
+        [JsonProperty("OrderItem")]
+        public OrderItemLinio2 OrderItem { get; set; }
+    }
+
+    /// <summary>
     /// Shape of a Linio order-items reply: SuccessResponse, then Body, then OrderItems, then a list
     /// of OrderItem.
     /// </summary>

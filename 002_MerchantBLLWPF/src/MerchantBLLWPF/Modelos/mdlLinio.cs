@@ -277,7 +277,6 @@ namespace MerchantBLLWPF.Modelos
                 // That releases the handle on the same file path, which FileMode.Create reopens
                 // below.
                 pdfReader.Close();
-                document.CloseDocument();
                 document.Close();
                 pdfWriter.Close();
                 try
