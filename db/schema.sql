@@ -537,3 +537,58 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- [issue 6, Claro/Sears/Elektra/Linio] Pedidos de ClaroShop, Sears, Elektra y Linio (mdlShein GetOrder/GetLabel,
+-- mdlElektra, mdlLinio): partidas de cada marketplace, estatus del encabezado y la vista de partidas por combinación.
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_status VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipment_provider VARCHAR(100) NULL;
+ALTER TABLE sale_order_detail ADD COLUMN IF NOT EXISTS combination VARCHAR(100) NULL;
+
+-- Partidas de ClaroShop (cs_id: id del pedido en ClaroShop) y de Sears (sr_id).
+CREATE TABLE IF NOT EXISTS m_claroshoporderitem (
+  id                     INT NOT NULL AUTO_INCREMENT,
+  cs_id                  VARCHAR(50) NOT NULL,
+  claroshop_order_number VARCHAR(100) NOT NULL,
+  estatus                VARCHAR(50) NULL,
+  guia                   VARCHAR(100) NULL,
+  estatus_guia           VARCHAR(50) NULL,
+  PRIMARY KEY (id),
+  KEY ix_claroshop_order (claroshop_order_number),
+  KEY ix_claroshop_cs (cs_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS m_searsorderitem (
+  id                 INT NOT NULL AUTO_INCREMENT,
+  sr_id              VARCHAR(50) NOT NULL,
+  sears_order_number VARCHAR(100) NOT NULL,
+  estatus            VARCHAR(50) NULL,
+  guia               VARCHAR(100) NULL,
+  estatus_guia       VARCHAR(50) NULL,
+  PRIMARY KEY (id),
+  KEY ix_sears_order (sears_order_number),
+  KEY ix_sears_sr (sr_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Partidas de Elektra: ek_oid es el pedido, item_id la partida (la combinación), quantity las piezas.
+CREATE TABLE IF NOT EXISTS m_elektraorderitem (
+  id       INT NOT NULL AUTO_INCREMENT,
+  ek_oid   VARCHAR(100) NOT NULL,
+  item_id  VARCHAR(100) NOT NULL,
+  quantity INT NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  KEY ix_elektra_order_item (ek_oid, item_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Partidas de Linio: OrderNumber es el número del pedido en la tienda, linio_oid el OrderId de Linio.
+CREATE TABLE IF NOT EXISTS m_linioorderitem (
+  id          INT NOT NULL AUTO_INCREMENT,
+  OrderNumber VARCHAR(100) NOT NULL,
+  linio_oid   VARCHAR(100) NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_linio_order (OrderNumber)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Partidas de los pedidos con su encabezado: combination es el id de la partida en el marketplace.
+CREATE OR REPLACE VIEW v_getSaleOrderDetailList2 AS
+  SELECT h.sale_order_id, h.reference_order_number, d.sale_order_detail_id, d.product_id, d.quantity, d.combination
+  FROM sale_order_header h JOIN sale_order_detail d ON d.sale_order_id = h.sale_order_id;

@@ -248,7 +248,8 @@ namespace MerchantBLLWPF.Modelos
                         CmAUnits(10f), CmAUnits(20f));
 
             Document document = new Document(rectangle, 0, 0, 0, 0);
-            PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+            FileStream fileStream = new FileStream(newReceipt, FileMode.Create);
+            PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
 
             try
             {
@@ -273,12 +274,15 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
-                // The first attempt's reader, document and writer are closed before the retry.
-                // That releases the handle on the same file path, which FileMode.Create reopens
-                // below.
+                // The first attempt's reader, document, writer and file are closed before the
+                // retry. That releases the handle on the same file path, which FileMode.Create
+                // reopens below. A first pass that failed before adding any page closes on a blank
+                // page.
                 pdfReader.Close();
+                pdfWriter.PageEmpty = false;
                 document.Close();
                 pdfWriter.Close();
+                fileStream.Close();
                 try
                 {
                     clsPDF c = new clsPDF();
