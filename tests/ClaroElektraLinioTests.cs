@@ -14,6 +14,8 @@ namespace MerchantTests
 {
     public class ClaroElektraLinioTests
     {
+        public ClaroElektraLinioTests() { Directory.CreateDirectory("C:/MerchantExport/guias"); }
+
         // X4: the ClaroShop order's status goes into the header, and its label comes back.
         [Fact]
         public void ClaroShop_CopiaEstatusYTraeGuia()
@@ -92,9 +94,10 @@ namespace MerchantTests
             Bd.Consulta("INSERT INTO m_claroshoporderitem (cs_id, claroshop_order_number) VALUES ('6B902', '6B-SR-1')");
             Bd.Consulta("INSERT INTO m_searsorderitem (sr_id, sears_order_number) VALUES ('6B903', '6B-SR-1')");
             Mundo.Pon("claroshop", "6B902", new { guias = new Dictionary<string, string> { ["6BTRK2"] = Pdf(1) } });
-            Mundo.Pon("sears", "6B903", new { guias = new Dictionary<string, string> { ["6BTRK2"] = Pdf(2) } });
+            string sears = Pdf(2);
+            Mundo.Pon("sears", "6B903", new { guias = new Dictionary<string, string> { ["6BTRK2"] = sears } });
 
-            Assert.Equal(Pdf(2), new mdlShein().GetLabel("6B-SR-1", 7, "620031").guia.base64);
+            Assert.Equal(sears, new mdlShein().GetLabel("6B-SR-1", 7, "620031").guia.base64);
         }
 
         // Carrier tracking links sent with the invoice; an unknown carrier goes with an empty link.
