@@ -52,6 +52,8 @@ fi
 if ! cmp -s "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt; then
   cp "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt
   update-ca-certificates >/dev/null 2>&1
+  # The hook may leave Mono's BTLS store without the new CA; it is added to it directly.
+  cert-sync "$certs/ca.crt" >/dev/null 2>&1 || true
 fi
 for h in $hosts; do grep -q "^127.0.0.1 $h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts; done
 
