@@ -10,4 +10,12 @@ cp stubs/PresentationFramework/bin/Release/net48/PresentationFramework.dll "$out
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)
 export DISPLAY=:99 MONO_IOMAP=all
 mkdir -p tests/run && cd tests/run
-mono "$runner/xunit.console.exe" "../../$out/MerchantTests.dll" -parallel none -noshadow "$@"
+run() { mono "$runner/xunit.console.exe" "../../$out/MerchantTests.dll" -parallel none -noshadow "$@"; }
+[ $# -gt 0 ] && { run "$@"; exit; }
+# The screens' tests run in a process of their own: Magick.NET's native library and Mono's libgdiplus each bring
+# their own GLib and fontconfig, and one process can't hold both.
+screens="-class MerchantTests.RepairsTests -class MerchantTests.RecepcionTests"
+rc=0
+run $screens || rc=1
+run ${screens//-class/-noclass} || rc=1
+exit $rc
