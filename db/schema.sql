@@ -537,3 +537,70 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- [issue 9] Guías PDF y ZPL (clsPDF): datos de la orden que se estampan, detalle del kit y guías leídas de la etiqueta
+CREATE TABLE IF NOT EXISTS sale_order_header (
+  sale_order_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (sale_order_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS reference_order_number VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS customer_id INT NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS carrier_id INT NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipment_provider VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS count_items INT NULL DEFAULT 1;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_type VARCHAR(50) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS sale_order_type_id INT NULL;
+
+CREATE TABLE IF NOT EXISTS sale_order_detail (
+  sale_order_detail_id INT NOT NULL AUTO_INCREMENT,
+  sale_order_id        INT NOT NULL,
+  PRIMARY KEY (sale_order_detail_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_detail ADD COLUMN IF NOT EXISTS product_id INT NULL;
+ALTER TABLE sale_order_detail ADD COLUMN IF NOT EXISTS quantity INT NOT NULL DEFAULT 1;
+
+CREATE TABLE IF NOT EXISTS product (
+  product_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (product_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS seller_sku VARCHAR(100) NULL;
+
+-- Componentes de un kit: product_id es el kit, kit_product_id el componente y quantity las piezas por kit.
+CREATE TABLE IF NOT EXISTS product_kit (
+  id             INT NOT NULL AUTO_INCREMENT,
+  product_id     INT NOT NULL,
+  kit_product_id INT NOT NULL,
+  quantity       INT NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  KEY ix_product_kit_product (product_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS shipping_label_info (
+  id            INT NOT NULL AUTO_INCREMENT,
+  sale_order_id INT NOT NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS service_type VARCHAR(100) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS shipment_cost DECIMAL(12,2) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS shipment_type INT NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS user_id INT NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+ALTER TABLE shipping_label_info ADD INDEX IF NOT EXISTS ix_shipping_label_info_so (sale_order_id);
+ALTER TABLE shipping_label_info ADD INDEX IF NOT EXISTS ix_shipping_label_info_tracking (tracking_number);
+
+-- Guías de una orden con su PDF en base64. clsPDF inserta sin label_type y mdlLiverpool lee las de
+-- label_type = 1 (la etiqueta), así que 1 es el valor de omisión.
+CREATE TABLE IF NOT EXISTS sale_order_tracking_number (
+  id            INT NOT NULL AUTO_INCREMENT,
+  sale_order_id INT NOT NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_base64 LONGTEXT NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS label_type INT NOT NULL DEFAULT 1;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+ALTER TABLE sale_order_tracking_number ADD INDEX IF NOT EXISTS ix_sotn_so (sale_order_id);
+ALTER TABLE sale_order_tracking_number ADD INDEX IF NOT EXISTS ix_sotn_tracking (tracking_number);

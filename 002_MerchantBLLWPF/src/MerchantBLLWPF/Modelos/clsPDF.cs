@@ -586,9 +586,8 @@ namespace MerchantBLLWPF.Modelos {
                             posx_border = 50;
                             posy_border = 20;
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id + " | QTY: " + quantity.ToString() + " + SKU: " + product_id, posx_border, posy_border, _angulo);
-                            // This branch never calls EndText. The text block stays open when the
-                            // page loop moves on.
                             over.ShowTextAligned(Element.ALIGN_LEFT, "-" + seller_sku + "  | Reference: " + reference_order_number, posx_border, posy_border - 10, _angulo);
+                            over.EndText();
                         } else if (customer_id == 132 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
                             _angulo = 270;
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
@@ -1715,15 +1714,12 @@ namespace MerchantBLLWPF.Modelos {
                             // Empty lines are dropped from the output, so the returned ZPL can be
                             // shorter than the input even when no marker matches.
                             if (line.Length > 0) {
-                                // This check is not part of the else-if chain below, so a line is
-                                // tested against it and then against the chain as well.
                                 if (line.Contains("^FO284,524^BY3^BCN,107,N,N,N,A^FV42067200^FS")) {
                                     // The added field is a banner placed after the matched barcode
                                     // field. The matched line itself is kept unchanged in front of
                                     // it.
                                     cadenaZPL = cadenaZPL + line.Replace("^FO284,524^BY3^BCN,107,N,N,N,A^FV42067200^FS", "^FO284,524^BY3^BCN,107,N,N,N,A^FV42067200^FS" + '\n' + "^FT200,1500^A0N,80,80^FDLIVERPOOL^FS") + '\n';
-                                }
-                                if (line.Contains("^FT551,287^A0N,20,19^FH\\^FDMX2^FS")) {
+                                } else if (line.Contains("^FT551,287^A0N,20,19^FH\\^FDMX2^FS")) {
                                     cadenaZPL = cadenaZPL + line.Replace("^FT551,287^A0N,20,19^FH\\^FDMX2^FS", "^FT551,287^A0N,20,19^FH\\^FDMX2^FS" + '\n' + "^FT150,35^A0N,40,100^FH^FDLIVERPOOL^FS") + '\n';
                                 } else if (line.Contains("^FO136,879^A0N,27,36^FWN^FH^FD1 of 3^FS")) {
                                     cadenaZPL = cadenaZPL + line.Replace("^FO136,879^A0N,27,36^FWN^FH^FD1 of 3^FS", "^FO136,879^A0N,27,36^FWN^FH^FD1 of 3^FS" + '\n' + "^FO136,50^A0N,80,100^FWN^FH^FDLIVERPOOL^FS") + '\n';
@@ -2113,7 +2109,7 @@ namespace MerchantBLLWPF.Modelos {
                                 images[i].Write(outputStream, ImageMagick.MagickFormat.Png);
                                 BarcodeReader reader = new BarcodeReader();
                                 ZXing.Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
-                                foreach (ZXing.Result _result in results) {
+                                if (results != null) foreach (ZXing.Result _result in results) {
                                     if (int.Parse(dtCustomer["carrier_id"].ToString()) == 5) {
                                         // For carrier id 5, only decoded texts starting with "JJD"
                                         // are taken, whole, as the tracking number.
@@ -2153,7 +2149,7 @@ namespace MerchantBLLWPF.Modelos {
                                 // units, the last matching page wins.
                                 if (String.Compare(sale_order_id, _dt["sale_order_id"].ToString(), StringComparison.CurrentCultureIgnoreCase) == 0) _base64 = Convert.ToBase64String(File.ReadAllBytes(archivos[i]));
                                 bool encontrada = false;
-                                foreach (ZXing.Result _result in results) {
+                                if (results != null) foreach (ZXing.Result _result in results) {
                                     if (int.Parse(dtCustomer["carrier_id"].ToString()) == 5) {
                                         if (_result.Text.StartsWith("JJD")) {
                                             encontrada = BuscaShippingLabelInfoXTrackingNumber(_dt["sale_order_id"].ToString(), _result.Text, user_id, int.Parse(dtCustomer["carrier_id"].ToString()));
