@@ -7,6 +7,6 @@ dotnet build stubs/PresentationFramework/PresentationFramework.csproj -nologo -v
 dotnet build 001_MerchantBLLWinForm/MerchantBLLWinForm.csproj -nologo -v q -c Release
 out=001_MerchantBLLWinForm/bin/Release/net48
 cp stubs/PresentationFramework/bin/Release/net48/PresentationFramework.dll "$out/"
-export DISPLAY="${DISPLAY:-:99}" MONO_IOMAP=all
+export DISPLAY="${DISPLAY:-:99}"
 mkdir -p run && cd run
 exec mono "../$out/MerchantBLLWinForm.exe" "$@"

@@ -8,6 +8,6 @@ dotnet build tests/MerchantTests.csproj -nologo -v q -c Release
 out=tests/bin/Release/net48
 cp stubs/PresentationFramework/bin/Release/net48/PresentationFramework.dll "$out/"
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)
-export DISPLAY=:99 MONO_IOMAP=all
+export DISPLAY=:99
 mkdir -p tests/run && cd tests/run
 mono "$runner/xunit.console.exe" "../../$out/MerchantTests.dll" -parallel none -noshadow "$@"

@@ -37,7 +37,8 @@ namespace MerchantBLLWPF.Modelos {
                 PdfReader reader = new PdfReader(Convert.FromBase64String(string_b64));
                 // The stamper writes straight to the file. The result is read back from disk only
                 // after stamper.Close() has flushed it.
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create));
+                FileStream _salida = new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create);
+                PdfStamper stamper = new PdfStamper(reader, _salida);
                 BaseFont helvetica = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 BaseFont helvetica30 = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 string _ObtieneTipoEnvio;
@@ -802,6 +803,7 @@ namespace MerchantBLLWPF.Modelos {
                 // The stamper must close before the reader and before reading the file, or the
                 // output is incomplete.
                 stamper.Close();
+                _salida.Close();
                 reader.Close();
 
                 string filetoread = Path.Combine(_ruta, _nombrearchivo);
@@ -826,7 +828,8 @@ namespace MerchantBLLWPF.Modelos {
 
             try {
                 PdfReader reader = new PdfReader(Convert.FromBase64String(string_b64));
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create));
+                FileStream _salida = new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create);
+                PdfStamper stamper = new PdfStamper(reader, _salida);
                 BaseFont helvetica = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 BaseFont helvetica30 = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 string _ObtieneTipoEnvio;
@@ -1299,6 +1302,7 @@ namespace MerchantBLLWPF.Modelos {
                     }
                 }
                 stamper.Close();
+                _salida.Close();
                 reader.Close();
 
                 string filetoread = Path.Combine(_ruta, _nombrearchivo);
@@ -1334,7 +1338,8 @@ namespace MerchantBLLWPF.Modelos {
                 float widthScalePercent = destinationWidth / ancho;
 
                 Document doc = new Document(pageSize, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(dest, FileMode.Create));
+                FileStream _salida = new FileStream(dest, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, _salida);
                 // StrictImageSequence keeps each page image in the order it was added, so page i
                 // lands on output page i.
                 writer.StrictImageSequence = true;
@@ -1357,6 +1362,7 @@ namespace MerchantBLLWPF.Modelos {
                     doc.Add(imageOfPage);
                 }
                 doc.Close();
+                _salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(dest));
             }
             catch (Exception e) {
@@ -1375,7 +1381,8 @@ namespace MerchantBLLWPF.Modelos {
 
             try {
                 PdfReader reader = new PdfReader(Convert.FromBase64String(string_b64));
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create));
+                FileStream _salida = new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create);
+                PdfStamper stamper = new PdfStamper(reader, _salida);
                 BaseFont helvetica = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 BaseFont helvetica30 = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 string _ObtieneTipoEnvio;
@@ -1676,6 +1683,7 @@ namespace MerchantBLLWPF.Modelos {
                     }
                 }
                 stamper.Close();
+                _salida.Close();
                 reader.Close();
 
                 string _archivoleido = Path.Combine(_ruta, _nombrearchivo);
@@ -2195,12 +2203,14 @@ namespace MerchantBLLWPF.Modelos {
                     string outputFile = Path.Combine(directorioDestino, sale_order_id + "_" + pageNumber.ToString() + ".pdf");
                     // Each output page keeps the source page's own size.
                     Document document = new Document(reader.GetPageSize(pageNumber));
-                    PdfCopy pdfCopy = new PdfCopy(document, new FileStream(outputFile, FileMode.Create));
+                    FileStream _salida = new FileStream(outputFile, FileMode.Create);
+                    PdfCopy pdfCopy = new PdfCopy(document, _salida);
                     document.Open();
                     PdfImportedPage importedPage = pdfCopy.GetImportedPage(reader, pageNumber);
                     pdfCopy.AddPage(importedPage);
                     document.Close();
                     pdfCopy.Close();
+                    _salida.Close();
                     archivos.Add(outputFile);
                     Thread.Sleep(250);
                 }
@@ -2304,7 +2314,8 @@ namespace MerchantBLLWPF.Modelos {
 
             try {
                 PdfReader reader = new PdfReader(Convert.FromBase64String(string_b64));
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create));
+                FileStream _salida = new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create);
+                PdfStamper stamper = new PdfStamper(reader, _salida);
                 BaseFont helvetica = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
 
                 for (int i = 1; i <= reader.NumberOfPages; i++) {
@@ -2319,6 +2330,7 @@ namespace MerchantBLLWPF.Modelos {
                 }
 
                 stamper.Close();
+                _salida.Close();
                 reader.Close();
 
                 string filetoread = Path.Combine(_ruta, _nombrearchivo);
@@ -2591,7 +2603,8 @@ namespace MerchantBLLWPF.Modelos {
                     }
                     Rectangle pageSize = new Rectangle(ancho, alto); // pagina del tamaño de la guia
                     Document doc = new Document(pageSize, 0, 0, 0, 0);
-                    PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(dest, FileMode.Create));
+                    FileStream _salida = new FileStream(dest, FileMode.Create);
+                    PdfWriter writer = PdfWriter.GetInstance(doc, _salida);
                     writer.StrictImageSequence = true;
                     doc.Open();
 
@@ -2752,6 +2765,7 @@ namespace MerchantBLLWPF.Modelos {
 
                     }
                     doc.Close();
+                    _salida.Close();
 
                     return Convert.ToBase64String(File.ReadAllBytes(dest));
                 } else {
@@ -2838,7 +2852,8 @@ namespace MerchantBLLWPF.Modelos {
 
                     Rectangle pageSize = new Rectangle(ancho, alto);
                     Document doc = new Document(pageSize, 0, 0, 0, 0);
-                    PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(dest, FileMode.Create));
+                    FileStream _salida = new FileStream(dest, FileMode.Create);
+                    PdfWriter writer = PdfWriter.GetInstance(doc, _salida);
                     writer.StrictImageSequence = true;
                     doc.Open();
 
@@ -2996,6 +3011,7 @@ namespace MerchantBLLWPF.Modelos {
 
                     // Cerrar el documento
                     doc.Close();
+                    _salida.Close();
 
                     // Leer el archivo PDF manipulado y devolverlo como base64
                     return Convert.ToBase64String(File.ReadAllBytes(dest));
