@@ -37,7 +37,8 @@ namespace MerchantBLLWPF.Modelos {
                 PdfReader reader = new PdfReader(Convert.FromBase64String(string_b64));
                 // The stamper writes straight to the file. The result is read back from disk only
                 // after stamper.Close() has flushed it.
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create));
+                FileStream _salida = new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create);
+                PdfStamper stamper = new PdfStamper(reader, _salida);
                 BaseFont helvetica = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 BaseFont helvetica30 = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 string _ObtieneTipoEnvio;
@@ -586,9 +587,8 @@ namespace MerchantBLLWPF.Modelos {
                             posx_border = 50;
                             posy_border = 20;
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id + " | QTY: " + quantity.ToString() + " + SKU: " + product_id, posx_border, posy_border, _angulo);
-                            // This branch never calls EndText. The text block stays open when the
-                            // page loop moves on.
                             over.ShowTextAligned(Element.ALIGN_LEFT, "-" + seller_sku + "  | Reference: " + reference_order_number, posx_border, posy_border - 10, _angulo);
+                            over.EndText();
                         } else if (customer_id == 132 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
                             _angulo = 270;
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
@@ -803,6 +803,7 @@ namespace MerchantBLLWPF.Modelos {
                 // The stamper must close before the reader and before reading the file, or the
                 // output is incomplete.
                 stamper.Close();
+                _salida.Close();
                 reader.Close();
 
                 string filetoread = Path.Combine(_ruta, _nombrearchivo);
@@ -827,7 +828,8 @@ namespace MerchantBLLWPF.Modelos {
 
             try {
                 PdfReader reader = new PdfReader(Convert.FromBase64String(string_b64));
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create));
+                FileStream _salida = new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create);
+                PdfStamper stamper = new PdfStamper(reader, _salida);
                 BaseFont helvetica = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 BaseFont helvetica30 = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 string _ObtieneTipoEnvio;
@@ -1300,6 +1302,7 @@ namespace MerchantBLLWPF.Modelos {
                     }
                 }
                 stamper.Close();
+                _salida.Close();
                 reader.Close();
 
                 string filetoread = Path.Combine(_ruta, _nombrearchivo);
@@ -1335,7 +1338,8 @@ namespace MerchantBLLWPF.Modelos {
                 float widthScalePercent = destinationWidth / ancho;
 
                 Document doc = new Document(pageSize, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(dest, FileMode.Create));
+                FileStream _salida = new FileStream(dest, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, _salida);
                 // StrictImageSequence keeps each page image in the order it was added, so page i
                 // lands on output page i.
                 writer.StrictImageSequence = true;
@@ -1358,6 +1362,7 @@ namespace MerchantBLLWPF.Modelos {
                     doc.Add(imageOfPage);
                 }
                 doc.Close();
+                _salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(dest));
             }
             catch (Exception e) {
@@ -1376,7 +1381,8 @@ namespace MerchantBLLWPF.Modelos {
 
             try {
                 PdfReader reader = new PdfReader(Convert.FromBase64String(string_b64));
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create));
+                FileStream _salida = new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create);
+                PdfStamper stamper = new PdfStamper(reader, _salida);
                 BaseFont helvetica = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 BaseFont helvetica30 = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
                 string _ObtieneTipoEnvio;
@@ -1677,6 +1683,7 @@ namespace MerchantBLLWPF.Modelos {
                     }
                 }
                 stamper.Close();
+                _salida.Close();
                 reader.Close();
 
                 string _archivoleido = Path.Combine(_ruta, _nombrearchivo);
@@ -1715,15 +1722,12 @@ namespace MerchantBLLWPF.Modelos {
                             // Empty lines are dropped from the output, so the returned ZPL can be
                             // shorter than the input even when no marker matches.
                             if (line.Length > 0) {
-                                // This check is not part of the else-if chain below, so a line is
-                                // tested against it and then against the chain as well.
                                 if (line.Contains("^FO284,524^BY3^BCN,107,N,N,N,A^FV42067200^FS")) {
                                     // The added field is a banner placed after the matched barcode
                                     // field. The matched line itself is kept unchanged in front of
                                     // it.
                                     cadenaZPL = cadenaZPL + line.Replace("^FO284,524^BY3^BCN,107,N,N,N,A^FV42067200^FS", "^FO284,524^BY3^BCN,107,N,N,N,A^FV42067200^FS" + '\n' + "^FT200,1500^A0N,80,80^FDLIVERPOOL^FS") + '\n';
-                                }
-                                if (line.Contains("^FT551,287^A0N,20,19^FH\\^FDMX2^FS")) {
+                                } else if (line.Contains("^FT551,287^A0N,20,19^FH\\^FDMX2^FS")) {
                                     cadenaZPL = cadenaZPL + line.Replace("^FT551,287^A0N,20,19^FH\\^FDMX2^FS", "^FT551,287^A0N,20,19^FH\\^FDMX2^FS" + '\n' + "^FT150,35^A0N,40,100^FH^FDLIVERPOOL^FS") + '\n';
                                 } else if (line.Contains("^FO136,879^A0N,27,36^FWN^FH^FD1 of 3^FS")) {
                                     cadenaZPL = cadenaZPL + line.Replace("^FO136,879^A0N,27,36^FWN^FH^FD1 of 3^FS", "^FO136,879^A0N,27,36^FWN^FH^FD1 of 3^FS" + '\n' + "^FO136,50^A0N,80,100^FWN^FH^FDLIVERPOOL^FS") + '\n';
@@ -2113,7 +2117,7 @@ namespace MerchantBLLWPF.Modelos {
                                 images[i].Write(outputStream, ImageMagick.MagickFormat.Png);
                                 BarcodeReader reader = new BarcodeReader();
                                 ZXing.Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
-                                foreach (ZXing.Result _result in results) {
+                                if (results != null) foreach (ZXing.Result _result in results) {
                                     if (int.Parse(dtCustomer["carrier_id"].ToString()) == 5) {
                                         // For carrier id 5, only decoded texts starting with "JJD"
                                         // are taken, whole, as the tracking number.
@@ -2153,7 +2157,7 @@ namespace MerchantBLLWPF.Modelos {
                                 // units, the last matching page wins.
                                 if (String.Compare(sale_order_id, _dt["sale_order_id"].ToString(), StringComparison.CurrentCultureIgnoreCase) == 0) _base64 = Convert.ToBase64String(File.ReadAllBytes(archivos[i]));
                                 bool encontrada = false;
-                                foreach (ZXing.Result _result in results) {
+                                if (results != null) foreach (ZXing.Result _result in results) {
                                     if (int.Parse(dtCustomer["carrier_id"].ToString()) == 5) {
                                         if (_result.Text.StartsWith("JJD")) {
                                             encontrada = BuscaShippingLabelInfoXTrackingNumber(_dt["sale_order_id"].ToString(), _result.Text, user_id, int.Parse(dtCustomer["carrier_id"].ToString()));
@@ -2199,12 +2203,14 @@ namespace MerchantBLLWPF.Modelos {
                     string outputFile = Path.Combine(directorioDestino, sale_order_id + "_" + pageNumber.ToString() + ".pdf");
                     // Each output page keeps the source page's own size.
                     Document document = new Document(reader.GetPageSize(pageNumber));
-                    PdfCopy pdfCopy = new PdfCopy(document, new FileStream(outputFile, FileMode.Create));
+                    FileStream _salida = new FileStream(outputFile, FileMode.Create);
+                    PdfCopy pdfCopy = new PdfCopy(document, _salida);
                     document.Open();
                     PdfImportedPage importedPage = pdfCopy.GetImportedPage(reader, pageNumber);
                     pdfCopy.AddPage(importedPage);
                     document.Close();
                     pdfCopy.Close();
+                    _salida.Close();
                     archivos.Add(outputFile);
                     Thread.Sleep(250);
                 }
@@ -2308,7 +2314,8 @@ namespace MerchantBLLWPF.Modelos {
 
             try {
                 PdfReader reader = new PdfReader(Convert.FromBase64String(string_b64));
-                PdfStamper stamper = new PdfStamper(reader, new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create));
+                FileStream _salida = new FileStream(Path.Combine(_ruta, _nombrearchivo), FileMode.Create);
+                PdfStamper stamper = new PdfStamper(reader, _salida);
                 BaseFont helvetica = BaseFont.CreateFont("Helvetica", BaseFont.CP1252, BaseFont.NOT_EMBEDDED);
 
                 for (int i = 1; i <= reader.NumberOfPages; i++) {
@@ -2323,6 +2330,7 @@ namespace MerchantBLLWPF.Modelos {
                 }
 
                 stamper.Close();
+                _salida.Close();
                 reader.Close();
 
                 string filetoread = Path.Combine(_ruta, _nombrearchivo);
@@ -2595,7 +2603,8 @@ namespace MerchantBLLWPF.Modelos {
                     }
                     Rectangle pageSize = new Rectangle(ancho, alto); // pagina del tamaño de la guia
                     Document doc = new Document(pageSize, 0, 0, 0, 0);
-                    PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(dest, FileMode.Create));
+                    FileStream _salida = new FileStream(dest, FileMode.Create);
+                    PdfWriter writer = PdfWriter.GetInstance(doc, _salida);
                     writer.StrictImageSequence = true;
                     doc.Open();
 
@@ -2756,6 +2765,7 @@ namespace MerchantBLLWPF.Modelos {
 
                     }
                     doc.Close();
+                    _salida.Close();
 
                     return Convert.ToBase64String(File.ReadAllBytes(dest));
                 } else {
@@ -2842,7 +2852,8 @@ namespace MerchantBLLWPF.Modelos {
 
                     Rectangle pageSize = new Rectangle(ancho, alto);
                     Document doc = new Document(pageSize, 0, 0, 0, 0);
-                    PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(dest, FileMode.Create));
+                    FileStream _salida = new FileStream(dest, FileMode.Create);
+                    PdfWriter writer = PdfWriter.GetInstance(doc, _salida);
                     writer.StrictImageSequence = true;
                     doc.Open();
 
@@ -3000,6 +3011,7 @@ namespace MerchantBLLWPF.Modelos {
 
                     // Cerrar el documento
                     doc.Close();
+                    _salida.Close();
 
                     // Leer el archivo PDF manipulado y devolverlo como base64
                     return Convert.ToBase64String(File.ReadAllBytes(dest));
