@@ -537,3 +537,109 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- [issue 3] Recepción de paquetes devueltos (RecepcionPaquete, AD_RecepcionPaquete) y credenciales de paqueterías
+CREATE TABLE IF NOT EXISTS carrier (
+  carrier_id INT NOT NULL,
+  PRIMARY KEY (carrier_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS active TINYINT NOT NULL DEFAULT 1;
+
+CREATE TABLE IF NOT EXISTS warehouse (
+  warehouse_id INT NOT NULL,
+  PRIMARY KEY (warehouse_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS reference VARCHAR(100) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS active TINYINT NOT NULL DEFAULT 1;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS warehouse_type_id INT NULL;
+
+-- Un renglón por guía escaneada; el procedimiento de sincronización llena id_return y date_sync.
+CREATE TABLE IF NOT EXISTS return_manifest (
+  id                    INT NOT NULL AUTO_INCREMENT,
+  batch                 VARCHAR(50) NOT NULL,
+  carrier_id            INT NOT NULL,
+  warehouse_id          INT NOT NULL,
+  user_id               INT NOT NULL,
+  date_created          DATETIME NOT NULL,
+  date_sync             DATETIME NULL,
+  trackingnumber_return VARCHAR(100) NOT NULL,
+  id_return             INT NULL,
+  PRIMARY KEY (id),
+  KEY ix_return_manifest_batch (batch),
+  KEY ix_return_manifest_tracking (trackingnumber_return)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS return_reason (
+  reason_id   INT NOT NULL,
+  reason_name VARCHAR(100) NOT NULL,
+  PRIMARY KEY (reason_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Devoluciones esperadas: el artículo y la cantidad de una orden que regresa, con la guía de regreso si
+-- se conoce; si no, la recepción la encuentra por la referencia de la orden (sale_order_header).
+CREATE TABLE IF NOT EXISTS returns (
+  id_return       INT NOT NULL AUTO_INCREMENT,
+  sale_order_id   INT NULL,
+  tracking_return VARCHAR(100) NULL,
+  reason_id       INT NOT NULL,
+  product_id      INT NULL,
+  quantity        INT NOT NULL DEFAULT 1,
+  date_created    DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (id_return),
+  KEY ix_returns_tracking (tracking_return),
+  KEY ix_returns_sale_order (sale_order_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Credenciales por paquetería (title, value), p. ej. UrlEvidence de ESTAFETA.
+CREATE TABLE IF NOT EXISTS carrier_credentials (
+  id           INT NOT NULL AUTO_INCREMENT,
+  carrier_name VARCHAR(100) NOT NULL,
+  title        VARCHAR(100) NOT NULL,
+  value        TEXT NULL,
+  PRIMARY KEY (id),
+  UNIQUE KEY ux_carrier_credentials (carrier_name, title)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+DELIMITER $$
+
+CREATE OR REPLACE PROCEDURE SP_Creator_GetCarrierCredentials(IN var_carrier_name VARCHAR(100))
+BEGIN
+  SELECT title, value FROM carrier_credentials WHERE carrier_name = var_carrier_name;
+END$$
+
+-- Relaciona la guía escaneada en el batch con la devolución que tiene esa guía de regreso.
+CREATE OR REPLACE PROCEDURE SP_ReturnRecepcionSyncII(
+  IN in_batch    VARCHAR(50),
+  IN in_guia     VARCHAR(100),
+  IN var_user_id INT)
+BEGIN
+  DECLARE var_id_return INT DEFAULT NULL;
+  SELECT id_return INTO var_id_return FROM returns WHERE tracking_return = in_guia ORDER BY id_return LIMIT 1;
+  IF var_id_return IS NOT NULL THEN
+    UPDATE return_manifest SET id_return = var_id_return, date_sync = NOW()
+     WHERE batch = in_batch AND trackingnumber_return = in_guia;
+  END IF;
+END$$
+
+-- Igual, y si ninguna devolución tiene esa guía, la busca por la referencia de su orden.
+CREATE OR REPLACE PROCEDURE SP_ReturnRecepcionSyncII_New(
+  IN in_batch             VARCHAR(50),
+  IN in_guia              VARCHAR(100),
+  IN var_user_id          INT,
+  IN var_numberReferences VARCHAR(100))
+BEGIN
+  DECLARE var_id_return INT DEFAULT NULL;
+  SELECT id_return INTO var_id_return FROM returns WHERE tracking_return = in_guia ORDER BY id_return LIMIT 1;
+  IF var_id_return IS NULL AND var_numberReferences <> '' THEN
+    SELECT r.id_return INTO var_id_return FROM returns AS r
+     INNER JOIN sale_order_header AS s ON r.sale_order_id = s.sale_order_id
+     WHERE s.reference_order_number = var_numberReferences ORDER BY r.id_return LIMIT 1;
+  END IF;
+  IF var_id_return IS NOT NULL THEN
+    UPDATE return_manifest SET id_return = var_id_return, date_sync = NOW()
+     WHERE batch = in_batch AND trackingnumber_return = in_guia;
+  END IF;
+END$$
+
+DELIMITER ;

@@ -16,6 +16,9 @@ namespace MerchantBLLWinForm
             Application.SetCompatibleTextRenderingDefault(false);
             switch (args[0])
             {
+                case "RecepcionPaquete":
+                    Application.Run(new RecepcionPaquete { User_ID = int.Parse(args[1]) });
+                    break;
                 case "WarehouseRepairModuleList":
                     Application.Run(new WarehouseRepairModuleList { CurrentUserId = args[1], CurrentUserName = args.Length > 2 ? args[2] : "" });
                     break;
