@@ -540,14 +540,14 @@ DELIMITER ;
 
 -- [issue 3] Recepción de paquetes devueltos (RecepcionPaquete, AD_RecepcionPaquete) y credenciales de paqueterías
 CREATE TABLE IF NOT EXISTS carrier (
-  carrier_id INT NOT NULL,
+  carrier_id INT NOT NULL AUTO_INCREMENT,
   PRIMARY KEY (carrier_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 ALTER TABLE carrier ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
 ALTER TABLE carrier ADD COLUMN IF NOT EXISTS active TINYINT NOT NULL DEFAULT 1;
 
 CREATE TABLE IF NOT EXISTS warehouse (
-  warehouse_id INT NOT NULL,
+  warehouse_id INT NOT NULL AUTO_INCREMENT,
   PRIMARY KEY (warehouse_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS reference VARCHAR(100) NULL;

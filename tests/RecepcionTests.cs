@@ -82,14 +82,14 @@ namespace MerchantTests
             {
                 using (RecepcionPaquete forma = Abre())
                 {
-                    List<string> paqueterias = Pantalla.Campo<RadDropDownList>(forma, "CarrierListCB").Items.Select(i => i.Text).ToList();
-                    List<string> almacenes = Pantalla.Campo<RadDropDownList>(forma, "WarehouseIdCB").Items.Select(i => i.Text).ToList();
-                    Assert.Equal("- Seleccione paqueteria -", paqueterias[0]);
-                    Assert.Contains("Fedex", paqueterias);
-                    Assert.DoesNotContain("Inactiva", paqueterias);
-                    Assert.Equal("- Seleccione almacen -", almacenes[0]);
-                    Assert.Contains("ALM-301", almacenes);
-                    Assert.DoesNotContain("ALM-302", almacenes);
+                    List<RadListDataItem> paqueterias = Pantalla.Campo<RadDropDownList>(forma, "CarrierListCB").Items.ToList();
+                    List<RadListDataItem> almacenes = Pantalla.Campo<RadDropDownList>(forma, "WarehouseIdCB").Items.ToList();
+                    Assert.Equal("- Seleccione paqueteria -", paqueterias[0].Text);
+                    Assert.Contains(paqueterias, i => Convert.ToInt32(i.Value) == 1);
+                    Assert.DoesNotContain(paqueterias, i => Convert.ToInt32(i.Value) == 98);
+                    Assert.Equal("- Seleccione almacen -", almacenes[0].Text);
+                    Assert.Contains(almacenes, i => Convert.ToInt32(i.Value) == Almacen);
+                    Assert.DoesNotContain(almacenes, i => Convert.ToInt32(i.Value) == 302);
 
                     Escanea(forma, 1, Almacen, "301000000001");
 
