@@ -2,9 +2,9 @@
 
 -- [issue 3] FedEx (token OAuth y rastreo) y evidencias de Estafeta
 INSERT IGNORE INTO m_configuration_apis (nombreEndpoint, url, method_type, header_key, header_values, params_key, params_values, body_template, body_key, class_response, activo) VALUES
-  ('ENDPOINT_TOKEN_FEDEX', 'https://apis.fedex.com/oauth/token', 'POST', NULL, NULL,
+  ('ENDPOINT_TOKEN_FEDEX', 'http://127.0.0.1/fedex/oauth/token', 'POST', NULL, NULL,
    'grant_type|client_id|client_secret', 'client_credentials|merchant-fedex|merchant-fedex-secreto', NULL, NULL, NULL, 1),
-  ('ENDPOINT_FEDEX_TRACKING', 'https://apis.fedex.com/track/v1/trackingnumbers', 'POST', 'Authorization|Content-Type', 'Bearer sin-token|application/json',
+  ('ENDPOINT_FEDEX_TRACKING', 'http://127.0.0.1/fedex/track/v1/trackingnumbers', 'POST', 'Authorization|Content-Type', 'Bearer sin-token|application/json',
    NULL, NULL, '{"trackingInfo":[{"trackingNumberInfo":{"trackingNumber":#trackingNumber}}]}', '#trackingNumber', NULL, 1),
   ('ENDPOINT_EVIDENCE_EA', NULL, 'POST', 'apikey', 'merchant-estafeta-llave', 'shipmentIndex', '', NULL, NULL, NULL, 1);
 

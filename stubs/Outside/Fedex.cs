@@ -16,7 +16,7 @@ namespace Outside
 
         public static void Map(WebApplication app)
         {
-            app.MapPost("/oauth/token", async (HttpRequest req) =>
+            app.MapPost("/fedex/oauth/token", async (HttpRequest req) =>
             {
                 if (!req.HasFormContentType)
                     return Error(400, "BAD_REQUEST", "Form body expected");
@@ -29,9 +29,9 @@ namespace Outside
                 string token = Convert.ToHexString(RandomNumberGenerator.GetBytes(24)).ToLowerInvariant();
                 Mundo.Pon("fedex_token", token, new JsonObject { ["expira"] = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + Vigencia });
                 return Results.Json(new { access_token = token, token_type = "bearer", expires_in = Vigencia });
-            }).RequireHost("apis.fedex.com");
+            });
 
-            app.MapPost("/track/v1/trackingnumbers", async (HttpRequest req) =>
+            app.MapPost("/fedex/track/v1/trackingnumbers", async (HttpRequest req) =>
             {
                 string autorizacion = req.Headers.Authorization.ToString();
                 JsonNode token = autorizacion.StartsWith("Bearer ") ? Mundo.Toma("fedex_token", autorizacion.Substring(7).Trim()) : null;
@@ -60,7 +60,7 @@ namespace Outside
                     resultados.Add(new JsonObject { ["trackingNumber"] = guia, ["trackResults"] = new JsonArray(resultado) });
                 }
                 return Results.Json(new JsonObject { ["output"] = new JsonObject { ["completeTrackResults"] = resultados } });
-            }).RequireHost("apis.fedex.com");
+            });
         }
 
         private static IResult Error(int estado, string codigo, string mensaje) =>
