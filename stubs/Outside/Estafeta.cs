@@ -17,9 +17,9 @@ namespace Outside
         {
             app.MapPost("/estafeta/evidencias", async (HttpRequest req) =>
             {
+                string envio = req.HasFormContentType ? (await req.ReadFormAsync())["shipmentIndex"].ToString() : "";
                 if (req.Headers["apikey"] != ApiKey)
                     return Results.Json(new { message = "Invalid API key" }, statusCode: 401);
-                string envio = req.HasFormContentType ? (await req.ReadFormAsync())["shipmentIndex"].ToString() : "";
                 if (envio == "")
                     return Results.Json(new { message = "shipmentIndex is required" }, statusCode: 400);
                 var datos = Mundo.Toma("estafeta_envio", envio);

@@ -33,14 +33,13 @@ namespace Outside
 
             app.MapPost("/fedex/track/v1/trackingnumbers", async (HttpRequest req) =>
             {
+                JsonNode cuerpo;
+                try { cuerpo = JsonNode.Parse(await new StreamReader(req.Body).ReadToEndAsync()); }
+                catch (System.Text.Json.JsonException) { cuerpo = null; }
                 string autorizacion = req.Headers.Authorization.ToString();
                 JsonNode token = autorizacion.StartsWith("Bearer ") ? Mundo.Toma("fedex_token", autorizacion.Substring(7).Trim()) : null;
                 if (token == null || (long)token["expira"] < DateTimeOffset.UtcNow.ToUnixTimeSeconds())
                     return Error(401, "NOT_AUTHORIZED", "Invalid or expired access token");
-
-                JsonNode cuerpo;
-                try { cuerpo = JsonNode.Parse(await new StreamReader(req.Body).ReadToEndAsync()); }
-                catch (System.Text.Json.JsonException) { cuerpo = null; }
                 var guias = (cuerpo?["trackingInfo"] as JsonArray)?.Select(g => g?["trackingNumberInfo"]?["trackingNumber"]?.ToString()).ToList();
                 if (guias == null || guias.Count == 0 || guias.Any(string.IsNullOrEmpty))
                     return Error(400, "BAD_REQUEST", "trackingInfo.trackingNumberInfo.trackingNumber is required");
