@@ -1,5 +1,3 @@
--- Filas de configuración que apuntan el código al sustituto del mundo exterior (stubs/Outside).
-
 -- [issue 3] FedEx (token OAuth y rastreo) y evidencias de Estafeta
 INSERT IGNORE INTO m_configuration_apis (nombreEndpoint, url, method_type, header_key, header_values, params_key, params_values, body_template, body_key, class_response, activo) VALUES
   ('ENDPOINT_TOKEN_FEDEX', 'http://127.0.0.1/fedex/oauth/token', 'POST', NULL, NULL,

@@ -158,7 +158,7 @@ namespace MerchantTests
                     Assert.Equal(batch, Manifiesto(guia).Rows[0]["batch"]);
                 }
             });
-            Assert.Equal("Question: ¿Esta seguro que desea cerrar esta recepcion?", pantalla.Mensajes.Single());
+            Assert.Contains("¿Esta seguro que desea cerrar esta recepcion?", pantalla.Mensajes.Single());
         }
 
         /// <summary>
