@@ -58,7 +58,7 @@ fi
 for h in $hosts; do grep -q "^127.0.0.1 $h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts; done
 
 dotnet build stubs/Outside/Outside.csproj -nologo -v q -c Release >/dev/null
-pkill -f "Outside.dll" 2>/dev/null || true
+pkill -f "^dotnet bin/Release/net10.0/Outside.dll" 2>/dev/null || true
 sleep 0.5
 # Started with no descriptor but the standard ones, so it holds no lock or pipe of its caller's.
 (cd stubs/Outside && for fd in /proc/$BASHPID/fd/*; do n=${fd##*/}; [ "$n" -gt 2 ] && eval "exec $n>&-" 2>/dev/null; done

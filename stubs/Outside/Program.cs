@@ -29,6 +29,8 @@ app.MapDelete("/_mundo", () => { Mundo.Limpia(); return Results.NoContent(); });
 ClaroShop.Map(app);
 Elektra.Map(app);
 Linio.Map(app);
+Fedex.Map(app);
+Estafeta.Map(app);
 app.Run();
 
 namespace Outside
