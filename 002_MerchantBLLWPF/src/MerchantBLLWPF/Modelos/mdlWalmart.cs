@@ -91,7 +91,7 @@ namespace MerchantBLLWPF.Modelos
         }
 
         /// <summary>
-        /// Copies the first order line's status and the first shipment's carrier onto the sale
+        /// Copies the first order line's status and the first shipment's carrier and tracking number onto the sale
         /// order header matched by referencia. Returns 0 when anything throws, including an order
         /// with no lines, statuses or shipments.
         /// </summary>
@@ -108,6 +108,7 @@ namespace MerchantBLLWPF.Modelos
                 {
                     new MySqlConnector.MySqlParameter("@shipping_status", pedido.order[0].orderLines[0].orderLineStatus[0].status),
                     new MySqlConnector.MySqlParameter("@shipment_provider", pedido.order[0].shipments[0].carrier),
+                    new MySqlConnector.MySqlParameter("@tracking_number", pedido.order[0].shipments[0].trackingNumber),
                     new MySqlConnector.MySqlParameter("@reference_order_number", referencia),
                 }, CommandType.Text);
 
