@@ -537,3 +537,38 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- [issue 6, Walmart/Shein/Amazon] Pedidos de Walmart, Shein y Amazon (mdlWalmart, mdlShein, mdlAmazon): partidas de
+-- Walmart con su orden de compra, paquetes de Shein, estatus y paquetería del encabezado y el id de partida de Amazon.
+CREATE TABLE IF NOT EXISTS sale_order_header (
+  sale_order_id          INT NOT NULL AUTO_INCREMENT,
+  reference_order_number VARCHAR(100) NULL,
+  PRIMARY KEY (sale_order_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_status VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipment_provider VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_id_number VARCHAR(100) NULL;
+
+-- Partidas de Walmart: walmart_order_number es el pedido en la tienda, purchase_order la orden de compra de Walmart.
+CREATE TABLE IF NOT EXISTS m_walmartorderitem (
+  id                   INT NOT NULL AUTO_INCREMENT,
+  walmart_order_number VARCHAR(100) NOT NULL,
+  purchase_order       VARCHAR(100) NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_walmart_order (walmart_order_number)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Pedidos de Shein con su paquete.
+CREATE TABLE IF NOT EXISTS m_sheinorders (
+  id           INT NOT NULL AUTO_INCREMENT,
+  order_number VARCHAR(100) NOT NULL,
+  package_id   VARCHAR(100) NULL,
+  PRIMARY KEY (id),
+  KEY ix_shein_order (order_number)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Amazon: el id del marketplace (México) y la fila donde GetTokenAZ guarda el token de acceso.
+INSERT IGNORE INTO m_configuration (name, value) VALUES
+  ('MarketplaceIds_AMZ', 'A1AM78C64UM0Y8'),
+  ('refresh_token_AMZ', '');
