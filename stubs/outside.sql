@@ -15,3 +15,16 @@ INSERT IGNORE INTO m_configuration_apis (nombreEndpoint, url, method_type, heade
 
 INSERT INTO carrier_credentials (carrier_name, title, value) VALUES ('ESTAFETA', 'UrlEvidence', 'http://127.0.0.1/estafeta/evidencias')
   ON DUPLICATE KEY UPDATE value = VALUES(value);
+-- [issue 6, Walmart/Shein/Amazon] La etiqueta de Walmart, la API abierta de Shein con la llave del vendedor, y el
+-- token y la confirmación de envíos de Amazon con la aplicación del vendedor.
+INSERT INTO m_configuration (name, value) VALUES
+  ('ENDPOINT_WM_PANGEA_LABEL', 'https://marketplace.walmartapis.com/v3/pangea/label/'),
+  ('ENDPOINT_BASE_SHEIN', 'http://127.0.0.1'),
+  ('SHEIN_OPENKEY_ID', 'shein-openkey-local'),
+  ('SHEIN_SECRETKEY', 'shein-secreto-local'),
+  ('ENPOINT-API-TOKEN-AMZ', 'http://127.0.0.1/auth/o2/token'),
+  ('ENDPOINT_AMZ_CONFIRM', 'http://127.0.0.1/orders/v0/orders/@orderId/shipmentConfirmation'),
+  ('client_id_AMZ', 'amzn1.application-oa2-client.local'),
+  ('client_secret_AMZ', 'amzn-secreto-local'),
+  ('token_AMZ', 'Atzr|refresh-local')
+ON DUPLICATE KEY UPDATE value = VALUES(value);

@@ -32,6 +32,9 @@ Elektra.Map(app);
 Linio.Map(app);
 Fedex.Map(app);
 Estafeta.Map(app);
+Walmart.Map(app);
+Shein.Map(app);
+Amazon.Map(app);
 app.Run();
 
 namespace Outside
