@@ -591,3 +591,140 @@ CREATE TABLE IF NOT EXISTS m_linioorderitem (
 CREATE OR REPLACE VIEW v_getSaleOrderDetailList2 AS
   SELECT h.sale_order_id, h.reference_order_number, d.sale_order_detail_id, d.product_id, d.quantity, d.combination
   FROM sale_order_header h JOIN sale_order_detail d ON d.sale_order_id = h.sale_order_id;
+
+-- [issue 11] Importación de facturas desde Excel (clsImportaExcel.ImportaExcel), autofacturas (EnviaAF, bitácora de
+-- cada pedido enviado al punto de venta) y la pantalla de reembolsos (ListadoReembolsos y su diálogo Reembolsos).
+CREATE TABLE IF NOT EXISTS invoice_info (
+  id                     INT NOT NULL AUTO_INCREMENT,
+  reference_order_number VARCHAR(100) NULL,
+  folio                  VARCHAR(50) NULL,
+  serie                  VARCHAR(50) NULL,
+  UUID                   VARCHAR(50) NULL,
+  date_created           DATE NULL,
+  email                  VARCHAR(150) NULL,
+  invoice_date           DATE NULL,
+  type                   VARCHAR(50) NULL,
+  sale_order_id          INT NULL,
+  SAT_status             VARCHAR(50) NULL,
+  PRIMARY KEY (id),
+  KEY ix_invoice_info_sale_order (sale_order_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- response_id: '1' el punto de venta contestó OK, '0' error.
+CREATE TABLE IF NOT EXISTS autofactura_request (
+  id                     INT NOT NULL AUTO_INCREMENT,
+  sale_order_id          INT NULL,
+  reference_order_number VARCHAR(100) NULL,
+  source                 VARCHAR(20) NULL,
+  response_id            CHAR(1) NULL,
+  request_str            TEXT NULL,
+  response_str           TEXT NULL,
+  date_created           DATETIME NULL,
+  PRIMARY KEY (id),
+  KEY ix_autofactura_sale_order (sale_order_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- EnviaAF busca la categoría del producto por seller_sku o reference.
+CREATE TABLE IF NOT EXISTS product (
+  product_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (product_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE product
+  ADD COLUMN IF NOT EXISTS seller_sku VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS reference VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS product_name VARCHAR(255) NULL,
+  ADD COLUMN IF NOT EXISTS category_id INT NULL,
+  ADD COLUMN IF NOT EXISTS supplier_id INT NULL;
+
+CREATE TABLE IF NOT EXISTS supplier (
+  supplier_id   INT NOT NULL AUTO_INCREMENT,
+  supplier_name VARCHAR(150) NOT NULL,
+  active        TINYINT NOT NULL DEFAULT 1,
+  PRIMARY KEY (supplier_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS customer (
+  customer_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (customer_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE customer ADD COLUMN IF NOT EXISTS customer_name VARCHAR(255) NULL;
+
+CREATE TABLE IF NOT EXISTS sale_order_header (
+  sale_order_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (sale_order_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_header
+  ADD COLUMN IF NOT EXISTS customer_id INT NULL,
+  ADD COLUMN IF NOT EXISTS sale_order_type_id INT NULL,
+  ADD COLUMN IF NOT EXISTS reference_order_number VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(255) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_status VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_substatus VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS date_add DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP;
+
+CREATE TABLE IF NOT EXISTS sale_order_detail (
+  sale_order_detail_id INT NOT NULL AUTO_INCREMENT,
+  sale_order_id        INT NOT NULL,
+  product_id           INT NOT NULL,
+  PRIMARY KEY (sale_order_detail_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_detail
+  ADD COLUMN IF NOT EXISTS quantity INT NOT NULL DEFAULT 1,
+  ADD COLUMN IF NOT EXISTS unit_price_tax_inc DECIMAL(12,2) NULL,
+  ADD COLUMN IF NOT EXISTS sale_order_status_id INT NULL;
+
+CREATE TABLE IF NOT EXISTS sale_order_status (
+  sale_order_status_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (sale_order_status_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_status ADD COLUMN IF NOT EXISTS status_name VARCHAR(100) NULL;
+
+CREATE TABLE IF NOT EXISTS sale_order_payment_list (
+  payment_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (payment_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_payment_list ADD COLUMN IF NOT EXISTS payment_name VARCHAR(100) NULL;
+
+-- Estatus de los pedidos en los marketplaces (filtro "Estatus canal": shipping_status / shipping_substatus).
+CREATE TABLE IF NOT EXISTS sale_mkp_status (
+  status_name VARCHAR(50) NOT NULL,
+  PRIMARY KEY (status_name)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS bank_name (
+  id        INT NOT NULL AUTO_INCREMENT,
+  bank_name VARCHAR(100) NOT NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Estado de la mercancía devuelta.
+CREATE TABLE IF NOT EXISTS return_merchandise_state (
+  id         INT NOT NULL AUTO_INCREMENT,
+  state_name VARCHAR(100) NOT NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Un reembolso por orden de venta. TipoDevolucion: T total, P parcial, otro compensación. refund_status_id: 1
+-- solicitado, 2 autorizado. Comprobante: el PDF adjunto. user_id: quien lo guardó en el diálogo Reembolsos.
+CREATE TABLE IF NOT EXISTS sale_order_refunds (
+  sale_order_id            INT NOT NULL,
+  FechaSolicitudDevolucion DATETIME NOT NULL,
+  TipoDevolucion           CHAR(1) NOT NULL,
+  payment_id               INT NOT NULL,
+  bank_id                  INT NOT NULL,
+  CLABE                    VARCHAR(18) NULL,
+  Factura                  VARCHAR(100) NULL,
+  EstatusMercanciaID       INT NOT NULL,
+  FechaEntradaAlmacen      DATETIME NULL,
+  Observacion              TEXT NULL,
+  Comprobante              LONGBLOB NULL,
+  refund_status_id         INT NOT NULL DEFAULT 1,
+  user_id                  INT NULL,
+  PRIMARY KEY (sale_order_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Encabezados de pedido con su cliente (lista de clientes de la pantalla de reembolsos).
+CREATE OR REPLACE VIEW v_getSaleOrderHeaderList AS
+  SELECT soh.sale_order_id, soh.customer_id, c.customer_name, soh.sale_order_type_id, soh.reference_order_number,
+         soh.date_add
+  FROM sale_order_header soh JOIN customer c ON soh.customer_id = c.customer_id;

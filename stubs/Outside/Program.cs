@@ -29,6 +29,7 @@ app.MapDelete("/_mundo", () => { Mundo.Limpia(); return Results.NoContent(); });
 ClaroShop.Map(app);
 Elektra.Map(app);
 Linio.Map(app);
+PuntoDeVenta.Map(app);
 app.Run();
 
 namespace Outside

@@ -142,7 +142,7 @@ namespace MerchantBLLWPF.Modelos
                 
                 // OBTENGO TODOS LOS CATEGORY_ID CORRESPONDIENTES AL ARCHIVO
                 MySqlParameter[] skuParams = DtAF.Rows.Cast<System.Data.DataRow>()
-                   .Select((dr, n) => new MySqlParameter("@sku" + n, dr["sale_order_id"]?.ToString())).ToArray();
+                   .Select((dr, n) => new MySqlParameter("@sku" + n, dr["SKU de la publicación"]?.ToString())).ToArray();
                 // This builds the "@sku0,@sku1,..." list for the IN clause. With an empty sheet
                 // the Substring call throws, and the outer catch shows the error.
                 string sku_whr = skuParams
@@ -189,7 +189,7 @@ namespace MerchantBLLWPF.Modelos
 
                         // VARIABLES REQUEST PARA NUEVO MÉTODO
                         string k_stock = "items[0][stock_id]=" + stock_id;
-                        string k_desc = "items[0][description]=" + reference_order_number + "_" + sale_order_id + "_" + row["Título"]?.ToString();
+                        string k_desc = "items[0][description]=" + Uri.EscapeDataString(reference_order_number + "_" + sale_order_id + "_" + row["Título"]?.ToString());
                         string k_price = "items[0][price]=" + priceinv.ToString();
                         string k_disc = "items[0][discount]=0";
                         string k_qty = "items[0][qty]=" + qtyinv.ToString();
@@ -198,7 +198,7 @@ namespace MerchantBLLWPF.Modelos
                         string auxUrlGet = k_stock + "&" + k_desc + "&" + k_price + "&" + k_disc + "&" + k_qty + "&";
                         // The ref value ends in "_G", and it is placed first in the request
                         // string.
-                        string auxUrlGet2 = "ref=" + reference_order_number + "_" + sale_order_id + "_G";
+                        string auxUrlGet2 = "ref=" + Uri.EscapeDataString(reference_order_number + "_" + sale_order_id + "_G");
 
                         // Every request field is appended with a trailing "&", so the last one is
                         // removed before ref is prepended.
