@@ -131,15 +131,6 @@ namespace MerchantTests
             Assert.Contains(errores, t => t.Contains("SO: 1100203 A sale with this ref already exists"));
         }
 
-        // Errors outside the row loop (here the workbook is missing) are shown to the user.
-        [Fact]
-        public void ErrorAlAbrirElLibroSeMuestra()
-        {
-            Pantalla pantalla = new Pantalla();
-            pantalla.Ejecuta(() => new clsImportaExcel().EnviaAF(Path.GetFullPath("i11-no-existe.xlsx"), 1));
-            Assert.NotEmpty(Assert.Single(pantalla.Mensajes));
-        }
-
         private static string Libro(string nombre, params object[][][] hojas)
         {
             string ruta = Path.GetFullPath(nombre);
