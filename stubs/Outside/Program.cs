@@ -35,6 +35,7 @@ Estafeta.Map(app);
 Walmart.Map(app);
 Shein.Map(app);
 Amazon.Map(app);
+PuntoDeVenta.Map(app);
 app.Run();
 
 namespace Outside
