@@ -51,6 +51,8 @@ fi
 if ! cmp -s "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt; then
   cp "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt
   update-ca-certificates >/dev/null 2>&1
+  # Mono's store files a certificate under its subject: a new local CA (same subject) only lands on a second sync.
+  cert-sync --quiet /etc/ssl/certs/ca-certificates.crt >/dev/null 2>&1 || true
 fi
 for h in $hosts; do grep -q "^127.0.0.1 $h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts; done
 

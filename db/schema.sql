@@ -537,3 +537,103 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- [issue 10] FedEx (cotización, guías, Carta Porte), sincronización de devoluciones FedEx, Redpack multiguía
+-- Bitácora de peticiones a servicios externos (clsFedex, clsMultiRedpack y otros).
+CREATE TABLE IF NOT EXISTS pcg_request (
+  id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS purchase_order_id VARCHAR(100) NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS source VARCHAR(100) NULL;
+
+-- Cartas Porte enviadas a FedEx; estatus guarda el "message" de la respuesta.
+CREATE TABLE IF NOT EXISTS pcg_carta_porte (
+  id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS customer_id INT NULL;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS carrier_id INT NULL;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS estatus VARCHAR(500) NULL;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS source VARCHAR(100) NULL;
+ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS user_id INT NULL;
+
+-- Devoluciones sincronizadas desde FedEx (mldFedex).
+CREATE TABLE IF NOT EXISTS returns_orders_sync (
+  id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS tracking_return VARCHAR(100) NULL;
+ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS carrier_return VARCHAR(100) NULL;
+ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS date_create DATETIME NULL;
+ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS otherIdentifiers VARCHAR(255) NULL;
+ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS date_return VARCHAR(50) NULL;
+ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS events_descripcion TEXT NULL;
+ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS comments VARCHAR(255) NULL;
+ALTER TABLE returns_orders_sync ADD INDEX IF NOT EXISTS ix_returns_orders_sync_tracking (tracking_return);
+
+-- Folios de guía por paquetería (carrier_id 6 = Redpack); estatus 1 = disponible, user_id_assigned 0 = compartido.
+CREATE TABLE IF NOT EXISTS sale_order_folio (
+  id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_folio ADD COLUMN IF NOT EXISTS folio VARCHAR(50) NULL;
+ALTER TABLE sale_order_folio ADD COLUMN IF NOT EXISTS carrier_id INT NULL;
+ALTER TABLE sale_order_folio ADD COLUMN IF NOT EXISTS estatus TINYINT NULL;
+ALTER TABLE sale_order_folio ADD COLUMN IF NOT EXISTS user_id_assigned INT NOT NULL DEFAULT 0;
+
+CREATE TABLE IF NOT EXISTS warehouse (
+  warehouse_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (warehouse_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS company VARCHAR(150) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS contact_name VARCHAR(150) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS contact_email VARCHAR(150) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS contact_phone VARCHAR(50) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_1 VARCHAR(255) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_2 VARCHAR(255) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS country VARCHAR(100) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS zipcode VARCHAR(10) NULL;
+
+CREATE TABLE IF NOT EXISTS zipcode_state (
+  zipcode VARCHAR(10) NOT NULL,
+  PRIMARY KEY (zipcode)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE zipcode_state ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
+
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(255) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_address1 VARCHAR(255) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_address2 VARCHAR(255) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_city VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_state VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shippinig_statecode VARCHAR(10) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_zipcode VARCHAR(10) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_neighborhood VARCHAR(150) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_municipality VARCHAR(150) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_phone VARCHAR(50) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_cost DECIMAL(12,2) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS comments TEXT NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS total_cost_tax_inc DECIMAL(12,2) NULL;
+
+ALTER TABLE product ADD COLUMN IF NOT EXISTS product_name VARCHAR(255) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS weight DECIMAL(10,2) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS height DECIMAL(10,2) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS width DECIMAL(10,2) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS length DECIMAL(10,2) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS is_kit TINYINT NOT NULL DEFAULT 0;
+
+-- Redpack: número de cliente y los tokens que guarda _Redpack_GetAccessToken.
+INSERT IGNORE INTO m_configuration (name, value) VALUES
+  ('RedPack_Cliente', '0045871'),
+  ('ACCESSTOKE-REDPACK', ''),
+  ('TOKEN-REFRESH-REDPACK', '');

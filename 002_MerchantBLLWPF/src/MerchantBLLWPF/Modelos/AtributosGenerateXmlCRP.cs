@@ -218,10 +218,6 @@ namespace MerchantBLLWPF.Modelos
 
     public partial class AtributosGenerateXmlCRP
     {
-        /// <summary>
-        /// Uses Converter.Settings, not Converter_CRP.Settings defined below, so the settings in
-        /// this file take effect only if the two are the same.
-        /// </summary>
         public static AtributosGenerateXmlCRP[] FromJson(string json) => JsonConvert.DeserializeObject<AtributosGenerateXmlCRP[]>(json, Converter.Settings);
     }
 
@@ -230,7 +226,7 @@ namespace MerchantBLLWPF.Modelos
         public static string ToJson(this AtributosGenerateXmlCRP[] self) => JsonConvert.SerializeObject(self, Converter.Settings);
     }
 
-    internal static class Converter_CRP
+    internal static class Converter
     {
         /// <summary>
         /// Dates stay as raw strings instead of being turned into DateTime during parsing, and
@@ -247,7 +243,7 @@ namespace MerchantBLLWPF.Modelos
         };
     }
 
-    internal class ParseStringConverter_CRP : JsonConverter
+    internal class ParseStringConverter : JsonConverter
     {
         /// <summary>
         /// Handles long and nullable long; null input returns null, which only a long? property can
@@ -283,9 +279,6 @@ namespace MerchantBLLWPF.Modelos
             return;
         }
 
-        /// <summary>
-        /// Holds a ParseStringConverter instance, not this class.
-        /// </summary>
         public static readonly ParseStringConverter Singleton = new ParseStringConverter();
     }
 }

@@ -844,10 +844,10 @@ namespace MerchantBLLWPF.Modelos
                     FechaHoraSalida = "",
                 };
 
-                // The same address1 column is joined to itself, then cut to 100 characters. For
-                // example, two 60-character copies plus a space make 121 characters, which are cut
-                // to the first 100.
-                string direccionreceptor = destino["shipping_address1"].ToString() + " " + destino["shipping_address1"].ToString();
+                // address1 and address2 are joined, then cut to 100 characters. For example, two
+                // 60-character lines plus a space make 121 characters, which are cut to the first
+                // 100.
+                string direccionreceptor = destino["shipping_address1"].ToString() + " " + destino["shipping_address2"].ToString();
                 if (direccionreceptor.Length > 100)
                 {
                     direccionreceptor = direccionreceptor.Substring(0, 100);
@@ -1025,9 +1025,9 @@ namespace MerchantBLLWPF.Modelos
                     NombreEstacion = "",
                     FechaHoraSalida = "",
                 };
-                // Built the same way as the outbound destination street: address1 twice, cut to
-                // 100 characters.
-                string direccionreceptor = destino["shipping_address1"].ToString() + " " + destino["shipping_address1"].ToString();
+                // Built the same way as the outbound destination street: address1 and address2, cut
+                // to 100 characters.
+                string direccionreceptor = destino["shipping_address1"].ToString() + " " + destino["shipping_address2"].ToString();
                 if (direccionreceptor.Length > 100)
                 {
                     direccionreceptor = direccionreceptor.Substring(0, 100);

@@ -260,9 +260,8 @@ namespace MerchantBLLWPF.Modelos
              
 
                 // Logged only after a successful parse, so failed calls leave no pcg_request row.
-                // Note that @purchase_order_id gets a type, not a value.
                 coneccion.EjecutaConsulta("INSERT INTO pcg_request (request_str, response_str, purchase_order_id, sale_order_id, date_created, source) VALUES (@request_str, @response_str, @purchase_order_id, @sale_order_id, @date_created, @source)", new MySqlParameter[] {
-                                      new MySqlParameter("@request_str", bodyframe), new MySqlParameter("@response_str", _body), new MySqlParameter("@purchase_order_id", MySqlDbType.Int16),
+                                      new MySqlParameter("@request_str", bodyframe), new MySqlParameter("@response_str", _body), new MySqlParameter("@purchase_order_id", pReferenceOrder),
                                        new MySqlParameter ("@sale_order_id",sale_order_id),new MySqlParameter("@date_created", DateTime.Now), new MySqlParameter("@source", "Merch multipack  RedPack") }, CommandType.Text);
 
                 return respuestaMultiguia;

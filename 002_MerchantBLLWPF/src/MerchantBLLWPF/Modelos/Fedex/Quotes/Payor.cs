@@ -1,0 +1,13 @@
+namespace MerchantBLLWPF.Modelos.Fedex.Quotes
+{
+    /// <summary>
+    /// Representa un objeto que contiene los atributos necesarios para realizar una solicitud de cotización de envío a través de la API de Fedex, incluyendo información sobre el pagador.
+    /// </summary>
+    public class Payor
+    {
+        /// <summary>
+        /// Parte responsable del pago.
+        /// </summary>
+        public Recipient responsibleParty { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+namespace MerchantBLLWPF.Modelos.Fedex.Quotes
+{
+    /// <summary>
+    /// Representa un objeto que contiene los atributos necesarios para realizar una solicitud de cotización de envío a través de la API de Fedex, incluyendo información sobre el destinatario.
+    /// </summary>
+    public class Recipient
+    {
+        /// <summary>
+        /// Datos de contacto del destinatario.
+        /// </summary>
+        public Contact contact { get; set; }
+
+        /// <summary>
+        /// Número de cuenta del destinatario.
+        /// </summary>
+        public AccountNumber accountNumber { get; set; }
+    }
+}
