@@ -36,10 +36,22 @@ namespace MerchantTests
     {
         public static void Pon(string coleccion, string clave, object valor)
         {
-            using (WebClient web = new WebClient())
+            // Mono now and then aborts the write of a request ("Operation aborted"); storing is idempotent, so it is
+            // sent again.
+            for (int intento = 1; ; intento++)
             {
-                web.Headers[HttpRequestHeader.ContentType] = "application/json";
-                web.UploadString("http://127.0.0.1/_mundo/" + coleccion + "/" + Uri.EscapeDataString(clave), "PUT", JsonConvert.SerializeObject(valor));
+                try
+                {
+                    using (WebClient web = new WebClient())
+                    {
+                        web.Headers[HttpRequestHeader.ContentType] = "application/json";
+                        web.UploadString("http://127.0.0.1/_mundo/" + coleccion + "/" + Uri.EscapeDataString(clave), "PUT", JsonConvert.SerializeObject(valor));
+                    }
+                    return;
+                }
+                catch (WebException) when (intento < 3)
+                {
+                }
             }
         }
 
