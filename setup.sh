@@ -50,10 +50,11 @@ if [ ! -f "$certs/outside.pfx" ] || [ "$(cat "$certs/hosts" 2>/dev/null)" != "$h
   echo "$hosts" > "$certs/hosts"
 fi
 if ! cmp -s "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt; then
+  # Mono's stores file a certificate under its subject, which every checkout's local CA shares: the old one
+  # leaves them before the new one comes in.
+  rm -f /usr/local/share/ca-certificates/merchant-local-ca.crt && update-ca-certificates >/dev/null 2>&1
   cp "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt
   update-ca-certificates >/dev/null 2>&1
-  # The hook may leave Mono's BTLS store without the new CA; it is added to it directly.
-  cert-sync "$certs/ca.crt" >/dev/null 2>&1 || true
 fi
 for h in $hosts; do grep -q "^127.0.0.1 $h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts; done
 

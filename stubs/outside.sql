@@ -27,4 +27,9 @@ INSERT INTO m_configuration (name, value) VALUES
   ('client_id_AMZ', 'amzn1.application-oa2-client.local'),
   ('client_secret_AMZ', 'amzn-secreto-local'),
   ('token_AMZ', 'Atzr|refresh-local')
+
+-- [issue 10] Redpack (token y guías) en el stand-in
+INSERT INTO m_configuration (name, value) VALUES
+  ('ACCES-TOKEN-URL-REDPACK', 'http://127.0.0.1/redpack/oauth/token'),
+  ('ENPOINT-GETLABE-REDPACK', 'http://127.0.0.1/redpack/guias')
 ON DUPLICATE KEY UPDATE value = VALUES(value);

@@ -36,6 +36,10 @@ Walmart.Map(app);
 Shein.Map(app);
 Amazon.Map(app);
 PuntoDeVenta.Map(app);
+FedexSoap.Map(app);
+FedexCartaPorte.Map(app);
+Redpack.Map(app);
+ServerParametros.Map(app);
 app.Run();
 
 namespace Outside
