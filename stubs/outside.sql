@@ -27,6 +27,7 @@ INSERT INTO m_configuration (name, value) VALUES
   ('client_id_AMZ', 'amzn1.application-oa2-client.local'),
   ('client_secret_AMZ', 'amzn-secreto-local'),
   ('token_AMZ', 'Atzr|refresh-local')
+ON DUPLICATE KEY UPDATE value = VALUES(value);
 
 -- [issue 10] Redpack (token y guías) en el stand-in
 INSERT INTO m_configuration (name, value) VALUES
