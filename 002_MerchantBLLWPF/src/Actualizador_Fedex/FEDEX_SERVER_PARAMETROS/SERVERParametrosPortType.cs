@@ -4,7 +4,7 @@ namespace Actualizador_Fedex.FEDEX_SERVER_PARAMETROS {
     // The service contract SERVERParametrosPortTypeClient (Reference.cs) implements: each operation
     // sends its request element and reads back the response element's return.
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.ServiceModel.ServiceContractAttribute(Namespace="http://tempuri.org/", ConfigurationName="FEDEX_SERVER_PARAMETROS.SERVERParametrosPortType")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://tempuri.org/", ConfigurationName="Actualizador_Fedex.FEDEX_SERVER_PARAMETROS.SERVERParametrosPortType, MerchantBLLWPF")]
     public interface SERVERParametrosPortType {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/RequestXMLCFDI", ReplyAction="*")]
