@@ -537,3 +537,21 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- [issue 7] Tiendas Shopify, Dramelio y Home Depot
+-- Paqueterías: Dramelio y Total Play leen tracking_url, donde #tracking se cambia por la guía.
+CREATE TABLE IF NOT EXISTS carrier (carrier_id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (carrier_id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS tracking_url VARCHAR(500) NULL;
+
+-- Partidas de las órdenes de compra de Home Depot (DSCO); ConfirmHD toma la primera del poNumber.
+CREATE TABLE IF NOT EXISTS m_homedepot_orderitem (
+  id         INT NOT NULL AUTO_INCREMENT,
+  poNumber   VARCHAR(100) NOT NULL,
+  dscoItemId VARCHAR(100) NULL,
+  lineNumber INT NULL,
+  sku        VARCHAR(100) NULL,
+  PRIMARY KEY (id),
+  KEY ix_m_homedepot_orderitem_po (poNumber)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+

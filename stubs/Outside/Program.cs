@@ -26,6 +26,9 @@ app.MapGet("/_mundo/{coleccion}/{clave}", (string coleccion, string clave) =>
     Mundo.Toma(coleccion, clave) is JsonNode n ? Results.Content(n.ToJsonString(), "application/json") : Results.NotFound());
 app.MapDelete("/_mundo", () => { Mundo.Limpia(); return Results.NoContent(); });
 
+Shopify.Map(app);
+Dramelio.Map(app);
+HomeDepot.Map(app);
 app.Run();
 
 namespace Outside

@@ -148,4 +148,39 @@ namespace MerchantBLLWPF.Modelos
         [JsonProperty("fulfillment_orders")]
         public List<FulfillmentOrder> fulfillment_orders { get; set; }
     }
+
+    public class AssignedLocation
+    {
+        [JsonProperty("location_id")]
+        public long location_id { get; set; }
+
+        [JsonProperty("name")]
+        public string name { get; set; }
+
+        [JsonProperty("address1")]
+        public string address1 { get; set; }
+
+        [JsonProperty("address2")]
+        public string address2 { get; set; }
+
+        [JsonProperty("city")]
+        public string city { get; set; }
+
+        [JsonProperty("province")]
+        public string province { get; set; }
+
+        [JsonProperty("zip")]
+        public string zip { get; set; }
+
+        [JsonProperty("country_code")]
+        public string country_code { get; set; }
+
+        [JsonProperty("phone")]
+        public string phone { get; set; }
+    }
+}
+
+// mdlDordevio, mdlRalverix and mdlTelrizo import this namespace; their types live in MerchantBLLWPF.Modelos above.
+namespace MerchantBLLWPF.Modelos.Fulfillment
+{
 }

@@ -181,13 +181,12 @@ namespace MerchantBLLWPF.Modelos
                         IRestResponse response = client.Execute(request);
 
 
-                        // In this class a Created (201) response returns false and any other
-                        // status returns true, which is the reverse of the sibling classes;
-                        // callers of this store depend on that.
+                        // True only for 201 Created, and the method returns after the first
+                        // request.
                         if (response.StatusCode.ToString() == "Created")
-                            return false;
-                        else
                             return true;
+                        else
+                            return false;
                     }
                 }
                 // Reached only when there are no fulfillment orders or all of them are empty.

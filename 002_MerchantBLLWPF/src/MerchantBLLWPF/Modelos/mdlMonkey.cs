@@ -200,11 +200,11 @@ namespace MerchantBLLWPF.Modelos
 
                         if (response.StatusCode.ToString() == "Created")
                         {
-                            return false;
+                            return true;
                         }
                         else
                         {
-                            return true;
+                            return false;
                         }
 
 
