@@ -555,3 +555,33 @@ CREATE TABLE IF NOT EXISTS m_homedepot_orderitem (
   KEY ix_m_homedepot_orderitem_po (poNumber)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- [issue 8] Cotizaciones y guías de Código Envío e iEnvios
+-- Contador de errores de Código Envío; cada llamada correcta lo regresa a 0.
+INSERT IGNORE INTO m_configuration (name, value) VALUES ('CONTADOR-ERRORES-CODIGOENVIAME', '0');
+
+-- Bitácora de solicitudes a las paqueterías (Crea_Guia y Get_Label_Moova).
+CREATE TABLE IF NOT EXISTS pcg_request (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS purchase_order_id VARCHAR(100) NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS source VARCHAR(100) NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS user_id INT NULL;
+
+-- Guía creada con su costo (Cotizaciones.ShippingLabelInfo_addlog) y su etiqueta (SaleOrderTrackingNumber_addlog).
+CREATE TABLE IF NOT EXISTS shipping_label_info (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS service_type VARCHAR(100) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS shipment_cost DECIMAL(12,2) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS shipment_type INT NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS user_id INT NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+
+CREATE TABLE IF NOT EXISTS sale_order_tracking_number (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_base64 LONGTEXT NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;

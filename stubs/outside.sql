@@ -25,3 +25,16 @@ INSERT INTO m_configuration (name, value) VALUES
   ('ENDPOINT_HOME_DEPOT_CONFIRM', 'http://127.0.0.1/dsco/api/v3/order/shipment')
 ON DUPLICATE KEY UPDATE value = VALUES(value);
 
+-- [issue 8] Código Envío (Moova: llave, aplicaciones y envíos), iEnvios (cotización, guía y estatus) y Tres Guerras.
+INSERT INTO m_configuration (name, value) VALUES
+  ('AUTHORIZATION_MOVA', 'moova-llave-local'),
+  ('APPID_MOVA', 'moova-app-cotiza'),
+  ('APPID_MOVA_CREA', 'moova-app-envios'),
+  ('URL_CREA_MOVA', 'https://api-prod.moova.io/b2b/shippings'),
+  ('ENDPOINT_iENVIOSQUOTE', 'https://ienvios.app/api/cotizacion'),
+  ('ENDPOINT_iENVIOSLabel', 'https://ienvios.app/api/guia'),
+  ('ENDPOINT_iENVIOSStatus', 'https://ienvios.app/api/estatus'),
+  ('USERNAME_TRES_GUERRAS', 'merchant-3g'),
+  ('PASSWORD_TRES_GUERRAS', '3g-clave-local'),
+  ('ENDPOINT_TRES_GUERRAS_QUOTE', 'http://127.0.0.1/tresguerras/api/cotizador')
+ON DUPLICATE KEY UPDATE value = VALUES(value);

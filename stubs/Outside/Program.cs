@@ -29,6 +29,9 @@ app.MapDelete("/_mundo", () => { Mundo.Limpia(); return Results.NoContent(); });
 Shopify.Map(app);
 Dramelio.Map(app);
 HomeDepot.Map(app);
+Moova.Map(app);
+IEnvios.Map(app);
+TresGuerras.Map(app);
 app.Run();
 
 namespace Outside

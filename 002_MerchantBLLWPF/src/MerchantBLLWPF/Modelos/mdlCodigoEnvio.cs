@@ -92,7 +92,7 @@ namespace MerchantBLLWPF.Modelos
                     // text is quoted and escaped.
                     AgregaPcgRequest(JsonConvert.SerializeObject(Creacion),JsonConvert.SerializeObject(response.Content),ron,so, "Merch CreatedLabel Codigo Envio",user_id);
                     responseObj = response.Content.ToString();
-                    Services.Response_Crea_codEnvio responseObjCotiza = JsonConvert.DeserializeObject<Services.Response_Crea_codEnvio>(responseObj);
+                    global::Services.ResponseCodigoEnvio.ResponseCodigoEnvio responseObjCotiza = JsonConvert.DeserializeObject<global::Services.ResponseCodigoEnvio.ResponseCodigoEnvio>(responseObj);
                     reseteaContador("CONTADOR-ERRORES-CODIGOENVIAME");
                     string chk = string.Empty;
                     string slip = string.Empty;

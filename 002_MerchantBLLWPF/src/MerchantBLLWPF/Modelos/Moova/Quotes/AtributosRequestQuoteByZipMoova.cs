@@ -64,4 +64,106 @@ namespace MerchantBLLWPF.Modelos.Moova.Quotes
         /// </summary>
         public string country { get; set; }
     }
+
+    /// <summary>
+    /// Representa la dirección de origen del envío.
+    /// </summary>
+    public class From
+    {
+        /// <summary>
+        /// Calle del origen.
+        /// </summary>
+        public string street { get; set; }
+
+        /// <summary>
+        /// Número exterior del origen.
+        /// </summary>
+        public string number { get; set; }
+
+        /// <summary>
+        /// Piso del origen.
+        /// </summary>
+        public string floor { get; set; }
+
+        /// <summary>
+        /// Departamento del origen.
+        /// </summary>
+        public string apartment { get; set; }
+
+        /// <summary>
+        /// Ciudad del origen.
+        /// </summary>
+        public string city { get; set; }
+
+        /// <summary>
+        /// Estado del origen.
+        /// </summary>
+        public string state { get; set; }
+
+        /// <summary>
+        /// Código postal del origen.
+        /// </summary>
+        public string postalCode { get; set; }
+
+        /// <summary>
+        /// País del origen.
+        /// </summary>
+        public string country { get; set; }
+    }
+
+    /// <summary>
+    /// Representa un artículo a enviar con su peso (kg) y medidas (cm).
+    /// </summary>
+    public class Item_m
+    {
+        /// <summary>
+        /// Descripción del artículo.
+        /// </summary>
+        public string description { get; set; }
+
+        /// <summary>
+        /// Código de referencia del artículo.
+        /// </summary>
+        public string referenceCode { get; set; }
+
+        /// <summary>
+        /// Número de serie del artículo.
+        /// </summary>
+        public string serialNumber { get; set; }
+
+        /// <summary>
+        /// Precio del artículo.
+        /// </summary>
+        public double price { get; set; }
+
+        /// <summary>
+        /// Moneda del precio.
+        /// </summary>
+        public string currency { get; set; }
+
+        /// <summary>
+        /// Peso del artículo.
+        /// </summary>
+        public double weight { get; set; }
+
+        /// <summary>
+        /// Largo del artículo.
+        /// </summary>
+        public double length { get; set; }
+
+        /// <summary>
+        /// Ancho del artículo.
+        /// </summary>
+        public double width { get; set; }
+
+        /// <summary>
+        /// Alto del artículo.
+        /// </summary>
+        public double height { get; set; }
+
+        /// <summary>
+        /// Cantidad de piezas.
+        /// </summary>
+        public int quantity { get; set; }
+    }
 }
