@@ -668,6 +668,40 @@ CREATE TABLE IF NOT EXISTS shipping_label_info (
   sale_order_id INT NOT NULL,
   PRIMARY KEY (id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+-- [issue 7] Tiendas Shopify, Dramelio y Home Depot
+-- Paqueterías: Dramelio y Total Play leen tracking_url, donde #tracking se cambia por la guía.
+CREATE TABLE IF NOT EXISTS carrier (carrier_id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (carrier_id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS tracking_url VARCHAR(500) NULL;
+
+-- Partidas de las órdenes de compra de Home Depot (DSCO); ConfirmHD toma la primera del poNumber.
+CREATE TABLE IF NOT EXISTS m_homedepot_orderitem (
+  id         INT NOT NULL AUTO_INCREMENT,
+  poNumber   VARCHAR(100) NOT NULL,
+  dscoItemId VARCHAR(100) NULL,
+  lineNumber INT NULL,
+  sku        VARCHAR(100) NULL,
+  PRIMARY KEY (id),
+  KEY ix_m_homedepot_orderitem_po (poNumber)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- [issue 8] Cotizaciones y guías de Código Envío e iEnvios
+-- Contador de errores de Código Envío; cada llamada correcta lo regresa a 0.
+INSERT IGNORE INTO m_configuration (name, value) VALUES ('CONTADOR-ERRORES-CODIGOENVIAME', '0');
+
+-- Bitácora de solicitudes a las paqueterías (Crea_Guia y Get_Label_Moova).
+CREATE TABLE IF NOT EXISTS pcg_request (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS purchase_order_id VARCHAR(100) NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS source VARCHAR(100) NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS user_id INT NULL;
+
+-- Guía creada con su costo (Cotizaciones.ShippingLabelInfo_addlog) y su etiqueta (SaleOrderTrackingNumber_addlog).
+CREATE TABLE IF NOT EXISTS shipping_label_info (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
 ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
 ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
 ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS service_type VARCHAR(100) NULL;
@@ -1023,3 +1057,9 @@ INSERT IGNORE INTO m_configuration (name, value) VALUES
   ('RedPack_Cliente', '0045871'),
   ('ACCESSTOKE-REDPACK', ''),
   ('TOKEN-REFRESH-REDPACK', '');
+
+CREATE TABLE IF NOT EXISTS sale_order_tracking_number (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_base64 LONGTEXT NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;

@@ -40,6 +40,12 @@ FedexSoap.Map(app);
 FedexCartaPorte.Map(app);
 Redpack.Map(app);
 ServerParametros.Map(app);
+Shopify.Map(app);
+Dramelio.Map(app);
+HomeDepot.Map(app);
+Moova.Map(app);
+IEnvios.Map(app);
+TresGuerras.Map(app);
 app.Run();
 
 namespace Outside
