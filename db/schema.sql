@@ -537,3 +537,122 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- [issue 4] Mercado Libre (mdlMercadoLibre): estatus de la orden, mensajes al comprador, guías, divisiones
+-- La búsqueda de la orden une sale_order_header con cliente, usuario, tipo, pago, estatus y paquetería (todos deben existir).
+CREATE TABLE IF NOT EXISTS sale_order_header (
+  sale_order_id          INT NOT NULL AUTO_INCREMENT,
+  reference_order_number VARCHAR(100) NULL,
+  PRIMARY KEY (sale_order_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_header
+  ADD COLUMN IF NOT EXISTS customer_id INT NULL,
+  ADD COLUMN IF NOT EXISTS user_id INT NULL,
+  ADD COLUMN IF NOT EXISTS sale_order_type_id INT NULL,
+  ADD COLUMN IF NOT EXISTS payment_id INT NULL,
+  ADD COLUMN IF NOT EXISTS sale_order_status_id INT NULL,
+  ADD COLUMN IF NOT EXISTS carrier_id INT NULL,
+  ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(255) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_address1 VARCHAR(255) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_address2 VARCHAR(255) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_city VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_zipcode VARCHAR(10) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_phone VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_cost DECIMAL(12,2) NULL,
+  ADD COLUMN IF NOT EXISTS comments TEXT NULL,
+  ADD COLUMN IF NOT EXISTS linio_order_number VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS ml_order_number VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS shipment_provider VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_status VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_substatus VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS shipping_id_number VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS status_split_carrito TINYINT NOT NULL DEFAULT 0,
+  ADD COLUMN IF NOT EXISTS date_add DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP;
+
+CREATE TABLE IF NOT EXISTS customer (
+  customer_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (customer_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE customer
+  ADD COLUMN IF NOT EXISTS customer_name VARCHAR(255) NULL,
+  ADD COLUMN IF NOT EXISTS customer_phone VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS customer_address1 VARCHAR(255) NULL,
+  ADD COLUMN IF NOT EXISTS customer_address2 VARCHAR(255) NULL,
+  ADD COLUMN IF NOT EXISTS customer_address3 VARCHAR(255) NULL,
+  ADD COLUMN IF NOT EXISTS customer_taxid VARCHAR(20) NULL,
+  ADD COLUMN IF NOT EXISTS grouptype VARCHAR(50) NULL;
+
+CREATE TABLE IF NOT EXISTS `user` (
+  user_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (user_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE `user` ADD COLUMN IF NOT EXISTS user_name VARCHAR(100) NULL;
+
+-- Tipos de pedido: 1 normal, 3 fulfillment (los que ActualizaEstatus escribe según logistic_type).
+CREATE TABLE IF NOT EXISTS sale_order_type (
+  sale_order_type_id INT NOT NULL,
+  PRIMARY KEY (sale_order_type_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_type ADD COLUMN IF NOT EXISTS order_sale_name VARCHAR(100) NULL;
+INSERT IGNORE INTO sale_order_type (sale_order_type_id, order_sale_name) VALUES (1, 'Normal'), (3, 'Fulfillment');
+
+CREATE TABLE IF NOT EXISTS sale_order_payment_list (
+  payment_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (payment_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_payment_list ADD COLUMN IF NOT EXISTS payment_name VARCHAR(100) NULL;
+
+CREATE TABLE IF NOT EXISTS sale_order_status (
+  sale_order_status_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (sale_order_status_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_status ADD COLUMN IF NOT EXISTS status_name VARCHAR(100) NULL;
+
+-- tracking_url lleva #tracking donde va la guía (URLTraking).
+CREATE TABLE IF NOT EXISTS carrier (
+  carrier_id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (carrier_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE carrier
+  ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS tracking_url VARCHAR(500) NULL;
+
+CREATE TABLE IF NOT EXISTS shipping_label_info (
+  id            INT NOT NULL AUTO_INCREMENT,
+  sale_order_id INT NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_sli_sale_order (sale_order_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE shipping_label_info
+  ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
+
+-- Bitácora de llamadas a los marketplaces.
+CREATE TABLE IF NOT EXISTS pcg_request (
+  id INT NOT NULL AUTO_INCREMENT,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE pcg_request
+  ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL,
+  ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL,
+  ADD COLUMN IF NOT EXISTS purchase_order_id VARCHAR(100) NULL,
+  ADD COLUMN IF NOT EXISTS sale_order_id INT NULL,
+  ADD COLUMN IF NOT EXISTS date_created DATETIME NULL,
+  ADD COLUMN IF NOT EXISTS source VARCHAR(50) NULL;
+
+-- Órdenes de Mercado Libre: comprador y paquete (pack) de cada orden.
+CREATE TABLE IF NOT EXISTS m_meliorder (
+  meli_oid VARCHAR(50) NOT NULL,
+  PRIMARY KEY (meli_oid)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE m_meliorder
+  ADD COLUMN IF NOT EXISTS buyer_id VARCHAR(50) NULL,
+  ADD COLUMN IF NOT EXISTS pack_id VARCHAR(50) NULL;
+
+-- Mensajes al comprador (#guia, #link y #carrier se reemplazan) y el speed que se reporta con la guía (va tal cual en el JSON).
+INSERT IGNORE INTO m_configuration (name, value) VALUES
+  ('MERCH_CX_MESSAGE_SHIPMENT_INFO', 'Tu pedido va en camino con #carrier, guía #guia. Síguelo en #link'),
+  ('MERCH_CX_MESSAGE_SHIPMENT_INFO_MULTI', 'Tu pedido va en camino en varios paquetes; te enviamos la guía de cada uno.'),
+  ('MERCH_CX_MESSAGE_SHIPMENT_INFO_MULTI_2', 'Tu pedido va en camino en varios paquetes con Tres Guerras; todos se siguen con una guía.'),
+  ('MELI_SPEED_CUSTOM', '24');

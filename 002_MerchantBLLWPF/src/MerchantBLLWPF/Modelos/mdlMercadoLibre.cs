@@ -644,8 +644,8 @@ namespace MerchantBLLWPF.Modelos
 
                 for (int p = 0; p < images.Count; p++)
                 {
-                    images[p].Crop(CmADPI((double)21.59), p < images.Count -1  ? CmADPI((double)13.5) : CmADPI((double)16));
-                    images[p].RePage();
+                    images[p].Crop((uint)CmADPI((double)21.59), (uint)(p < images.Count -1  ? CmADPI((double)13.5) : CmADPI((double)16)));
+                    images[p].ResetPage();
                 }
 
                 string destinoURL = (@"C:\MerchantExport\guias\" + sale_order_id + ".pdf");
@@ -968,12 +968,12 @@ namespace MerchantBLLWPF.Modelos
 
                                     if ((carrier == "PAQUETEXPRESS" || carrier == "EXPRESS T1") && row["tracking_number"].ToString().Contains("MEX"))
                                     {
-                                        msgSingle = "PAQUETEXPRESS: " + row["tracking_number"] + "\n" + URLTraking(tracking_number, carrier);
+                                        msgSingle = "PAQUETEXPRESS: " + row["tracking_number"] + "\n" + URLTraking(row["tracking_number"].ToString(), carrier);
                                         SendMsg(msgSingle, receiver_id, pack_id, sale_order_id);
                                     }
                                     else if (carrier != "PAQUETEXPRESS" && carrier != "EXPRESS T1")
                                     {
-                                        msgSingle = row["carrier_name"] + ": " + row["tracking_number"] + "\n" + URLTraking(tracking_number, carrier);
+                                        msgSingle = row["carrier_name"] + ": " + row["tracking_number"] + "\n" + URLTraking(row["tracking_number"].ToString(), carrier);
                                         SendMsg(msgSingle, receiver_id, pack_id, sale_order_id);
                                     }
                                         
@@ -1146,7 +1146,7 @@ namespace MerchantBLLWPF.Modelos
                         request.Headers.TryAddWithoutValidation("Authorization", "Bearer " + Token);
 
                         request.Headers.TryAddWithoutValidation("Accept", "application/json");
-                        request_str = "{\"service_id\": 231876,\"tracking_number\":" + tracking_number + "}";
+                        request_str = "{\"service_id\": 231876,\"tracking_number\":\"" + tracking_number + "\"}";
                         request.Content = new StringContent(request_str);
                         request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse("application/json");
 
