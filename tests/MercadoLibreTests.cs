@@ -18,6 +18,9 @@ namespace MerchantTests
     {
         private const string Paqueteria = "4ML PAQUETERIA";
 
+        // The labels folder the code writes to, for when Mono maps its backslashes to folders.
+        public MercadoLibreTests() { Directory.CreateDirectory("C:/MerchantExport/guias"); }
+
         private static mdlMercadoLibre Ml()
         {
             mdlMercadoLibre ml = new mdlMercadoLibre();
