@@ -26,7 +26,8 @@ mariadb merchantu < db/schema.sql
 
 # Xvfb
 if ! pgrep -x Xvfb >/dev/null; then
-  setsid Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 < /dev/null &
+  (for fd in /proc/$BASHPID/fd/*; do n=${fd##*/}; [ "$n" -gt 2 ] && eval "exec $n>&-" 2>/dev/null; done
+   exec setsid Xvfb :99 -screen 0 1280x1024x24) >/dev/null 2>&1 < /dev/null &
   sleep 1
 fi
 
@@ -49,13 +50,18 @@ if [ ! -f "$certs/outside.pfx" ] || [ "$(cat "$certs/hosts" 2>/dev/null)" != "$h
   echo "$hosts" > "$certs/hosts"
 fi
 if ! cmp -s "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt; then
+  # Mono's stores file a certificate under its subject, which every checkout's local CA shares: the old one
+  # leaves them before the new one comes in.
+  rm -f /usr/local/share/ca-certificates/merchant-local-ca.crt && update-ca-certificates >/dev/null 2>&1
   cp "$certs/ca.crt" /usr/local/share/ca-certificates/merchant-local-ca.crt
   update-ca-certificates >/dev/null 2>&1
 fi
 for h in $hosts; do grep -q "^127.0.0.1 $h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts; done
 
 dotnet build stubs/Outside/Outside.csproj -nologo -v q -c Release >/dev/null
-pkill -f "Outside.dll" 2>/dev/null || true
+pkill -f "^dotnet bin/Release/net10.0/Outside.dll" 2>/dev/null || true
 sleep 0.5
-(cd stubs/Outside && exec setsid dotnet bin/Release/net10.0/Outside.dll) > stubs/Outside/outside.log 2>&1 < /dev/null &
+# Started with no descriptor but the standard ones, so it holds no lock or pipe of its caller's.
+(cd stubs/Outside && for fd in /proc/$BASHPID/fd/*; do n=${fd##*/}; [ "$n" -gt 2 ] && eval "exec $n>&-" 2>/dev/null; done
+ exec setsid dotnet bin/Release/net10.0/Outside.dll) > stubs/Outside/outside.log 2>&1 < /dev/null &
 for i in $(seq 1 60); do curl -s -o /dev/null http://127.0.0.1/_mundo/x/y && break; sleep 0.5; done

@@ -8,6 +8,15 @@ dotnet build tests/MerchantTests.csproj -nologo -v q -c Release
 out=tests/bin/Release/net48
 cp stubs/PresentationFramework/bin/Release/net48/PresentationFramework.dll "$out/"
 runner=$(ls -d ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48)
-export DISPLAY=:99 MONO_IOMAP=all
+export DISPLAY=:99
 mkdir -p tests/run && cd tests/run
-mono "$runner/xunit.console.exe" "../../$out/MerchantTests.dll" -parallel none -noshadow "$@"
+run() { mono "$runner/xunit.console.exe" "../../$out/MerchantTests.dll" -parallel none -noshadow "$@"; }
+[ $# -gt 0 ] && { run "$@"; exit; }
+# The tests that draw with System.Drawing (the screens, and Excel through ClosedXML) run in a process of their own:
+# Magick.NET's native library and Mono's libgdiplus each bring their own GLib and fontconfig, and one process
+# can't hold both.
+screens="-class MerchantTests.RepairsTests -class MerchantTests.RecepcionTests -class MerchantTests.ExcelTests"
+rc=0
+run $screens || rc=1
+run ${screens//-class/-noclass} || rc=1
+exit $rc

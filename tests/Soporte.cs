@@ -36,10 +36,22 @@ namespace MerchantTests
     {
         public static void Pon(string coleccion, string clave, object valor)
         {
-            using (WebClient web = new WebClient())
+            // Mono now and then aborts the write of a request ("Operation aborted"); storing is idempotent, so it is
+            // sent again.
+            for (int intento = 1; ; intento++)
             {
-                web.Headers[HttpRequestHeader.ContentType] = "application/json";
-                Reintenta(() => web.UploadString("http://127.0.0.1/_mundo/" + coleccion + "/" + Uri.EscapeDataString(clave), "PUT", JsonConvert.SerializeObject(valor)));
+                try
+                {
+                    using (WebClient web = new WebClient())
+                    {
+                        web.Headers[HttpRequestHeader.ContentType] = "application/json";
+                        web.UploadString("http://127.0.0.1/_mundo/" + coleccion + "/" + Uri.EscapeDataString(clave), "PUT", JsonConvert.SerializeObject(valor));
+                    }
+                    return;
+                }
+                catch (WebException) when (intento < 3)
+                {
+                }
             }
         }
 
@@ -47,17 +59,9 @@ namespace MerchantTests
         {
             using (WebClient web = new WebClient())
             {
-                try { return JToken.Parse(Reintenta(() => web.DownloadString("http://127.0.0.1/_mundo/" + coleccion + "/" + Uri.EscapeDataString(clave)))); }
+                try { return JToken.Parse(web.DownloadString("http://127.0.0.1/_mundo/" + coleccion + "/" + Uri.EscapeDataString(clave))); }
                 catch (WebException) { return null; }
             }
-        }
-
-        // Mono now and then aborts a request on a reused connection; these calls can be repeated safely.
-        private static string Reintenta(Func<string> llamada)
-        {
-            for (int intento = 1; ; intento++)
-                try { return llamada(); }
-                catch (WebException ex) when (intento < 3 && ex.Status != WebExceptionStatus.ProtocolError) { }
         }
     }
 

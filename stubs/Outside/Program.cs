@@ -20,11 +20,12 @@ var app = builder.Build();
 app.MapPut("/_mundo/{coleccion}/{clave}", async (string coleccion, string clave, HttpRequest req) =>
 {
     Mundo.Pon(coleccion, clave, JsonNode.Parse(await new StreamReader(req.Body).ReadToEndAsync()));
-    return Results.NoContent();
+    // 200 with an empty body rather than 204: Mono's client now and then aborts on an immediate 204.
+    return Results.Ok();
 });
 app.MapGet("/_mundo/{coleccion}/{clave}", (string coleccion, string clave) =>
     Mundo.Toma(coleccion, clave) is JsonNode n ? Results.Content(n.ToJsonString(), "application/json") : Results.NotFound());
-app.MapDelete("/_mundo", () => { Mundo.Limpia(); return Results.NoContent(); });
+app.MapDelete("/_mundo", () => { Mundo.Limpia(); return Results.Ok(); });
 
 MercadoLibre.Map(app);
 app.Run();
