@@ -12,10 +12,11 @@ export DISPLAY=:99
 mkdir -p tests/run && cd tests/run
 run() { mono "$runner/xunit.console.exe" "../../$out/MerchantTests.dll" -parallel none -noshadow "$@"; }
 [ $# -gt 0 ] && { run "$@"; exit; }
-# The tests that draw with System.Drawing (the screens, and Excel through ClosedXML) run in a process of their own:
+# The tests whose code loads System.Drawing (the screens, Excel through ClosedXML, the FedEx web services through
+# Mono's System.Web) run in a process of their own:
 # Magick.NET's native library and Mono's libgdiplus each bring their own GLib and fontconfig, and one process
 # can't hold both.
-screens="-class MerchantTests.RepairsTests -class MerchantTests.RecepcionTests -class MerchantTests.ExcelTests"
+screens="-class MerchantTests.RepairsTests -class MerchantTests.RecepcionTests -class MerchantTests.ExcelTests -class MerchantTests.FedexTests"
 rc=0
 run $screens || rc=1
 run ${screens//-class/-noclass} || rc=1
