@@ -1,5 +1,5 @@
 // Mercado Libre client (mdlMercadoLibre), jobs M1-M6, against the api.mercadolibre.com stand-in and MariaDB.
-// Ids start with 4 (issue 4): ML orders 40000xxxxx, shipments 41000xxxxx, buyers 49xx.
+// Ids start with 4 (issue 4): ML orders 40000xxxxx, shipments 41000xxxxx, buyers 49xx, sale orders 400xxx.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -43,11 +43,13 @@ namespace MerchantTests
             Bd.Consulta("INSERT IGNORE INTO m_meliorder (meli_oid, buyer_id, pack_id) VALUES (@p0, @p1, @p2)", pedido.ToString(), 4900 + pedido % 100, pack?.ToString());
             object carrierId = Id("carrier", "carrier_id", "carrier_name", carrier);
             Bd.Consulta("UPDATE carrier SET tracking_url = 'https://rastreo.example/guia/#tracking' WHERE carrier_id = @p0 AND tracking_url IS NULL", carrierId);
-            return Convert.ToInt32(Bd.Valor("INSERT INTO sale_order_header (reference_order_number, customer_id, user_id, sale_order_type_id, payment_id, " +
-                "sale_order_status_id, carrier_id, tracking_number) VALUES (@p0, @p1, @p2, 1, @p3, @p4, @p5, @p6); SELECT LAST_INSERT_ID()", pedido.ToString(),
+            int id = 400000 + (int)(pedido % 1000);
+            Bd.Consulta("INSERT INTO sale_order_header (sale_order_id, reference_order_number, customer_id, user_id, sale_order_type_id, payment_id, " +
+                "sale_order_status_id, carrier_id, tracking_number) VALUES (@p7, @p0, @p1, @p2, 1, @p3, @p4, @p5, @p6)", pedido.ToString(),
                 Id("customer", "customer_id", "customer_name", "Cliente ML 4"), Id("`user`", "user_id", "user_name", "ml4"),
                 Id("sale_order_payment_list", "payment_id", "payment_name", "Mercado Pago"), Id("sale_order_status", "sale_order_status_id", "status_name", "Nuevo"),
-                carrierId, guia));
+                carrierId, guia, id);
+            return id;
         }
 
         private static void Envio(long envio, string estatus = "ready_to_ship", string guia = null, string logistica = "cross_docking")
