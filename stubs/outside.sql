@@ -73,3 +73,6 @@ INSERT INTO m_configuration (name, value) VALUES
   ('PASSWORD_TRES_GUERRAS', '3g-clave-local'),
   ('ENDPOINT_TRES_GUERRAS_QUOTE', 'http://127.0.0.1/tresguerras/api/cotizador')
 ON DUPLICATE KEY UPDATE value = VALUES(value);
+-- [issue 4] Mercado Libre: el token del vendedor que el sustituto de api.mercadolibre.com acepta.
+INSERT INTO m_configuration (name, value) VALUES ('MLM_ACCESS_TOKEN_TOML', 'APP_USR-158689680-local')
+  ON DUPLICATE KEY UPDATE value = VALUES(value);

@@ -46,6 +46,7 @@ HomeDepot.Map(app);
 Moova.Map(app);
 IEnvios.Map(app);
 TresGuerras.Map(app);
+MercadoLibre.Map(app);
 app.Run();
 
 namespace Outside
