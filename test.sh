@@ -12,12 +12,10 @@ export DISPLAY=:99
 mkdir -p tests/run && cd tests/run
 run() { mono "$runner/xunit.console.exe" "../../$out/MerchantTests.dll" -parallel none -noshadow "$@"; }
 [ $# -gt 0 ] && { run "$@"; exit; }
-# The tests whose code loads System.Drawing (the screens, Excel through ClosedXML, the FedEx web services through
-# Mono's System.Web) run in a process of their own:
-# Magick.NET's native library and Mono's libgdiplus each bring their own GLib and fontconfig, and one process
-# can't hold both.
-screens="-class MerchantTests.RepairsTests -class MerchantTests.RecepcionTests -class MerchantTests.ExcelTests -class MerchantTests.FedexTests"
+# Each test class runs in a process of its own: Magick.NET's native library and Mono's libgdiplus each bring their
+# own GLib and fontconfig, and one process can't hold both once both are loaded.
 rc=0
-run $screens || rc=1
-run ${screens//-class/-noclass} || rc=1
+for clase in $(grep -ho "public class [A-Za-z]*Tests\b" ../*.cs | awk '{print $3}'); do
+  run -class "MerchantTests.$clase" || rc=1
+done
 exit $rc
