@@ -537,3 +537,88 @@ BEGIN
 END$$
 
 DELIMITER ;
+
+-- [issue 5] Liverpool, Coppel y Total Play (mdlLiverpool, mdlTotal_Play)
+CREATE TABLE IF NOT EXISTS pcg_request (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS purchase_order_id VARCHAR(100) NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS source VARCHAR(100) NULL;
+ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS user_id INT NULL;
+
+CREATE TABLE IF NOT EXISTS shipping_label_info (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS service_type VARCHAR(100) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS shipment_cost DECIMAL(12,2) NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS shipment_type INT NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS user_id INT NULL;
+ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+
+-- label_type 1 = etiqueta PDF de la guía; el INSERT de clsPDF no lo envía.
+CREATE TABLE IF NOT EXISTS sale_order_tracking_number (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_base64 LONGTEXT NULL;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS label_type INT NOT NULL DEFAULT 1;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+
+CREATE TABLE IF NOT EXISTS sale_order_comments (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS comment_type_id INT NULL;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS comments TEXT NULL;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS user_id INT NULL;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS pack_id VARCHAR(50) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS customer_id INT NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS comments TEXT NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(200) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_address1 VARCHAR(255) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_address2 VARCHAR(255) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_city VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_state VARCHAR(100) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shippinig_statecode VARCHAR(10) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_zipcode VARCHAR(10) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_neighborhood VARCHAR(150) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_municipality VARCHAR(150) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_phone VARCHAR(30) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_cost DECIMAL(12,2) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS total_cost_tax_inc DECIMAL(12,2) NULL;
+
+ALTER TABLE sale_order_detail ADD COLUMN IF NOT EXISTS quantity INT NOT NULL DEFAULT 1;
+
+ALTER TABLE product ADD COLUMN IF NOT EXISTS product_name VARCHAR(255) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS weight DECIMAL(10,2) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS height DECIMAL(10,2) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS width DECIMAL(10,2) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS length DECIMAL(10,2) NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS category_id INT NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS product_real_cost DECIMAL(12,2) NULL;
+
+CREATE TABLE IF NOT EXISTS warehouse (warehouse_id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (warehouse_id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS contact_name VARCHAR(150) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_1 VARCHAR(255) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_2 VARCHAR(255) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS city VARCHAR(100) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS zipcode VARCHAR(10) NULL;
+
+-- tracking_url lleva #tracking donde va el número de guía.
+CREATE TABLE IF NOT EXISTS carrier (carrier_id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (carrier_id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS tracking_url VARCHAR(500) NULL;
+
+-- Claves de paquetería que la logística de Liverpool recibe como pl3 (id, alias).
+CREATE TABLE IF NOT EXISTS status_code (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE status_code ADD COLUMN IF NOT EXISTS carrier_id INT NULL;
+ALTER TABLE status_code ADD COLUMN IF NOT EXISTS status_code VARCHAR(50) NULL;
+ALTER TABLE status_code ADD COLUMN IF NOT EXISTS status_code_name VARCHAR(100) NULL;
+
+CREATE TABLE IF NOT EXISTS zipcode_state (zipcode VARCHAR(10) NOT NULL, PRIMARY KEY (zipcode)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE zipcode_state ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
+
+INSERT IGNORE INTO m_configuration (name, value) VALUES ('COMPANY_CONFIRM_LIVERPOOL', 'Empresa vendedora');

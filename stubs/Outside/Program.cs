@@ -26,6 +26,8 @@ app.MapGet("/_mundo/{coleccion}/{clave}", (string coleccion, string clave) =>
     Mundo.Toma(coleccion, clave) is JsonNode n ? Results.Content(n.ToJsonString(), "application/json") : Results.NotFound());
 app.MapDelete("/_mundo", () => { Mundo.Limpia(); return Results.NoContent(); });
 
+Mirakl.Map(app);
+LiverpoolLogistica.Map(app);
 app.Run();
 
 namespace Outside

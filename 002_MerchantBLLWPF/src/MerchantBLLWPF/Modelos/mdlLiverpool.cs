@@ -1485,8 +1485,8 @@ namespace MerchantBLLWPF.Modelos
                         "INSERT INTO pcg_request (request_str, response_str, purchase_order_id, sale_order_id, date_created, source)" +
                         " VALUES (@request_str, @response_str, @purchase_order_id, @sale_order_id, @date_created, @source)",
                         new MySqlParameter[] {
-                    new MySqlParameter("@request_str", client.BaseUrl),
-                    new MySqlParameter("@response_str", _responsecontent),
+                    new MySqlParameter("@request_str", client.BaseUrl.ToString()),
+                    new MySqlParameter("@response_str", responseContent),
                     new MySqlParameter("@purchase_order_id", reference_order_number),
                     new MySqlParameter("@sale_order_id", sale_order_id),
                     new MySqlParameter("@date_created", DateTime.Now),
@@ -1628,8 +1628,8 @@ namespace MerchantBLLWPF.Modelos
                 float width = psize.Width;
                 float height = psize.Height;
 
-                Image image = Image.GetInstance(Resources.Fedex, ImageFormat.Png);
-                image = Image.GetInstance(Resources.Liverpool_250, ImageFormat.Png);
+                Image image = Image.GetInstance((byte[])new System.Drawing.ImageConverter().ConvertTo(Resources.Fedex, typeof(byte[])));
+                image = Image.GetInstance((byte[])new System.Drawing.ImageConverter().ConvertTo(Resources.Liverpool_250, typeof(byte[])));
                 image.SetAbsolutePosition(50.0F, 50.0F);
 
 
@@ -1692,8 +1692,8 @@ namespace MerchantBLLWPF.Modelos
                 float width = psize.Width;
                 float height = psize.Height;
 
-                Image image = Image.GetInstance(Resources.Fedex, ImageFormat.Png);
-                image = Image.GetInstance(Resources.Liverpool_250, ImageFormat.Png);
+                Image image = Image.GetInstance((byte[])new System.Drawing.ImageConverter().ConvertTo(Resources.Fedex, typeof(byte[])));
+                image = Image.GetInstance((byte[])new System.Drawing.ImageConverter().ConvertTo(Resources.Liverpool_250, typeof(byte[])));
                 image.SetAbsolutePosition(50.0F, 50.0F);
 
 
@@ -2189,7 +2189,7 @@ namespace MerchantBLLWPF.Modelos
                         " VALUES (@request_str, @response_str, @purchase_order_id, @sale_order_id, @date_created, @source)",
                         new MySqlParameter[] {
                             new MySqlParameter("@request_str", requestBody),
-                            new MySqlParameter("@response_str", response),
+                            new MySqlParameter("@response_str", responseContent),
                             new MySqlParameter("@purchase_order_id", remision),
                             new MySqlParameter("@sale_order_id", sale_order_id),
                             new MySqlParameter("@date_created", DateTime.Now),
