@@ -235,7 +235,7 @@ namespace MerchantTests
         }
 
         // L5: a Liverpool label is laid rotated at 90% on 10x20 cm, its last page dropped and a Click & Collect page added;
-        // the Redpack layout stamps the Liverpool image on each page.
+        // the Redpack layout stamps the Liverpool image on each page, also when it lays the same order again.
         [Fact]
         public void L5_AcomodaEtiqueta()
         {
@@ -248,6 +248,7 @@ namespace MerchantTests
             Assert.Contains("500501LP0001", Encoding.GetEncoding(1252).GetString(pdf.GetPageContent(2)));
             Assert.Equal(r, Convert.ToBase64String(File.ReadAllBytes(Archivo(500501))));
 
+            lp.ManipulatePdfRedpack(Pdf(288, 432), "500502");
             PdfReader redpack = Lee(lp.ManipulatePdfRedpack(Pdf(288, 432, 288, 432), "500502"));
             Assert.All(Enumerable.Range(1, 2), p =>
             {

@@ -583,7 +583,8 @@ namespace MerchantBLLWPF.Modelos
                 // Zero margins let the absolute positions below count from the page's bottom-left
                 // corner.
                 var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+                var salida = new FileStream(outputFileName, FileMode.Create);
+                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
                 // StrictImageSequence keeps each imported page image in the order it was added, so
                 // it is not drawn on a later page.
                 writer.StrictImageSequence = true;
@@ -608,6 +609,7 @@ namespace MerchantBLLWPF.Modelos
                     }
 
                 doc.Close();
+                salida.Close();
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
             }
             catch (Exception ex)
@@ -628,7 +630,8 @@ namespace MerchantBLLWPF.Modelos
                 var reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle pageSize = new Rectangle(CmAUnits(10.00F), CmAUnits(20.00F));
                 var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+                var salida = new FileStream(outputFileName, FileMode.Create);
+                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -649,6 +652,7 @@ namespace MerchantBLLWPF.Modelos
                     }
 
                 doc.Close();
+                salida.Close();
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
             }
             catch (Exception ex)
@@ -697,7 +701,8 @@ namespace MerchantBLLWPF.Modelos
             float wid = heightNew / height;
 
             var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-            var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+            var salida = new FileStream(outputFileName, FileMode.Create);
+            var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
             writer.StrictImageSequence = true;
 
             doc.Open();
@@ -784,6 +789,7 @@ namespace MerchantBLLWPF.Modelos
             }
 
             doc.Close();
+            salida.Close();
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
         }
         /// <summary>
@@ -1284,7 +1290,8 @@ namespace MerchantBLLWPF.Modelos
             float wid = heightNew / height;
 
             var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-            var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+            var salida = new FileStream(outputFileName, FileMode.Create);
+            var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
             writer.StrictImageSequence = true;
 
             doc.Open();
@@ -1384,6 +1391,7 @@ namespace MerchantBLLWPF.Modelos
             }
 
             doc.Close();
+            salida.Close();
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
         }
 
@@ -1560,7 +1568,8 @@ namespace MerchantBLLWPF.Modelos
             // GetBuffer can include unused trailing capacity. PdfReader reads the document from
             // its trailer, so the trailing bytes are ignored.
             PdfReader readerNew = new PdfReader(mstream.GetBuffer());
-            PdfStamper viewerStamper = new PdfStamper(readerNew, new FileStream(outputFileName, FileMode.Create));
+            var salida = new FileStream(outputFileName, FileMode.Create);
+            PdfStamper viewerStamper = new PdfStamper(readerNew, salida);
             BaseFont bf = BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, false);
 
             for (int j = 1; j <= readerNew.NumberOfPages; j++)
@@ -1573,6 +1582,7 @@ namespace MerchantBLLWPF.Modelos
             }
 
             viewerStamper.Close();
+            salida.Close();
             readerNew.Close();
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
@@ -1617,7 +1627,8 @@ namespace MerchantBLLWPF.Modelos
             doc.Close();
 
             PdfReader readerNew = new PdfReader(mstream.GetBuffer());
-            PdfStamper viewerStamper = new PdfStamper(readerNew, new FileStream(outputFileName, FileMode.Create));
+            var salida = new FileStream(outputFileName, FileMode.Create);
+            PdfStamper viewerStamper = new PdfStamper(readerNew, salida);
             BaseFont bf = BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, false);
 
             for (int j = 1; j <= readerNew.NumberOfPages; j++)
@@ -1637,6 +1648,7 @@ namespace MerchantBLLWPF.Modelos
             }
 
             viewerStamper.Close();
+            salida.Close();
             readerNew.Close();
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
@@ -1681,7 +1693,8 @@ namespace MerchantBLLWPF.Modelos
             doc.Close();
 
             PdfReader readerNew = new PdfReader(mstream.GetBuffer());
-            PdfStamper viewerStamper = new PdfStamper(readerNew, new FileStream(outputFileName, FileMode.Create));
+            var salida = new FileStream(outputFileName, FileMode.Create);
+            PdfStamper viewerStamper = new PdfStamper(readerNew, salida);
             BaseFont bf = BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, false);
 
             for (int j = 1; j <= readerNew.NumberOfPages; j++)
@@ -1701,6 +1714,7 @@ namespace MerchantBLLWPF.Modelos
             }
 
             viewerStamper.Close();
+            salida.Close();
             readerNew.Close();
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
@@ -1746,7 +1760,8 @@ namespace MerchantBLLWPF.Modelos
             doc.Close();
 
             PdfReader readerNew = new PdfReader(mstream.GetBuffer());
-            PdfStamper viewerStamper = new PdfStamper(readerNew, new FileStream(outputFileName, FileMode.Create));
+            var salida = new FileStream(outputFileName, FileMode.Create);
+            PdfStamper viewerStamper = new PdfStamper(readerNew, salida);
             BaseFont bf = BaseFont.CreateFont(BaseFont.HELVETICA, BaseFont.CP1252, false);
 
             for (int j = 1; j <= readerNew.NumberOfPages; j++)
@@ -1759,6 +1774,7 @@ namespace MerchantBLLWPF.Modelos
             }
 
             viewerStamper.Close();
+            salida.Close();
             readerNew.Close();
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
@@ -1823,7 +1839,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                     var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-                    var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+                    var salida = new FileStream(outputFileName, FileMode.Create);
+                    var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
                     writer.StrictImageSequence = true;
 
                     doc.Open();
@@ -1864,6 +1881,7 @@ namespace MerchantBLLWPF.Modelos
 
 
                     doc.Close();
+                    salida.Close();
                 }
                 else
                 {
@@ -1876,7 +1894,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                     var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-                    var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+                    var salida = new FileStream(outputFileName, FileMode.Create);
+                    var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
                     writer.StrictImageSequence = true;
 
                     doc.Open();
@@ -1925,6 +1944,7 @@ namespace MerchantBLLWPF.Modelos
 
 
                     doc.Close();
+                    salida.Close();
                 }
 
             }
@@ -1939,7 +1959,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+                var salida = new FileStream(outputFileName, FileMode.Create);
+                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -1974,6 +1995,7 @@ namespace MerchantBLLWPF.Modelos
 
 
                 doc.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
@@ -2241,7 +2263,8 @@ namespace MerchantBLLWPF.Modelos
                 Rectangle pageSize = new Rectangle(CmAUnits(10.00F), CmAUnits(20.00F));
 
                 var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+                var salida = new FileStream(outputFileName, FileMode.Create);
+                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -2279,6 +2302,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
@@ -2311,7 +2335,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+                var salida = new FileStream(outputFileName, FileMode.Create);
+                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -2336,6 +2361,7 @@ namespace MerchantBLLWPF.Modelos
 
 
                 doc.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
@@ -2365,7 +2391,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 var doc = new iTextSharp.text.Document(pageSize, 0, 0, 0, 0);
-                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+                var salida = new FileStream(outputFileName, FileMode.Create);
+                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -2390,6 +2417,7 @@ namespace MerchantBLLWPF.Modelos
 
 
                 doc.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
             }
@@ -2422,7 +2450,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 var doc = new iTextSharp.text.Document(pageSize.Rotate(), 0, 0, 0, 0);
-                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, new FileStream(outputFileName, FileMode.Create));
+                var salida = new FileStream(outputFileName, FileMode.Create);
+                var writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, salida);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -2449,6 +2478,7 @@ namespace MerchantBLLWPF.Modelos
 
 
                 doc.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(outputFileName));
             }
