@@ -690,6 +690,7 @@ CREATE TABLE IF NOT EXISTS m_homedepot_orderitem (
 INSERT IGNORE INTO m_configuration (name, value) VALUES ('CONTADOR-ERRORES-CODIGOENVIAME', '0');
 
 -- Bitácora de solicitudes a las paqueterías (Crea_Guia y Get_Label_Moova).
+-- [issue 5] Liverpool, Coppel y Total Play (mdlLiverpool, mdlTotal_Play)
 CREATE TABLE IF NOT EXISTS pcg_request (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL;
 ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL;
@@ -719,6 +720,10 @@ CREATE TABLE IF NOT EXISTS sale_order_tracking_number (
   sale_order_id INT NOT NULL,
   PRIMARY KEY (id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- label_type 1 = etiqueta PDF de la guía; el INSERT de clsPDF no lo envía.
+CREATE TABLE IF NOT EXISTS sale_order_tracking_number (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
 ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
 ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_base64 LONGTEXT NULL;
 ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS label_type INT NOT NULL DEFAULT 1;
@@ -1080,6 +1085,18 @@ CREATE TABLE IF NOT EXISTS zipcode_state (
 ALTER TABLE zipcode_state ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
 
 ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(255) NULL;
+
+CREATE TABLE IF NOT EXISTS sale_order_comments (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS comment_type_id INT NULL;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS comments TEXT NULL;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS user_id INT NULL;
+ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS pack_id VARCHAR(50) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS customer_id INT NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS comments TEXT NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(200) NULL;
 ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_address1 VARCHAR(255) NULL;
 ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_address2 VARCHAR(255) NULL;
 ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_city VARCHAR(100) NULL;
@@ -1092,6 +1109,12 @@ ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_phone VARCHAR(50
 ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_cost DECIMAL(12,2) NULL;
 ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS comments TEXT NULL;
 ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS total_cost_tax_inc DECIMAL(12,2) NULL;
+
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_phone VARCHAR(30) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_cost DECIMAL(12,2) NULL;
+ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS total_cost_tax_inc DECIMAL(12,2) NULL;
+
+ALTER TABLE sale_order_detail ADD COLUMN IF NOT EXISTS quantity INT NOT NULL DEFAULT 1;
 
 ALTER TABLE product ADD COLUMN IF NOT EXISTS product_name VARCHAR(255) NULL;
 ALTER TABLE product ADD COLUMN IF NOT EXISTS weight DECIMAL(10,2) NULL;
@@ -1164,3 +1187,29 @@ INSERT IGNORE INTO m_configuration (name, value) VALUES
   ('MERCH_CX_MESSAGE_SHIPMENT_INFO_MULTI', 'Tu pedido va en camino en varios paquetes; te enviamos la guía de cada uno.'),
   ('MERCH_CX_MESSAGE_SHIPMENT_INFO_MULTI_2', 'Tu pedido va en camino en varios paquetes con Tres Guerras; todos se siguen con una guía.'),
   ('MELI_SPEED_CUSTOM', '24');
+ALTER TABLE product ADD COLUMN IF NOT EXISTS category_id INT NULL;
+ALTER TABLE product ADD COLUMN IF NOT EXISTS product_real_cost DECIMAL(12,2) NULL;
+
+CREATE TABLE IF NOT EXISTS warehouse (warehouse_id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (warehouse_id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS contact_name VARCHAR(150) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_1 VARCHAR(255) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_2 VARCHAR(255) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS city VARCHAR(100) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
+ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS zipcode VARCHAR(10) NULL;
+
+-- tracking_url lleva #tracking donde va el número de guía.
+CREATE TABLE IF NOT EXISTS carrier (carrier_id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (carrier_id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
+ALTER TABLE carrier ADD COLUMN IF NOT EXISTS tracking_url VARCHAR(500) NULL;
+
+-- Claves de paquetería que la logística de Liverpool recibe como pl3 (id, alias).
+CREATE TABLE IF NOT EXISTS status_code (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE status_code ADD COLUMN IF NOT EXISTS carrier_id INT NULL;
+ALTER TABLE status_code ADD COLUMN IF NOT EXISTS status_code VARCHAR(50) NULL;
+ALTER TABLE status_code ADD COLUMN IF NOT EXISTS status_code_name VARCHAR(100) NULL;
+
+CREATE TABLE IF NOT EXISTS zipcode_state (zipcode VARCHAR(10) NOT NULL, PRIMARY KEY (zipcode)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+ALTER TABLE zipcode_state ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
+
+INSERT IGNORE INTO m_configuration (name, value) VALUES ('COMPANY_CONFIRM_LIVERPOOL', 'Empresa vendedora');

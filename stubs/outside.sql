@@ -76,3 +76,10 @@ ON DUPLICATE KEY UPDATE value = VALUES(value);
 -- [issue 4] Mercado Libre: el token del vendedor que el sustituto de api.mercadolibre.com acepta.
 INSERT INTO m_configuration (name, value) VALUES ('MLM_ACCESS_TOKEN_TOML', 'APP_USR-158689680-local')
   ON DUPLICATE KEY UPDATE value = VALUES(value);
+
+-- [issue 5] Liverpool (logística) y Total Play
+INSERT INTO m_configuration (name, value) VALUES
+  ('ENPOINT-LP', 'http://127.0.0.1/liverpool/logistica/guias'),
+  ('LIVERPOOL-TOKEN', 'lp-logistica-llave-local'),
+  ('ENPOINT_ACCESS_TOKEN_TOTALPLAY', 'tp-llave-local')
+ON DUPLICATE KEY UPDATE value = VALUES(value);

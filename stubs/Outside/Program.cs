@@ -47,6 +47,8 @@ Moova.Map(app);
 IEnvios.Map(app);
 TresGuerras.Map(app);
 MercadoLibre.Map(app);
+Mirakl.Map(app);
+LiverpoolLogistica.Map(app);
 app.Run();
 
 namespace Outside
