@@ -79,6 +79,9 @@ namespace Outside
             orden["shipping_tracking"] = (string)cuerpo["tracking_number"];
             orden["shipping_tracking_url"] = (string)cuerpo["carrier_url"];
             Mundo.Pon(coleccion, id, orden);
+            // A 204 that reaches Mono's client at once is now and then read as "Operation aborted"; a real reply
+            // comes after some latency, which this short pause stands for (as in Amazon.cs).
+            Thread.Sleep(30);
             return Results.NoContent();
         }
 
@@ -92,6 +95,9 @@ namespace Outside
                 return Error(400, "Order '" + id + "' is in state " + (string)orden["order_state"] + ", not SHIPPING");
             orden["order_state"] = "SHIPPED";
             Mundo.Pon(coleccion, id, orden);
+            // A 204 that reaches Mono's client at once is now and then read as "Operation aborted"; a real reply
+            // comes after some latency, which this short pause stands for (as in Amazon.cs).
+            Thread.Sleep(30);
             return Results.NoContent();
         }
 
