@@ -110,6 +110,7 @@ namespace MerchantTests
         {
             Envio(4100000101, "ready_to_ship", "4MLTRK101");
             int id = Orden(4000000101, envio: 4100000101);
+            Bd.Consulta("INSERT INTO sale_order_header (reference_order_number) VALUES ('LP4-A7-2')");   // other marketplaces' references are text
             mdlMercadoLibre ml = Ml();
 
             clsPedidoMercadoLibre pedido = ml.GetOrder("4000000101");
@@ -129,7 +130,7 @@ namespace MerchantTests
         {
             int id = Orden(pedido);
             new mdlMercadoLibre().ActualizaEstatus(
-                new clsPedidoMercadoLibre { id = pedido, status = estatusPedido, shipping = new ShippingMercadoLibre { id = pedido + 100000000 } },
+                new clsPedidoMercadoLibre { id = pedido.ToString(), status = estatusPedido, shipping = new ShippingMercadoLibre { id = pedido + 100000000 } },
                 new clsShipmentMercadoLibre { status = estatusEnvio, substatus = "x", tracking_number = "G" + pedido, logistic_type = logistica });
             DataRow r = Encabezado(id);
             Assert.Equal(estatus + "|" + tipo, r["shipping_status"] + "|" + r["sale_order_type_id"]);
