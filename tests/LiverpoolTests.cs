@@ -28,9 +28,13 @@ namespace MerchantTests
                 so, referencia, comentarios, cliente, pack);
         }
 
+        /// <summary>The carrier's id; its tracking page takes the number in place of #tracking.</summary>
         private static int Carrier(string nombre)
         {
-            Bd.Consulta("INSERT INTO carrier (carrier_name, tracking_url) SELECT @p0, @p1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM carrier WHERE carrier_name = @p0)",
+            // Ids from 5001 up, clear of the ones other tests give their carriers.
+            Bd.Consulta("INSERT INTO carrier (carrier_id, carrier_name, tracking_url) SELECT n.id, @p0, @p1 FROM (SELECT GREATEST(5000, IFNULL(MAX(carrier_id), 0)) + 1 AS id FROM carrier) n " +
+                "WHERE NOT EXISTS (SELECT 1 FROM carrier WHERE carrier_name = @p0)", nombre, "https://rastreo.example/" + nombre + "?guia=#tracking");
+            Bd.Consulta("UPDATE carrier SET tracking_url = @p1 WHERE carrier_name = @p0 AND (tracking_url IS NULL OR tracking_url NOT LIKE '%#tracking%')",
                 nombre, "https://rastreo.example/" + nombre + "?guia=#tracking");
             return Convert.ToInt32(Bd.Valor("SELECT carrier_id FROM carrier WHERE carrier_name = @p0", nombre));
         }

@@ -30,7 +30,7 @@ namespace Outside
                 app.MapGet("/api/orders", (HttpRequest req) => Autoriza(req, llave) ?? ListaOrdenes(req, coleccion)).RequireHost(host);
                 app.MapPut("/api/orders/{id}/tracking", async (string id, HttpRequest req) =>
                     Autoriza(req, llave) ?? await Rastreo(req, coleccion, id)).RequireHost(host);
-                app.MapPut("/api/orders/{id}/ship", (string id, HttpRequest req) => Autoriza(req, llave) ?? Envia(req, coleccion, id)).RequireHost(host);
+                app.MapPut("/api/orders/{id}/ship", async (string id, HttpRequest req) => Autoriza(req, llave) ?? await Envia(req, coleccion, id)).RequireHost(host);
                 app.MapPost("/api/shipments", async (HttpRequest req) => Autoriza(req, llave) ?? await Embarques(req, coleccion)).RequireHost(host);
                 app.MapGet("/api/orders/documents/download", (HttpRequest req) => Autoriza(req, llave) ?? Documentos(req, coleccion)).RequireHost(host);
             }
@@ -79,11 +79,19 @@ namespace Outside
             orden["shipping_tracking"] = (string)cuerpo["tracking_number"];
             orden["shipping_tracking_url"] = (string)cuerpo["carrier_url"];
             Mundo.Pon(coleccion, id, orden);
+            return await SinContenido();
+        }
+
+        // A 204 that reaches Mono's client at once, with no network in between, is now and then read as "Operation
+        // aborted"; a real reply comes after some latency, which this short pause stands for.
+        private static async Task<IResult> SinContenido()
+        {
+            await Task.Delay(30);
             return Results.NoContent();
         }
 
         // Only an order waiting to ship can be confirmed; confirming it again is a bad request.
-        private static IResult Envia(HttpRequest req, string coleccion, string id)
+        private static async Task<IResult> Envia(HttpRequest req, string coleccion, string id)
         {
             JsonObject orden = Orden(req, coleccion, id);
             if (orden == null)
@@ -92,7 +100,7 @@ namespace Outside
                 return Error(400, "Order '" + id + "' is in state " + (string)orden["order_state"] + ", not SHIPPING");
             orden["order_state"] = "SHIPPED";
             Mundo.Pon(coleccion, id, orden);
-            return Results.NoContent();
+            return await SinContenido();
         }
 
         // Each shipment takes quantities of the order's lines; shipped:true ships the order once all is sent.
