@@ -184,10 +184,10 @@ namespace Outside
             return n == 0 ? Error(404, "No document found") : Results.File(zip.ToArray(), "application/zip", "documents.zip");
         }
 
-        // A one-page 4x6 in label with one line of text.
-        public static byte[] Pdf(string texto)
+        // A one-page 4x6 in label with one line of text (Moova and iEnvios labels use it too).
+        public static byte[] Pdf(string texto, int tamaño = 14)
         {
-            string contenido = "BT /F1 14 Tf 20 380 Td (" + texto.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") Tj ET";
+            string contenido = "BT /F1 " + tamaño + " Tf 20 380 Td (" + texto.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") Tj ET";
             string[] objetos =
             {
                 "<< /Type /Catalog /Pages 2 0 R >>",
@@ -208,7 +208,7 @@ namespace Outside
             foreach (int p in posiciones)
                 pdf.Append(p.ToString("D10")).Append(" 00000 n \n");
             pdf.Append("trailer\n<< /Size ").Append(objetos.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return Encoding.ASCII.GetBytes(pdf.ToString());
+            return Encoding.Latin1.GetBytes(pdf.ToString());
         }
 
         // A 1x1 GIF image.

@@ -25,7 +25,7 @@ namespace Outside
             app.MapPost("/b2b/shippings", async (HttpRequest req) => Autoriza(req) ?? await Crea(req)).RequireHost(Host);
             app.MapGet("/b2b/shippings/{id}/label", (string id, HttpRequest req) => Autoriza(req) ?? Etiqueta(id)).RequireHost(Host);
             app.MapGet("/b2b/labels/{id}.pdf", (string id) =>
-                Mundo.Toma("moova", id) is JsonObject envio ? Results.File(Pdf("Codigo Envio " + id + " " + (string)envio["to"]["address"]), "application/pdf")
+                Mundo.Toma("moova", id) is JsonObject envio ? Results.File(Mirakl.Pdf("Codigo Envio " + id + " " + (string)envio["to"]["address"], 12), "application/pdf")
                 : Results.NotFound()).RequireHost(Host);
         }
 
@@ -126,32 +126,5 @@ namespace Outside
         private static IResult Etiqueta(string id) =>
             Mundo.Toma("moova", id) == null ? Error(404, "Shipping not found")
                 : Results.Json(new { label = "https://" + Host + "/b2b/labels/" + id + ".pdf" });
-
-        // A one-page 4x6 in label with one line of text.
-        public static byte[] Pdf(string texto)
-        {
-            string contenido = "BT /F1 12 Tf 20 380 Td (" + texto.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") Tj ET";
-            string[] objetos =
-            {
-                "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 288 432] /Resources << /Font << /F1 5 0 R >> >> /Contents 4 0 R >>",
-                "<< /Length " + contenido.Length + " >>\nstream\n" + contenido + "\nendstream",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
-            };
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var posiciones = new List<int>();
-            for (int i = 0; i < objetos.Length; i++)
-            {
-                posiciones.Add(pdf.Length);
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objetos[i]).Append("\nendobj\n");
-            }
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 ").Append(objetos.Length + 1).Append("\n0000000000 65535 f \n");
-            foreach (int p in posiciones)
-                pdf.Append(p.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<< /Size ").Append(objetos.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return Encoding.Latin1.GetBytes(pdf.ToString());
-        }
     }
 }
