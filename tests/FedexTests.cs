@@ -98,7 +98,8 @@ namespace MerchantTests
             Assert.Equal(2, Log(1010002).Length);
         }
 
-        // F3: the Carta Porte of a shipped parcel is filed and logged; the street is address1 plus address2.
+        // F3: the Carta Porte of a shipped parcel is filed and logged; the street is address1 plus address2, the postal code
+        // keeps its leading zero.
         [Fact]
         public void F3_CreaCartaPorte()
         {
@@ -106,8 +107,8 @@ namespace MerchantTests
             fedex.Cotiza(Origen(), Destino(1010003), Producto(), "1010003", "REF-1010003", 1);
             string guia = Guia(fedex.CreaGuia(Origen(), Destino(1010003), Producto(), "1010003", "REF-1010003"));
 
-            Assert.True(fedex.CreaCartaPorte(Origen(), Destino(1010003, cantidad: 2), Producto(), "1010003", "REF-1010003", guia));
-            Assert.True(fedex.CreaCartaPorteReturn(Origen(), Destino(1010003), Producto(), "1010003", "REF-1010003", guia));
+            Assert.True(fedex.CreaCartaPorte(Origen(), Destino(1010003, "06600", 2), Producto(), "1010003", "REF-1010003", guia));
+            Assert.True(fedex.CreaCartaPorteReturn(Origen(), Destino(1010003, "06600"), Producto(), "1010003", "REF-1010003", guia));
 
             DataRow fila = Bd.Consulta("SELECT tracking_number, customer_id, estatus, source, request_str FROM pcg_carta_porte WHERE sale_order_id = @p0", 1010003).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { guia, 100, "Carta Porte registrada para la guia " + guia, "Merch Fedex - Carta Porte" }, fila.ItemArray.Take(4));
@@ -116,7 +117,7 @@ namespace MerchantTests
             // The return (filed last) goes from the customer to the warehouse.
             Assert.Equal("Calle Morelos 25 Int 4", (string)ubicaciones[0]["domicilio"]["calle"]);
             Assert.Equal("Ana Ruiz", (string)ubicaciones[0]["origen"]["nombreRemitente"]);
-            Assert.Equal("44100", (string)ubicaciones[0]["domicilio"]["codigoPostal"]);
+            Assert.Equal("06600", (string)ubicaciones[0]["domicilio"]["codigoPostal"]);
         }
 
         // F4: a return is added once, found by tracking number and identifiers, and then updated in place.

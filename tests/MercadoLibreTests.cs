@@ -149,6 +149,14 @@ namespace MerchantTests
             Assert.Equal(1, ml.ActualizaEstatus2(ml.GetOrder2("4000000121"), ml.GetShipmentInfo(4100000121)));
             DataRow r = Encabezado(id);
             Assert.Equal("shipped|4MLYA121|4100000121|3", r["shipping_status"] + "|" + r["tracking_number"] + "|" + r["shipping_id_number"] + "|" + r["sale_order_type_id"]);
+
+            // An order with no tracking of its own takes the shipment's, whatever other orders' labels hold.
+            Envio(4100000122, "shipped", "4MLTRK122");
+            int otra = Orden(4000000122, envio: 4100000122);
+            Bd.Consulta("INSERT INTO shipping_label_info (sale_order_id, tracking_number, carrier_name) VALUES (@p0, 'AJENA', @p1)", id, Paqueteria);
+            Assert.Equal(1, ml.ActualizaEstatus2(ml.GetOrder2("4000000122"), ml.GetShipmentInfo(4100000122)));
+            r = Encabezado(otra);
+            Assert.Equal(Paqueteria + "|4MLTRK122", r["shipment_provider"] + "|" + r["tracking_number"]);
         }
 
         [Fact]

@@ -231,6 +231,10 @@ namespace MerchantTests
             Assert.Equal("^XA\n^FO284,524^BY3^BCN,107,N,N,N,A^FV42067200^FS\n^FT200,1500^A0N,80,80^FDLIVERPOOL^FS\n"
                 + "^FO478,262^AdN,0,0^FWN^FH^FDBILL SENDER^FS\n^FO360,882^AdN,0,0^FWN^FH^FDSO:909030^FS\n^FO360,902^AdN,0,0^FWN^FH^FDREFERENCE:REF-30^FS\n"
                 + "^FO360,922^AdN,0,0^FWN^FH^FDSKU:909101^FS\n^FO360,942^AdN,0,0^FWN^FH^FDSELLER_SKU:SKU-9^FS\n^FO360,962^AdN,0,0^FWN^FH^FDQTY:3^FS\n^XZ\n", salida);
+
+            salida = pdf.Base64ConverterZPL(B64("^XA\n^FO10,10^FDLiverpool^FS\n^XZ"), "909033", "909101", "SKU-9", 1, "FEDEX", 100, "REF");
+            Assert.Contains("^FO10,10^FDLiverpool^FS\n^FT200,582^AdN,0,0^FWN^FH^FDSO:909033^FS", salida);
+            Assert.DoesNotContain("FSFS", salida);
         }
 
         [Theory]
@@ -253,7 +257,8 @@ namespace MerchantTests
 
             Assert.Equal(3, piezas.Length);
             Assert.Equal("", piezas[2]);
-            Assert.Contains("^FDLiverpool^\n^FT200,582^AdN,0,0^FWN^FH^FDSO:909032^FS", piezas[0]);
+            Assert.Contains("^FDLiverpool^FS\n^FT200,582^AdN,0,0^FWN^FH^FDSO:909032^FS", piezas[0]);
+            Assert.DoesNotContain("FSFS", piezas[0]);
             Assert.Equal("^XA\n^FO1,1^FDY^FS\n^XZ\n", piezas[1]);
         }
 

@@ -189,7 +189,6 @@ namespace MerchantBLLWPF.Modelos
         public string Pais { get; set; }
 
         [JsonProperty("codigoPostal")]
-        [JsonConverter(typeof(ParseStringConverter))]
-        public long CodigoPostal { get; set; }
+        public string CodigoPostal { get; set; }
     }
 }

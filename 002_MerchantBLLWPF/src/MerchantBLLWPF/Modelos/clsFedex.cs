@@ -830,7 +830,7 @@ namespace MerchantBLLWPF.Modelos
                     Municipio = 0,
                     Estado = origen["state_2"].ToString(),
                     Pais = "MEX",
-                    CodigoPostal = int.Parse(origen["zipcode_2"].ToString()),
+                    CodigoPostal = origen["zipcode_2"].ToString(),
                 };
                 var datosdestinatario = new Destino()
                 {
@@ -863,7 +863,7 @@ namespace MerchantBLLWPF.Modelos
                     Municipio = 0,
                     Estado = destino["state"].ToString(),
                     Pais = "MEX",
-                    CodigoPostal = int.Parse(destino["zipcode"].ToString()),
+                    CodigoPostal = destino["zipcode"].ToString(),
                 };
                 var ubicacion1 = new Ubicacion()
                 {
@@ -1043,7 +1043,7 @@ namespace MerchantBLLWPF.Modelos
                     Municipio = 0,
                     Estado = destino["state"].ToString(),
                     Pais = "MEX",
-                    CodigoPostal = int.Parse(destino["zipcode"].ToString()),
+                    CodigoPostal = destino["zipcode"].ToString(),
                 };
                 var datosdestinatario = new Destino()
                 {
@@ -1068,7 +1068,7 @@ namespace MerchantBLLWPF.Modelos
                     Municipio = 0,
                     Estado = origen["state_2"].ToString(),
                     Pais = "MEX",
-                    CodigoPostal = int.Parse(origen["zipcode_2"].ToString()),
+                    CodigoPostal = origen["zipcode_2"].ToString(),
                 };
                 var ubicacion1 = new Ubicacion()
                 {

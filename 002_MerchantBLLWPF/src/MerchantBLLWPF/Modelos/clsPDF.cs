@@ -1743,8 +1743,8 @@ namespace MerchantBLLWPF.Modelos {
                                            line.Contains("^FO360,942^AdN,0,0^FWN^FH^FDSELLER_SKU:") ||
                                            line.Contains("^FO360,962^AdN,0,0^FWN^FH^FDQTY:")) {
                                     continue;
-                                } else if (line.Contains("FDLiverpool^")) {
-                                    cadenaZPL = cadenaZPL + line.Replace("FDLiverpool^", "FDLiverpool^" + '\n' + "^FT200,582^AdN,0,0^FWN^FH^FDSO:" + sale_order_id + "^FS" + '\n' + "^FT200,602^AdN,0,0^FWN^FH^FDREFERENCE:" + reference_order_number + "^FS" + '\n' + "^FT200,622^AdN,0,0^FWN^FH^FDSKU:" + product_id + "^FS" + '\n' + "^FT200,642^AdN,0,0^FWN^FH^FDSELLER_SKU:" + seller_sku + "^FS" + '\n' + "^FT200,662^AdN,0,0^FWN^FH^FDQTY:" + quantity + "^FS") + '\n';
+                                } else if (line.Contains("FDLiverpool^FS")) {
+                                    cadenaZPL = cadenaZPL + line.Replace("FDLiverpool^FS", "FDLiverpool^FS" + '\n' + "^FT200,582^AdN,0,0^FWN^FH^FDSO:" + sale_order_id + "^FS" + '\n' + "^FT200,602^AdN,0,0^FWN^FH^FDREFERENCE:" + reference_order_number + "^FS" + '\n' + "^FT200,622^AdN,0,0^FWN^FH^FDSKU:" + product_id + "^FS" + '\n' + "^FT200,642^AdN,0,0^FWN^FH^FDSELLER_SKU:" + seller_sku + "^FS" + '\n' + "^FT200,662^AdN,0,0^FWN^FH^FDQTY:" + quantity + "^FS") + '\n';
                                 } else if (line.Contains("^XZ") && carrier_name == "UPS") {
                                     cadenaZPL = cadenaZPL + line.Replace("^XZ", "^FO160,1080^AdN,0,0^FWN^FH^FDSO:" + sale_order_id + "^FS\r\n"
                                                                               + "^FO160,1100^AdN,0,0^FWN^FH^FDREFERENCE:" + reference_order_number + "^FS\r\n"
@@ -1805,8 +1805,8 @@ namespace MerchantBLLWPF.Modelos {
                                             _texto = _texto + line.Replace("^FO136,879^A0N,27,36^FWN^FH^FD1 of 3^FS", "^FO136,879^A0N,27,36^FWN^FH^FD1 of 3^FS" + '\n' + "^FO136,50^A0N,80,100^FWN^FH^FDLIVERPOOL^FS") + '\n';
                                         } else if (line.Contains("^FO478,262^AdN,0,0^FWN^FH^FDBILL SENDER^FS")) {
                                             _texto = _texto + line.Replace("^FO478,262^AdN,0,0^FWN^FH^FDBILL SENDER^FS", "^FO478,262^AdN,0,0^FWN^FH^FDBILL SENDER^FS" + '\n' + "^FO360,882^AdN,0,0^FWN^FH^FDSO:" + sale_order_id + "^FS" + '\n' + "^FO360,902^AdN,0,0^FWN^FH^FDREFERENCE:" + reference_order_number + "^FS" + '\n' + "^FO360,922^AdN,0,0^FWN^FH^FDSKU:" + product_id + "^FS" + '\n' + "^FO360,942^AdN,0,0^FWN^FH^FDSELLER_SKU:" + seller_sku + "^FS" + '\n' + "^FO360,962^AdN,0,0^FWN^FH^FDQTY:" + quantity + "^FS") + '\n';
-                                        } else if (line.Contains("FDLiverpool^")) {
-                                            _texto = _texto + line.Replace("FDLiverpool^", "FDLiverpool^" + '\n' + "^FT200,582^AdN,0,0^FWN^FH^FDSO:" + sale_order_id + "^FS" + '\n' + "^FT200,602^AdN,0,0^FWN^FH^FDREFERENCE:" + reference_order_number + "^FS" + '\n' + "^FT200,622^AdN,0,0^FWN^FH^FDSKU:" + product_id + "^FS" + '\n' + "^FT200,642^AdN,0,0^FWN^FH^FDSELLER_SKU:" + seller_sku + "^FS" + '\n' + "^FT200,662^AdN,0,0^FWN^FH^FDQTY:" + quantity + "^FS") + '\n';
+                                        } else if (line.Contains("FDLiverpool^FS")) {
+                                            _texto = _texto + line.Replace("FDLiverpool^FS", "FDLiverpool^FS" + '\n' + "^FT200,582^AdN,0,0^FWN^FH^FDSO:" + sale_order_id + "^FS" + '\n' + "^FT200,602^AdN,0,0^FWN^FH^FDREFERENCE:" + reference_order_number + "^FS" + '\n' + "^FT200,622^AdN,0,0^FWN^FH^FDSKU:" + product_id + "^FS" + '\n' + "^FT200,642^AdN,0,0^FWN^FH^FDSELLER_SKU:" + seller_sku + "^FS" + '\n' + "^FT200,662^AdN,0,0^FWN^FH^FDQTY:" + quantity + "^FS") + '\n';
                                         } else {
                                             _texto = _texto + line + '\n';
                                         }
