@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Idempotent machine setup: packages, MariaDB with the schema, Xvfb, the outside-world stand-in.
+# Idempotent machine setup: packages, MariaDB with the schema (loaded once), Xvfb, the outside-world stand-in.
 set -euo pipefail
 cd "$(dirname "$0")"
 export DEBIAN_FRONTEND=noninteractive
@@ -17,12 +17,15 @@ if ! mariadb -e "select 1" >/dev/null 2>&1; then
   service mariadb start >/dev/null 2>&1 || (mysqld_safe >/dev/null 2>&1 &)
   for i in $(seq 1 30); do mariadb -e "select 1" >/dev/null 2>&1 && break; sleep 1; done
 fi
-mariadb -e "DROP DATABASE IF EXISTS merchantu; CREATE DATABASE merchantu CHARACTER SET utf8mb4;
-  CREATE USER IF NOT EXISTS 'merchant'@'localhost' IDENTIFIED BY 'merchant';
+mariadb -e "CREATE USER IF NOT EXISTS 'merchant'@'localhost' IDENTIFIED BY 'merchant';
   CREATE USER IF NOT EXISTS 'merchant'@'127.0.0.1' IDENTIFIED BY 'merchant';
   GRANT ALL ON merchantu.* TO 'merchant'@'localhost'; GRANT ALL ON merchantu.* TO 'merchant'@'127.0.0.1';"
-mariadb merchantu < db/schema.sql
-[ -f stubs/outside.sql ] && mariadb merchantu < stubs/outside.sql
+# The database is made only once: the program's data stays between starts.
+if ! mariadb -e "USE merchantu" 2>/dev/null; then
+  mariadb -e "CREATE DATABASE merchantu CHARACTER SET utf8mb4"
+  mariadb merchantu < db/schema.sql
+  mariadb merchantu < stubs/outside.sql
+fi
 
 # Xvfb
 if ! pgrep -x Xvfb >/dev/null; then
@@ -35,7 +38,7 @@ fi
 # system and Mono; the hosts point at this machine; the stand-in is built and (re)started.
 hosts="api.mercadolibre.com liverpool-prod.mirakl.net coppel.mirakl.net totalplaymx-prod.mirakl.net
   marketplace.walmartapis.com selfservice.claroshop.com elektra.mysellercenter.com sellercenter-api.linio.com.mx
-  ws.fedex.com apis.fedex.com api-prod.moova.io ienvios.app pos-sales.example"
+  ws.fedex.com api-prod.moova.io ienvios.app pos-sales.example"
 certs=stubs/Outside/certs
 mkdir -p "$certs"
 if [ ! -f "$certs/outside.pfx" ] || [ "$(cat "$certs/hosts" 2>/dev/null)" != "$hosts" ]; then
