@@ -1,11 +1,6 @@
 // Stand-in for Estafeta's delivery-evidence service: a form POST carrying the account's API key and the
 // shipment's shipmentIndex, answered with the HTML object that wraps the evidence PDF in base64. The PDF is
 // made here from the outside world's data: Mundo "estafeta_envio"/<shipmentIndex> = {"referencia": "..."}.
-using UglyToad.PdfPig.Content;
-using UglyToad.PdfPig.Core;
-using UglyToad.PdfPig.Fonts.Standard14Fonts;
-using UglyToad.PdfPig.Writer;
-
 namespace Outside
 {
     public static class Estafeta
@@ -32,15 +27,7 @@ namespace Outside
         }
 
         /// <summary>One page with the shipment and its reference, the reference line last.</summary>
-        private static byte[] Evidencia(string envio, string referencia)
-        {
-            var documento = new PdfDocumentBuilder();
-            var letra = documento.AddStandard14Font(Standard14Font.Helvetica);
-            var pagina = documento.AddPage(PageSize.Letter);
-            pagina.AddText("Evidencia de entrega", 16, new PdfPoint(50, 720), letra);
-            pagina.AddText("Guia: " + envio, 11, new PdfPoint(50, 690), letra);
-            pagina.AddText("Referencia: " + referencia, 11, new PdfPoint(50, 670), letra);
-            return documento.Build();
-        }
+        private static byte[] Evidencia(string envio, string referencia) =>
+            Pdf.Escribe(612, 792, 11, new[] { "Evidencia de entrega", "Guia: " + envio, "Referencia: " + referencia });
     }
 }

@@ -198,7 +198,7 @@ namespace Outside
             lineas.AddRange(direccion?.Elements(ns + "StreetLines").Select(e => e.Value) ?? Enumerable.Empty<string>());
             lineas.Add(Texto(direccion, ns, "City") + "  CP " + Texto(direccion, ns, "PostalCode"));
             lineas.Add("Peso: " + paquete.Kg.ToString(CultureInfo.InvariantCulture) + " KG");
-            byte[] etiqueta = Pdf(504, 342, new List<List<string>> { lineas });
+            byte[] etiqueta = Pdf.Escribe(504, 342, 12, lineas);
 
             Mundo.Pon("fedex-envios", guia, new JsonObject
             {
@@ -257,39 +257,5 @@ namespace Outside
         private static int Entero(string texto, int otro) => int.TryParse(texto, out int n) ? n : otro;
 
         private static decimal Numero(string texto) => decimal.TryParse(texto, NumberStyles.Number, CultureInfo.InvariantCulture, out decimal n) ? n : 0m;
-
-        /// <summary>A plain PDF (Helvetica, one text block per page) of the given size in points.</summary>
-        public static byte[] Pdf(int ancho, int alto, List<List<string>> paginas)
-        {
-            Encoding latin = Encoding.Latin1;
-            var objetos = new List<string>
-            {
-                "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [" + string.Join(" ", paginas.Select((_, i) => (4 + 2 * i) + " 0 R")) + "] /Count " + paginas.Count + " >>",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>",
-            };
-            for (int i = 0; i < paginas.Count; i++)
-            {
-                var texto = new StringBuilder("BT /F1 12 Tf 16 TL 24 " + (alto - 36) + " Td\n");
-                foreach (string linea in paginas[i])
-                    texto.Append('(').Append((linea ?? "").Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T*\n");
-                texto.Append("ET");
-                objetos.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 " + ancho + " " + alto + "] /Resources << /Font << /F1 3 0 R >> >> /Contents " + (5 + 2 * i) + " 0 R >>");
-                objetos.Add("<< /Length " + latin.GetByteCount(texto.ToString()) + " >>\nstream\n" + texto + "\nendstream");
-            }
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var posiciones = new List<int>();
-            foreach (string objeto in objetos)
-            {
-                posiciones.Add(latin.GetByteCount(pdf.ToString()));
-                pdf.Append(posiciones.Count).Append(" 0 obj\n").Append(objeto).Append("\nendobj\n");
-            }
-            int xref = latin.GetByteCount(pdf.ToString());
-            pdf.Append("xref\n0 ").Append(objetos.Count + 1).Append("\n0000000000 65535 f \n");
-            foreach (int p in posiciones)
-                pdf.Append(p.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<< /Size ").Append(objetos.Count + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return latin.GetBytes(pdf.ToString());
-        }
     }
 }

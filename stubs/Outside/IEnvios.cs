@@ -23,7 +23,7 @@ namespace Outside
             app.MapPost("/api/guia", async (HttpRequest req) => Autoriza(req) ?? await Guia(req)).RequireHost(Host);
             app.MapGet("/api/estatus", (HttpRequest req) => Autoriza(req) ?? Estatus(req)).RequireHost(Host);
             app.MapGet("/api/etiquetas/{guia}.pdf", (string guia) =>
-                Mundo.Todos("ienvios").Any(f => (string)f["guia"] == guia) ? Results.File(Mirakl.Pdf("iEnvios " + guia, 12), "application/pdf")
+                Mundo.Todos("ienvios").Any(f => (string)f["guia"] == guia) ? Results.File(Pdf.Escribe(288, 432, 12, new[] { "iEnvios " + guia }), "application/pdf")
                 : Results.NotFound()).RequireHost(Host);
         }
 

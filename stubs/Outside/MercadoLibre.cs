@@ -179,34 +179,7 @@ namespace Outside
         }
 
         // A 4x6 in PDF label, one page per shipment, with its id and tracking number.
-        private static byte[] Etiqueta(List<JsonNode> envios)
-        {
-            List<string> objetos = new() { "<</Type/Catalog/Pages 2 0 R>>", null, "<</Type/Font/Subtype/Type1/BaseFont/Helvetica>>" };
-            List<string> paginas = new();
-            foreach (JsonNode e in envios)
-            {
-                string texto = "BT /F1 16 Tf 24 380 Td (MERCADO LIBRE) Tj 0 -30 Td (Envio " + Pdf(e["id"]) + ") Tj 0 -30 Td (Guia "
-                    + Pdf(e["tracking_number"]) + ") Tj ET";
-                objetos.Add("<</Length " + texto.Length + ">>\nstream\n" + texto + "\nendstream");
-                objetos.Add("<</Type/Page/Parent 2 0 R/MediaBox[0 0 288 432]/Resources<</Font<</F1 3 0 R>>>>/Contents " + objetos.Count + " 0 R>>");
-                paginas.Add(objetos.Count + " 0 R");
-            }
-            objetos[1] = "<</Type/Pages/Kids[" + string.Join(" ", paginas) + "]/Count " + paginas.Count + ">>";
-            StringBuilder pdf = new("%PDF-1.4\n");
-            List<int> posiciones = new();
-            for (int i = 0; i < objetos.Count; i++)
-            {
-                posiciones.Add(pdf.Length);
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objetos[i]).Append("\nendobj\n");
-            }
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 ").Append(objetos.Count + 1).Append("\n0000000000 65535 f \n");
-            foreach (int p in posiciones) pdf.Append(p.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<</Size ").Append(objetos.Count + 1).Append("/Root 1 0 R>>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return Encoding.Latin1.GetBytes(pdf.ToString());
-        }
-
-        private static string Pdf(JsonNode valor) =>
-            (valor?.ToString() ?? "").Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
+        private static byte[] Etiqueta(List<JsonNode> envios) =>
+            Pdf.Escribe(288, 432, 16, envios.Select(e => new[] { "MERCADO LIBRE", "Envio " + e["id"], "Guia " + e["tracking_number"] }).ToArray());
     }
 }

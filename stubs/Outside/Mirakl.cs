@@ -176,39 +176,12 @@ namespace Outside
                         string nombre = (string)d["file_name"];
                         byte[] datos = d["zpl"] != null ? Encoding.ASCII.GetBytes((string)d["zpl"])
                             : nombre.EndsWith(".gif", StringComparison.OrdinalIgnoreCase) ? Gif()
-                            : Pdf("Guia " + id + " " + nombre);
+                            : Pdf.Escribe(288, 432, 14, new[] { "Guia " + id + " " + nombre });
                         using (Stream s = archivo.CreateEntry(nombre).Open())
                             s.Write(datos);
                         n++;
                     }
             return n == 0 ? Error(404, "No document found") : Results.File(zip.ToArray(), "application/zip", "documents.zip");
-        }
-
-        // A one-page 4x6 in label with one line of text (Moova and iEnvios labels use it too).
-        public static byte[] Pdf(string texto, int tamaño = 14)
-        {
-            string contenido = "BT /F1 " + tamaño + " Tf 20 380 Td (" + texto.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") Tj ET";
-            string[] objetos =
-            {
-                "<< /Type /Catalog /Pages 2 0 R >>",
-                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 288 432] /Resources << /Font << /F1 5 0 R >> >> /Contents 4 0 R >>",
-                "<< /Length " + contenido.Length + " >>\nstream\n" + contenido + "\nendstream",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>",
-            };
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var posiciones = new List<int>();
-            for (int i = 0; i < objetos.Length; i++)
-            {
-                posiciones.Add(pdf.Length);
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objetos[i]).Append("\nendobj\n");
-            }
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 ").Append(objetos.Length + 1).Append("\n0000000000 65535 f \n");
-            foreach (int p in posiciones)
-                pdf.Append(p.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<< /Size ").Append(objetos.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return Encoding.Latin1.GetBytes(pdf.ToString());
         }
 
         // A 1x1 GIF image.

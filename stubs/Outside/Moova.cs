@@ -25,7 +25,7 @@ namespace Outside
             app.MapPost("/b2b/shippings", async (HttpRequest req) => Autoriza(req) ?? await Crea(req)).RequireHost(Host);
             app.MapGet("/b2b/shippings/{id}/label", (string id, HttpRequest req) => Autoriza(req) ?? Etiqueta(id)).RequireHost(Host);
             app.MapGet("/b2b/labels/{id}.pdf", (string id) =>
-                Mundo.Toma("moova", id) is JsonObject envio ? Results.File(Mirakl.Pdf("Codigo Envio " + id + " " + (string)envio["to"]["address"], 12), "application/pdf")
+                Mundo.Toma("moova", id) is JsonObject envio ? Results.File(Pdf.Escribe(288, 432, 12, new[] { "Codigo Envio " + id + " " + (string)envio["to"]["address"] }), "application/pdf")
                 : Results.NotFound()).RequireHost(Host);
         }
 

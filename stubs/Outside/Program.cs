@@ -5,6 +5,7 @@ using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.Text.Json.Nodes;
 using Outside;
+using System.Text;
 
 var builder = WebApplication.CreateBuilder(args);
 builder.Logging.SetMinimumLevel(LogLevel.Warning);
@@ -25,7 +26,6 @@ app.MapPut("/_mundo/{coleccion}/{clave}", async (string coleccion, string clave,
 });
 app.MapGet("/_mundo/{coleccion}/{clave}", (string coleccion, string clave) =>
     Mundo.Toma(coleccion, clave) is JsonNode n ? Results.Content(n.ToJsonString(), "application/json") : Results.NotFound());
-app.MapDelete("/_mundo", () => { Mundo.Limpia(); return Results.Ok(); });
 
 ClaroShop.Map(app);
 Elektra.Map(app);
@@ -64,7 +64,43 @@ namespace Outside
 
         public static IEnumerable<JsonNode> Todos(string coleccion) =>
             datos.Where(p => p.Key.StartsWith(coleccion + "/")).Select(p => p.Value);
+    }
 
-        public static void Limpia() => datos.Clear();
+    /// <summary>The PDFs the services hand out (labels, delivery evidence): a page of the given size in points per list of
+    /// lines, in Helvetica (WinAnsi, so Spanish letters pass), from the top left down.</summary>
+    public static class Pdf
+    {
+        public static byte[] Escribe(int ancho, int alto, int tamaño, params IEnumerable<string>[] paginas)
+        {
+            Encoding latin = Encoding.Latin1;
+            var objetos = new List<string>
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [" + string.Join(" ", paginas.Select((_, i) => (4 + 2 * i) + " 0 R")) + "] /Count " + paginas.Length + " >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>",
+            };
+            for (int i = 0; i < paginas.Length; i++)
+            {
+                var texto = new StringBuilder("BT /F1 " + tamaño + " Tf " + tamaño * 4 / 3 + " TL 24 " + (alto - 36) + " Td\n");
+                foreach (string linea in paginas[i])
+                    texto.Append('(').Append((linea ?? "").Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T*\n");
+                texto.Append("ET");
+                objetos.Add("<< /Type /Page /Parent 2 0 R /MediaBox [0 0 " + ancho + " " + alto + "] /Resources << /Font << /F1 3 0 R >> >> /Contents " + (5 + 2 * i) + " 0 R >>");
+                objetos.Add("<< /Length " + latin.GetByteCount(texto.ToString()) + " >>\nstream\n" + texto + "\nendstream");
+            }
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var posiciones = new List<int>();
+            foreach (string objeto in objetos)
+            {
+                posiciones.Add(latin.GetByteCount(pdf.ToString()));
+                pdf.Append(posiciones.Count).Append(" 0 obj\n").Append(objeto).Append("\nendobj\n");
+            }
+            int xref = latin.GetByteCount(pdf.ToString());
+            pdf.Append("xref\n0 ").Append(objetos.Count + 1).Append("\n0000000000 65535 f \n");
+            foreach (int p in posiciones)
+                pdf.Append(p.ToString("D10")).Append(" 00000 n \n");
+            pdf.Append("trailer\n<< /Size ").Append(objetos.Count + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            return latin.GetBytes(pdf.ToString());
+        }
     }
 }

@@ -98,7 +98,7 @@ namespace Outside
                     foreach (JsonNode p in paquetes)
                     {
                         string guia = Interlocked.Increment(ref siguienteGuia).ToString();
-                        byte[] pdf = FedexSoap.Pdf(288, 432, new List<List<string>> { new List<string>
+                        byte[] pdf = Pdf.Escribe(288, 432, 12, new List<string>
                         {
                             "REDPACK",
                             "Guia " + guia,
@@ -109,7 +109,7 @@ namespace Outside
                             Texto(envio["target"]["suburb"]) + ", " + Texto(envio["target"]["city"]) + "  CP " + Texto(envio["target"]["zipCode"]),
                             "Ref: " + Texto(envio["target"]["reference1"]),
                             "Peso: " + Texto(p["weigth"]) + " kg",
-                        } });
+                        });
                         guias.Add(new JsonObject { ["piece"] = Numero(p["piece"]), ["trackingNumber"] = guia, ["label"] = Convert.ToBase64String(pdf) });
                     }
                     Mundo.Pon("redpack-guias", folio, new JsonObject { ["idClient"] = idCliente, ["envio"] = envio.DeepClone(), ["parcels"] = guias.DeepClone() });
