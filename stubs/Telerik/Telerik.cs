@@ -41,10 +41,6 @@ namespace Telerik.WinControls
     }
 }
 
-namespace Telerik.WinControls.Data
-{
-}
-
 namespace Telerik.WinControls.UI
 {
     public enum GridViewAutoSizeColumnsMode { None, Fill }
@@ -134,7 +130,6 @@ namespace Telerik.WinControls.UI
     {
         public List<WaitingBarIndicatorElement> WaitingIndicators { get; } = new List<WaitingBarIndicatorElement>();
         public void StartWaiting() { Style = ProgressBarStyle.Marquee; }
-        public void StopWaiting() { Style = ProgressBarStyle.Blocks; }
         void ISupportInitialize.BeginInit() { }
         void ISupportInitialize.EndInit() { }
     }

@@ -12,10 +12,7 @@ namespace MerchantBLLWinForm.Repairs.Service
     /// </summary>
     public class AppService
     {
-        private clsConexion _cn;
-
         public AppService(clsConexion cn) {
-            _cn = cn;
         }
 
         /// <summary>
