@@ -151,32 +151,6 @@ namespace MerchantBLLWPF.Modelos
 
     public class AssignedLocation
     {
-        [JsonProperty("location_id")]
-        public long location_id { get; set; }
-
-        [JsonProperty("name")]
-        public string name { get; set; }
-
-        [JsonProperty("address1")]
-        public string address1 { get; set; }
-
-        [JsonProperty("address2")]
-        public string address2 { get; set; }
-
-        [JsonProperty("city")]
-        public string city { get; set; }
-
-        [JsonProperty("province")]
-        public string province { get; set; }
-
-        [JsonProperty("zip")]
-        public string zip { get; set; }
-
-        [JsonProperty("country_code")]
-        public string country_code { get; set; }
-
-        [JsonProperty("phone")]
-        public string phone { get; set; }
     }
 }
 

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace MerchantBLLWPF.Modelos.Fedex.Quotes
 {
     /// <summary>
@@ -7,34 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class BrokerAddress
     {
-        /// <summary>
-        /// Líneas de la calle.
-        /// </summary>
-        public List<string> streetLines { get; set; }
-
-        /// <summary>
-        /// Ciudad.
-        /// </summary>
-        public string city { get; set; }
-
-        /// <summary>
-        /// Código del estado o provincia.
-        /// </summary>
-        public string stateOrProvinceCode { get; set; }
-
-        /// <summary>
-        /// Código postal.
-        /// </summary>
-        public string postalCode { get; set; }
-
-        /// <summary>
-        /// Código del país.
-        /// </summary>
-        public string countryCode { get; set; }
-
-        /// <summary>
-        /// Indica si la dirección es residencial.
-        /// </summary>
-        public bool residential { get; set; }
     }
 }

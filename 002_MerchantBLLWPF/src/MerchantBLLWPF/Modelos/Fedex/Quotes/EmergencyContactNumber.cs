@@ -5,24 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class EmergencyContactNumber
     {
-        /// <summary>
-        /// Código de área.
-        /// </summary>
-        public string areaCode { get; set; }
-
-        /// <summary>
-        /// Extensión.
-        /// </summary>
-        public string extension { get; set; }
-
-        /// <summary>
-        /// Código del país.
-        /// </summary>
-        public string countryCode { get; set; }
-
-        /// <summary>
-        /// Número local.
-        /// </summary>
-        public string localNumber { get; set; }
     }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace MerchantBLLWPF.Modelos.Fedex.Quotes
 {
     /// <summary>
@@ -7,19 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class HazardousCommodity
     {
-        /// <summary>
-        /// Descripción de la mercancía peligrosa.
-        /// </summary>
-        public string description { get; set; }
-
-        /// <summary>
-        /// Cantidad de la mercancía peligrosa.
-        /// </summary>
-        public int quantity { get; set; }
-
-        /// <summary>
-        /// Opciones de la mercancía peligrosa.
-        /// </summary>
-        public List<string> options { get; set; }
     }
 }

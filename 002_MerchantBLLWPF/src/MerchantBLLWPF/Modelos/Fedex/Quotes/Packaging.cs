@@ -5,14 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class Packaging
     {
-        /// <summary>
-        /// Número de piezas del embalaje.
-        /// </summary>
-        public int count { get; set; }
-
-        /// <summary>
-        /// Unidades del embalaje.
-        /// </summary>
-        public string units { get; set; }
     }
 }

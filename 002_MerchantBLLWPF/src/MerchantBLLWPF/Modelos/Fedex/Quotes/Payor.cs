@@ -5,9 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class Payor
     {
-        /// <summary>
-        /// Parte responsable del pago.
-        /// </summary>
-        public Recipient responsibleParty { get; set; }
     }
 }

@@ -5,24 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class RateRequestControlParameters
     {
-        /// <summary>
-        /// Indica si se regresan los tiempos de tránsito.
-        /// </summary>
-        public bool returnTransitTimes { get; set; }
-
-        /// <summary>
-        /// Indica si se regresan los servicios disponibles cuando la cotización falla.
-        /// </summary>
-        public bool servicesNeededOnRateFailure { get; set; }
-
-        /// <summary>
-        /// Opciones variables de la cotización.
-        /// </summary>
-        public string variableOptions { get; set; }
-
-        /// <summary>
-        /// Orden de las tarifas en la respuesta.
-        /// </summary>
-        public string rateSortOrder { get; set; }
     }
 }

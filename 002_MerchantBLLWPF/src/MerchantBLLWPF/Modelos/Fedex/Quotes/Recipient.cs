@@ -5,14 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class Recipient
     {
-        /// <summary>
-        /// Datos de contacto del destinatario.
-        /// </summary>
-        public Contact contact { get; set; }
-
-        /// <summary>
-        /// Número de cuenta del destinatario.
-        /// </summary>
-        public AccountNumber accountNumber { get; set; }
     }
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace MerchantBLLWPF.Modelos.Fedex.Quotes
 {
     /// <summary>
@@ -7,34 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class RequestedShipment
     {
-        /// <summary>
-        /// Destinatario del envío.
-        /// </summary>
-        public Recipient recipient { get; set; }
-
-        /// <summary>
-        /// Tipo de servicio.
-        /// </summary>
-        public string serviceType { get; set; }
-
-        /// <summary>
-        /// Tipo de recolección.
-        /// </summary>
-        public string pickupType { get; set; }
-
-        /// <summary>
-        /// Tipo de empaque.
-        /// </summary>
-        public string packagingType { get; set; }
-
-        /// <summary>
-        /// Tipos de tarifa solicitados.
-        /// </summary>
-        public List<string> rateRequestType { get; set; }
-
-        /// <summary>
-        /// Fecha de envío.
-        /// </summary>
-        public string shipDateStamp { get; set; }
     }
 }

@@ -5,14 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class UnitPrice
     {
-        /// <summary>
-        /// Monto del precio unitario.
-        /// </summary>
-        public double amount { get; set; }
-
-        /// <summary>
-        /// Moneda del precio unitario.
-        /// </summary>
-        public string currency { get; set; }
     }
 }

@@ -5,14 +5,5 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
     /// </summary>
     public class Weight
     {
-        /// <summary>
-        /// Unidades del peso.
-        /// </summary>
-        public string units { get; set; }
-
-        /// <summary>
-        /// Valor del peso.
-        /// </summary>
-        public double value { get; set; }
     }
 }
