@@ -17,7 +17,7 @@ namespace MerchantBLLWPF.Formas
         public int UserId { get; set; }
 
         /// <summary>
-        /// True to show and update the existing row of SaleOrderID; false to add a new one.
+        /// True to show and update the existing row of SaleOrderID; the listing always opens the dialog so.
         /// </summary>
         public bool EsEdicion { get; set; }
 
@@ -64,7 +64,6 @@ namespace MerchantBLLWPF.Formas
                     dtEntradaAlmacen.SelectedDate = drRecord["FechaEntradaAlmacen"] as DateTime?;
                     ObservacionTxt.Text = drRecord["Observacion"].ToString();
                 }
-                else dtSolicitud.SelectedDate = DateTime.Now;
             }
             catch (Exception ex)
             {
@@ -96,9 +95,6 @@ namespace MerchantBLLWPF.Formas
                 var conexion = new clsConexion();
                 if (EsEdicion)
                     conexion.EjecutaConsulta("UPDATE sale_order_refunds SET FechaSolicitudDevolucion=@FechaSolicitudDevolucion, TipoDevolucion=@TipoDevolucion, payment_id=@payment_id, bank_id=@bank_id, CLABE=@CLABE, Factura=@Factura, EstatusMercanciaID=@EstatusMercanciaID, FechaEntradaAlmacen=@FechaEntradaAlmacen, Observacion=@Observacion, user_id=@user_id WHERE sale_order_id=@sale_order_id", parametros, CommandType.Text);
-                else
-                    // A new refund starts as requested (refund_status_id 1); the listing's Aplicar authorises it (2).
-                    conexion.EjecutaConsulta("INSERT INTO sale_order_refunds (sale_order_id, FechaSolicitudDevolucion, TipoDevolucion, payment_id, bank_id, CLABE, Factura, EstatusMercanciaID, FechaEntradaAlmacen, Observacion, refund_status_id, user_id) VALUES (@sale_order_id, @FechaSolicitudDevolucion, @TipoDevolucion, @payment_id, @bank_id, @CLABE, @Factura, @EstatusMercanciaID, @FechaEntradaAlmacen, @Observacion, 1, @user_id)", parametros, CommandType.Text);
 
                 MessageBox.Show("Reembolso guardado correctamente.", "Reembolso guardado", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 DialogResult = true;
