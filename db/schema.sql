@@ -1,9 +1,13 @@
--- Esquema de la base merchantu
--- Cada sección agrega lo que leen y escriben sus trabajos; las tablas compartidas se crean con IF NOT EXISTS
--- y cada sección agrega sus columnas con ADD COLUMN IF NOT EXISTS.
+-- Esquema de la base merchantu, que se crea vacía antes de cargar este archivo.
+-- Primero la configuración y las tablas que comparten varias partes del programa; luego una sección por parte con
+-- las tablas, vistas, procedimientos y renglones que leen y escriben sus trabajos.
+
+-- Los nombres con acento (SP_InsertPälletHeader, textos del catálogo) requieren utf8mb4 en la carga.
+SET NAMES utf8mb4;
 
 -- Configuración (m_configuration: valores sueltos; m_configuration_apis: endpoints con sus encabezados y parámetros)
-CREATE TABLE IF NOT EXISTS m_configuration (
+
+CREATE TABLE m_configuration (
   id    INT NOT NULL AUTO_INCREMENT,
   name  VARCHAR(100) NOT NULL,
   value TEXT NULL,
@@ -11,7 +15,7 @@ CREATE TABLE IF NOT EXISTS m_configuration (
   UNIQUE KEY ux_m_configuration_name (name)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE IF NOT EXISTS m_configuration_apis (
+CREATE TABLE m_configuration_apis (
   id             INT NOT NULL AUTO_INCREMENT,
   nombreEndpoint VARCHAR(100) NOT NULL,
   url            VARCHAR(500) NULL,
@@ -28,9 +32,8 @@ CREATE TABLE IF NOT EXISTS m_configuration_apis (
   KEY ix_m_configuration_apis_nombre (nombreEndpoint)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- Reparaciones y tarimas (WarehouseRepairModule*, RepairsRepository, PalletRepository)
--- Los nombres con acento (SP_InsertPälletHeader, textos del catálogo) requieren utf8mb4 en la carga.
-SET NAMES utf8mb4;
+-- Tablas compartidas: usuarios, productos, pedidos y sus partidas, clientes, paqueterías, almacenes, guías y la
+-- bitácora de peticiones a servicios externos.
 
 -- Usuarios. repair_role marca a quién lista SP_RMA_GetRepairers: 1 reparador, 2 mesa de trabajo.
 CREATE TABLE `user` (
@@ -42,25 +45,26 @@ CREATE TABLE `user` (
   PRIMARY KEY (user_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
+-- EnviaAF busca la categoría del producto por seller_sku o reference.
 CREATE TABLE product (
-  product_id INT NOT NULL AUTO_INCREMENT,
-  seller_sku VARCHAR(100) NOT NULL,
-  codebar    VARCHAR(100) NULL,
-  name       VARCHAR(255) NOT NULL,
-  provider   VARCHAR(150) NULL,
+  product_id        INT NOT NULL AUTO_INCREMENT,
+  seller_sku        VARCHAR(100) NOT NULL,
+  codebar           VARCHAR(100) NULL,
+  name              VARCHAR(255) NOT NULL,
+  provider          VARCHAR(150) NULL,
+  reference         VARCHAR(100) NULL,
+  product_name      VARCHAR(255) NULL,
+  category_id       INT NULL,
+  supplier_id       INT NULL,
+  weight            DECIMAL(10,2) NULL,
+  height            DECIMAL(10,2) NULL,
+  width             DECIMAL(10,2) NULL,
+  length            DECIMAL(10,2) NULL,
+  is_kit            TINYINT NOT NULL DEFAULT 0,
+  product_real_cost DECIMAL(12,2) NULL,
   PRIMARY KEY (product_id),
   KEY ix_product_seller_sku (seller_sku),
   KEY ix_product_codebar (codebar)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
--- Costos agregados a un producto; el último (mayor id_costo) es el vigente.
-CREATE TABLE product_cost (
-  id_costo     INT NOT NULL AUTO_INCREMENT,
-  product_id   INT NOT NULL,
-  cost         DECIMAL(12,2) NOT NULL,
-  date_created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-  PRIMARY KEY (id_costo),
-  KEY ix_product_cost_product (product_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE sale_order_header (
@@ -68,6 +72,35 @@ CREATE TABLE sale_order_header (
   reference_order_number VARCHAR(100) NULL,
   tracking_number        VARCHAR(100) NULL,
   date_add               DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  shipping_status        VARCHAR(100) NULL,
+  shipment_provider      VARCHAR(100) NULL,
+  customer_id            INT NULL,
+  carrier_id             INT NULL,
+  count_items            INT NULL DEFAULT 1,
+  shipping_type          VARCHAR(50) NULL,
+  sale_order_type_id     INT NULL,
+  shipping_id_number     VARCHAR(100) NULL,
+  user_id                INT NULL,
+  payment_id             INT NULL,
+  sale_order_status_id   INT NULL,
+  shipping_recipient     VARCHAR(255) NULL,
+  shipping_address1      VARCHAR(255) NULL,
+  shipping_address2      VARCHAR(255) NULL,
+  shipping_city          VARCHAR(100) NULL,
+  shipping_zipcode       VARCHAR(10) NULL,
+  shipping_phone         VARCHAR(50) NULL,
+  shipping_cost          DECIMAL(12,2) NULL,
+  comments               TEXT NULL,
+  linio_order_number     VARCHAR(100) NULL,
+  ml_order_number        VARCHAR(100) NULL,
+  shipping_substatus     VARCHAR(50) NULL,
+  status_split_carrito   TINYINT NOT NULL DEFAULT 0,
+  pack_id                VARCHAR(50) NULL,
+  shipping_state         VARCHAR(100) NULL,
+  shippinig_statecode    VARCHAR(10) NULL,
+  shipping_neighborhood  VARCHAR(150) NULL,
+  shipping_municipality  VARCHAR(150) NULL,
+  total_cost_tax_inc     DECIMAL(12,2) NULL,
   PRIMARY KEY (sale_order_id),
   KEY ix_soh_reference (reference_order_number),
   KEY ix_soh_tracking (tracking_number)
@@ -78,9 +111,126 @@ CREATE TABLE sale_order_detail (
   sale_order_id        INT NOT NULL,
   product_id           INT NOT NULL,
   quantity             INT NOT NULL DEFAULT 1,
+  combination          VARCHAR(100) NULL,
+  unit_price_tax_inc   DECIMAL(12,2) NULL,
+  sale_order_status_id INT NULL,
   PRIMARY KEY (sale_order_detail_id),
   KEY ix_sod_sale_order (sale_order_id),
   KEY ix_sod_product (product_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE customer (
+  customer_id       INT NOT NULL AUTO_INCREMENT,
+  customer_name     VARCHAR(255) NULL,
+  customer_phone    VARCHAR(50) NULL,
+  customer_address1 VARCHAR(255) NULL,
+  customer_address2 VARCHAR(255) NULL,
+  customer_address3 VARCHAR(255) NULL,
+  customer_taxid    VARCHAR(20) NULL,
+  grouptype         VARCHAR(50) NULL,
+  PRIMARY KEY (customer_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE sale_order_status (
+  sale_order_status_id INT NOT NULL AUTO_INCREMENT,
+  status_name          VARCHAR(100) NULL,
+  PRIMARY KEY (sale_order_status_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE sale_order_payment_list (
+  payment_id   INT NOT NULL AUTO_INCREMENT,
+  payment_name VARCHAR(100) NULL,
+  PRIMARY KEY (payment_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Paqueterías: tracking_url lleva #tracking donde va la guía; lo leen Mercado Libre (URLTraking), Dramelio, Total Play
+-- y Liverpool.
+CREATE TABLE carrier (
+  carrier_id   INT NOT NULL AUTO_INCREMENT,
+  carrier_name VARCHAR(100) NULL,
+  tracking_url VARCHAR(500) NULL,
+  active       TINYINT NOT NULL DEFAULT 1,
+  PRIMARY KEY (carrier_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE warehouse (
+  warehouse_id      INT NOT NULL AUTO_INCREMENT,
+  reference         VARCHAR(100) NULL,
+  active            TINYINT NOT NULL DEFAULT 1,
+  warehouse_type_id INT NULL,
+  company           VARCHAR(150) NULL,
+  contact_name      VARCHAR(150) NULL,
+  contact_email     VARCHAR(150) NULL,
+  contact_phone     VARCHAR(50) NULL,
+  address_1         VARCHAR(255) NULL,
+  address_2         VARCHAR(255) NULL,
+  state             VARCHAR(100) NULL,
+  country           VARCHAR(100) NULL,
+  zipcode           VARCHAR(10) NULL,
+  city              VARCHAR(100) NULL,
+  PRIMARY KEY (warehouse_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE zipcode_state (
+  zipcode VARCHAR(10) NOT NULL,
+  state   VARCHAR(100) NULL,
+  PRIMARY KEY (zipcode)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Guía creada con su costo (Cotizaciones.ShippingLabelInfo_addlog).
+CREATE TABLE shipping_label_info (
+  id              INT NOT NULL AUTO_INCREMENT,
+  sale_order_id   INT NOT NULL,
+  tracking_number VARCHAR(100) NULL,
+  carrier_name    VARCHAR(100) NULL,
+  service_type    VARCHAR(100) NULL,
+  shipment_cost   DECIMAL(12,2) NULL,
+  shipment_type   INT NULL,
+  user_id         INT NULL,
+  date_created    DATETIME NULL,
+  PRIMARY KEY (id),
+  KEY ix_shipping_label_info_so (sale_order_id),
+  KEY ix_shipping_label_info_tracking (tracking_number)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Guías de una orden con su PDF en base64 (SaleOrderTrackingNumber_addlog). clsPDF inserta sin label_type y
+-- mdlLiverpool lee las de label_type = 1 (la etiqueta), así que 1 es el valor de omisión.
+CREATE TABLE sale_order_tracking_number (
+  id              INT NOT NULL AUTO_INCREMENT,
+  sale_order_id   INT NOT NULL,
+  tracking_number VARCHAR(100) NULL,
+  tracking_base64 LONGTEXT NULL,
+  label_type      INT NOT NULL DEFAULT 1,
+  date_created    DATETIME NULL,
+  PRIMARY KEY (id),
+  KEY ix_sotn_so (sale_order_id),
+  KEY ix_sotn_tracking (tracking_number)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Bitácora de peticiones a servicios externos: paqueterías (Crea_Guia, Get_Label_Moova, clsFedex, clsMultiRedpack)
+-- y marketplaces.
+CREATE TABLE pcg_request (
+  id                INT NOT NULL AUTO_INCREMENT,
+  request_str       LONGTEXT NULL,
+  response_str      LONGTEXT NULL,
+  purchase_order_id VARCHAR(100) NULL,
+  sale_order_id     INT NULL,
+  date_created      DATETIME NULL,
+  source            VARCHAR(100) NULL,
+  user_id           INT NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Reparaciones y tarimas (WarehouseRepairModule*, RepairsRepository, PalletRepository)
+
+-- Costos agregados a un producto; el último (mayor id_costo) es el vigente.
+CREATE TABLE product_cost (
+  id_costo     INT NOT NULL AUTO_INCREMENT,
+  product_id   INT NOT NULL,
+  cost         DECIMAL(12,2) NOT NULL,
+  date_created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (id_costo),
+  KEY ix_product_cost_product (product_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Estatus de reparación (encabezado y detalle). 3 = Terminado: la opción 3 y la 7 de SP_RMA_CRUD2 lo envían.
@@ -537,269 +687,10 @@ END$$
 
 DELIMITER ;
 
--- [issue 6, Claro/Sears/Elektra/Linio] Pedidos de ClaroShop, Sears, Elektra y Linio (mdlShein GetOrder/GetLabel,
--- mdlElektra, mdlLinio): partidas de cada marketplace, estatus del encabezado y la vista de partidas por combinación.
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_status VARCHAR(100) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipment_provider VARCHAR(100) NULL;
-ALTER TABLE sale_order_detail ADD COLUMN IF NOT EXISTS combination VARCHAR(100) NULL;
-
--- Partidas de ClaroShop (cs_id: id del pedido en ClaroShop) y de Sears (sr_id).
-CREATE TABLE IF NOT EXISTS m_claroshoporderitem (
-  id                     INT NOT NULL AUTO_INCREMENT,
-  cs_id                  VARCHAR(50) NOT NULL,
-  claroshop_order_number VARCHAR(100) NOT NULL,
-  estatus                VARCHAR(50) NULL,
-  guia                   VARCHAR(100) NULL,
-  estatus_guia           VARCHAR(50) NULL,
-  PRIMARY KEY (id),
-  KEY ix_claroshop_order (claroshop_order_number),
-  KEY ix_claroshop_cs (cs_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
-CREATE TABLE IF NOT EXISTS m_searsorderitem (
-  id                 INT NOT NULL AUTO_INCREMENT,
-  sr_id              VARCHAR(50) NOT NULL,
-  sears_order_number VARCHAR(100) NOT NULL,
-  estatus            VARCHAR(50) NULL,
-  guia               VARCHAR(100) NULL,
-  estatus_guia       VARCHAR(50) NULL,
-  PRIMARY KEY (id),
-  KEY ix_sears_order (sears_order_number),
-  KEY ix_sears_sr (sr_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
--- Partidas de Elektra: ek_oid es el pedido, item_id la partida (la combinación), quantity las piezas.
-CREATE TABLE IF NOT EXISTS m_elektraorderitem (
-  id       INT NOT NULL AUTO_INCREMENT,
-  ek_oid   VARCHAR(100) NOT NULL,
-  item_id  VARCHAR(100) NOT NULL,
-  quantity INT NOT NULL DEFAULT 1,
-  PRIMARY KEY (id),
-  KEY ix_elektra_order_item (ek_oid, item_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
--- Partidas de Linio: OrderNumber es el número del pedido en la tienda, linio_oid el OrderId de Linio.
-CREATE TABLE IF NOT EXISTS m_linioorderitem (
-  id          INT NOT NULL AUTO_INCREMENT,
-  OrderNumber VARCHAR(100) NOT NULL,
-  linio_oid   VARCHAR(100) NOT NULL,
-  PRIMARY KEY (id),
-  KEY ix_linio_order (OrderNumber)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
--- Partidas de los pedidos con su encabezado: combination es el id de la partida en el marketplace.
-CREATE OR REPLACE VIEW v_getSaleOrderDetailList2 AS
-  SELECT h.sale_order_id, h.reference_order_number, d.sale_order_detail_id, d.product_id, d.quantity, d.combination
-  FROM sale_order_header h JOIN sale_order_detail d ON d.sale_order_id = h.sale_order_id;
--- [issue 9] Guías PDF y ZPL (clsPDF): datos de la orden que se estampan, detalle del kit y guías leídas de la etiqueta
-CREATE TABLE IF NOT EXISTS sale_order_header (
-  sale_order_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (sale_order_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS reference_order_number VARCHAR(100) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS customer_id INT NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS carrier_id INT NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipment_provider VARCHAR(100) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS count_items INT NULL DEFAULT 1;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_type VARCHAR(50) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS sale_order_type_id INT NULL;
-
-CREATE TABLE IF NOT EXISTS sale_order_detail (
-  sale_order_detail_id INT NOT NULL AUTO_INCREMENT,
-  sale_order_id        INT NOT NULL,
-  PRIMARY KEY (sale_order_detail_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_detail ADD COLUMN IF NOT EXISTS product_id INT NULL;
-ALTER TABLE sale_order_detail ADD COLUMN IF NOT EXISTS quantity INT NOT NULL DEFAULT 1;
-
-
--- [issue 11] Importación de facturas desde Excel (clsImportaExcel.ImportaExcel), autofacturas (EnviaAF, bitácora de
--- cada pedido enviado al punto de venta) y la pantalla de reembolsos (ListadoReembolsos y su diálogo Reembolsos).
-CREATE TABLE IF NOT EXISTS invoice_info (
-  id                     INT NOT NULL AUTO_INCREMENT,
-  reference_order_number VARCHAR(100) NULL,
-  folio                  VARCHAR(50) NULL,
-  serie                  VARCHAR(50) NULL,
-  UUID                   VARCHAR(50) NULL,
-  date_created           DATE NULL,
-  email                  VARCHAR(150) NULL,
-  invoice_date           DATE NULL,
-  type                   VARCHAR(50) NULL,
-  sale_order_id          INT NULL,
-  SAT_status             VARCHAR(50) NULL,
-  PRIMARY KEY (id),
-  KEY ix_invoice_info_sale_order (sale_order_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
--- response_id: '1' el punto de venta contestó OK, '0' error.
-CREATE TABLE IF NOT EXISTS autofactura_request (
-  id                     INT NOT NULL AUTO_INCREMENT,
-  sale_order_id          INT NULL,
-  reference_order_number VARCHAR(100) NULL,
-  source                 VARCHAR(20) NULL,
-  response_id            CHAR(1) NULL,
-  request_str            TEXT NULL,
-  response_str           TEXT NULL,
-  date_created           DATETIME NULL,
-  PRIMARY KEY (id),
-  KEY ix_autofactura_sale_order (sale_order_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
--- EnviaAF busca la categoría del producto por seller_sku o reference.
-CREATE TABLE IF NOT EXISTS product (
-  product_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (product_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE product ADD COLUMN IF NOT EXISTS seller_sku VARCHAR(100) NULL;
-
--- Componentes de un kit: product_id es el kit, kit_product_id el componente y quantity las piezas por kit.
-CREATE TABLE IF NOT EXISTS product_kit (
-  id             INT NOT NULL AUTO_INCREMENT,
-  product_id     INT NOT NULL,
-  kit_product_id INT NOT NULL,
-  quantity       INT NOT NULL DEFAULT 1,
-  PRIMARY KEY (id),
-  KEY ix_product_kit_product (product_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
-CREATE TABLE IF NOT EXISTS shipping_label_info (
-  id            INT NOT NULL AUTO_INCREMENT,
-  sale_order_id INT NOT NULL,
-  PRIMARY KEY (id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
--- [issue 7] Tiendas Shopify, Dramelio y Home Depot
--- Paqueterías: Dramelio y Total Play leen tracking_url, donde #tracking se cambia por la guía.
-CREATE TABLE IF NOT EXISTS carrier (carrier_id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (carrier_id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE carrier ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
-ALTER TABLE carrier ADD COLUMN IF NOT EXISTS tracking_url VARCHAR(500) NULL;
-
--- Partidas de las órdenes de compra de Home Depot (DSCO); ConfirmHD toma la primera del poNumber.
-CREATE TABLE IF NOT EXISTS m_homedepot_orderitem (
-  id         INT NOT NULL AUTO_INCREMENT,
-  poNumber   VARCHAR(100) NOT NULL,
-  dscoItemId VARCHAR(100) NULL,
-  lineNumber INT NULL,
-  sku        VARCHAR(100) NULL,
-  PRIMARY KEY (id),
-  KEY ix_m_homedepot_orderitem_po (poNumber)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
--- [issue 8] Cotizaciones y guías de Código Envío e iEnvios
--- Contador de errores de Código Envío; cada llamada correcta lo regresa a 0.
-INSERT IGNORE INTO m_configuration (name, value) VALUES ('CONTADOR-ERRORES-CODIGOENVIAME', '0');
-
--- Bitácora de solicitudes a las paqueterías (Crea_Guia y Get_Label_Moova).
--- [issue 5] Liverpool, Coppel y Total Play (mdlLiverpool, mdlTotal_Play)
-CREATE TABLE IF NOT EXISTS pcg_request (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS purchase_order_id VARCHAR(100) NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS source VARCHAR(100) NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS user_id INT NULL;
-
--- Guía creada con su costo (Cotizaciones.ShippingLabelInfo_addlog) y su etiqueta (SaleOrderTrackingNumber_addlog).
-CREATE TABLE IF NOT EXISTS shipping_label_info (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
-ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
-ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
-ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS service_type VARCHAR(100) NULL;
-ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS shipment_cost DECIMAL(12,2) NULL;
-ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS shipment_type INT NULL;
-ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS user_id INT NULL;
-ALTER TABLE shipping_label_info ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
-ALTER TABLE shipping_label_info ADD INDEX IF NOT EXISTS ix_shipping_label_info_so (sale_order_id);
-ALTER TABLE shipping_label_info ADD INDEX IF NOT EXISTS ix_shipping_label_info_tracking (tracking_number);
-
--- Guías de una orden con su PDF en base64. clsPDF inserta sin label_type y mdlLiverpool lee las de
--- label_type = 1 (la etiqueta), así que 1 es el valor de omisión.
-CREATE TABLE IF NOT EXISTS sale_order_tracking_number (
-  id            INT NOT NULL AUTO_INCREMENT,
-  sale_order_id INT NOT NULL,
-  PRIMARY KEY (id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-
--- label_type 1 = etiqueta PDF de la guía; el INSERT de clsPDF no lo envía.
-CREATE TABLE IF NOT EXISTS sale_order_tracking_number (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
-ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
-ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_base64 LONGTEXT NULL;
-ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS label_type INT NOT NULL DEFAULT 1;
-ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
-ALTER TABLE sale_order_tracking_number ADD INDEX IF NOT EXISTS ix_sotn_so (sale_order_id);
-ALTER TABLE sale_order_tracking_number ADD INDEX IF NOT EXISTS ix_sotn_tracking (tracking_number);
--- [issue 3] Recepción de paquetes devueltos (RecepcionPaquete, AD_RecepcionPaquete) y credenciales de paqueterías
-CREATE TABLE IF NOT EXISTS carrier (
-  carrier_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (carrier_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE carrier ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
-ALTER TABLE carrier ADD COLUMN IF NOT EXISTS active TINYINT NOT NULL DEFAULT 1;
--- [issue 10] FedEx (cotización, guías, Carta Porte), sincronización de devoluciones FedEx, Redpack multiguía
--- Bitácora de peticiones a servicios externos (clsFedex, clsMultiRedpack y otros).
-CREATE TABLE IF NOT EXISTS pcg_request (
-  id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS purchase_order_id VARCHAR(100) NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
-ALTER TABLE pcg_request ADD COLUMN IF NOT EXISTS source VARCHAR(100) NULL;
-
--- Cartas Porte enviadas a FedEx; estatus guarda el "message" de la respuesta.
-CREATE TABLE IF NOT EXISTS pcg_carta_porte (
-  id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS customer_id INT NULL;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS carrier_id INT NULL;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS estatus VARCHAR(500) NULL;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS source VARCHAR(100) NULL;
-ALTER TABLE pcg_carta_porte ADD COLUMN IF NOT EXISTS user_id INT NULL;
-
--- Devoluciones sincronizadas desde FedEx (mldFedex).
-CREATE TABLE IF NOT EXISTS returns_orders_sync (
-  id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS tracking_return VARCHAR(100) NULL;
-ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS carrier_return VARCHAR(100) NULL;
-ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS date_create DATETIME NULL;
-ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS otherIdentifiers VARCHAR(255) NULL;
-ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS date_return VARCHAR(50) NULL;
-ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS events_descripcion TEXT NULL;
-ALTER TABLE returns_orders_sync ADD COLUMN IF NOT EXISTS comments VARCHAR(255) NULL;
-ALTER TABLE returns_orders_sync ADD INDEX IF NOT EXISTS ix_returns_orders_sync_tracking (tracking_return);
-
--- Folios de guía por paquetería (carrier_id 6 = Redpack); estatus 1 = disponible, user_id_assigned 0 = compartido.
-CREATE TABLE IF NOT EXISTS sale_order_folio (
-  id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_folio ADD COLUMN IF NOT EXISTS folio VARCHAR(50) NULL;
-ALTER TABLE sale_order_folio ADD COLUMN IF NOT EXISTS carrier_id INT NULL;
-ALTER TABLE sale_order_folio ADD COLUMN IF NOT EXISTS estatus TINYINT NULL;
-ALTER TABLE sale_order_folio ADD COLUMN IF NOT EXISTS user_id_assigned INT NOT NULL DEFAULT 0;
-
-CREATE TABLE IF NOT EXISTS warehouse (
-  warehouse_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (warehouse_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS reference VARCHAR(100) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS active TINYINT NOT NULL DEFAULT 1;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS warehouse_type_id INT NULL;
+-- Recepción de paquetes devueltos (RecepcionPaquete, AD_RecepcionPaquete) y credenciales de paqueterías
 
 -- Un renglón por guía escaneada; el procedimiento de sincronización llena id_return y date_sync.
-CREATE TABLE IF NOT EXISTS return_manifest (
+CREATE TABLE return_manifest (
   id                    INT NOT NULL AUTO_INCREMENT,
   batch                 VARCHAR(50) NOT NULL,
   carrier_id            INT NOT NULL,
@@ -814,7 +705,7 @@ CREATE TABLE IF NOT EXISTS return_manifest (
   KEY ix_return_manifest_tracking (trackingnumber_return)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE IF NOT EXISTS return_reason (
+CREATE TABLE return_reason (
   reason_id   INT NOT NULL,
   reason_name VARCHAR(100) NOT NULL,
   PRIMARY KEY (reason_id)
@@ -822,7 +713,7 @@ CREATE TABLE IF NOT EXISTS return_reason (
 
 -- Devoluciones esperadas: el artículo y la cantidad de una orden que regresa, con la guía de regreso si
 -- se conoce; si no, la recepción la encuentra por la referencia de la orden (sale_order_header).
-CREATE TABLE IF NOT EXISTS returns (
+CREATE TABLE returns (
   id_return       INT NOT NULL AUTO_INCREMENT,
   sale_order_id   INT NULL,
   tracking_return VARCHAR(100) NULL,
@@ -836,7 +727,7 @@ CREATE TABLE IF NOT EXISTS returns (
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Credenciales por paquetería (title, value), p. ej. UrlEvidence de ESTAFETA.
-CREATE TABLE IF NOT EXISTS carrier_credentials (
+CREATE TABLE carrier_credentials (
   id           INT NOT NULL AUTO_INCREMENT,
   carrier_name VARCHAR(100) NOT NULL,
   title        VARCHAR(100) NOT NULL,
@@ -887,158 +778,61 @@ BEGIN
 END$$
 
 DELIMITER ;
--- [issue 6, Walmart/Shein/Amazon] Pedidos de Walmart, Shein y Amazon (mdlWalmart, mdlShein, mdlAmazon): partidas de
--- Walmart con su orden de compra, paquetes de Shein, estatus y paquetería del encabezado y el id de partida de Amazon.
--- [issue 4] Mercado Libre (mdlMercadoLibre): estatus de la orden, mensajes al comprador, guías, divisiones
--- La búsqueda de la orden une sale_order_header con cliente, usuario, tipo, pago, estatus y paquetería (todos deben existir).
-CREATE TABLE IF NOT EXISTS sale_order_header (
-  sale_order_id          INT NOT NULL AUTO_INCREMENT,
+
+-- Importación de facturas desde Excel (clsImportaExcel.ImportaExcel), autofacturas (EnviaAF, bitácora de
+-- cada pedido enviado al punto de venta) y la pantalla de reembolsos (ListadoReembolsos y su diálogo Reembolsos).
+
+CREATE TABLE invoice_info (
+  id                     INT NOT NULL AUTO_INCREMENT,
   reference_order_number VARCHAR(100) NULL,
-  PRIMARY KEY (sale_order_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_status VARCHAR(100) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipment_provider VARCHAR(100) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_id_number VARCHAR(100) NULL;
-
--- Partidas de Walmart: walmart_order_number es el pedido en la tienda, purchase_order la orden de compra de Walmart.
-CREATE TABLE IF NOT EXISTS m_walmartorderitem (
-  id                   INT NOT NULL AUTO_INCREMENT,
-  walmart_order_number VARCHAR(100) NOT NULL,
-  purchase_order       VARCHAR(100) NOT NULL,
+  folio                  VARCHAR(50) NULL,
+  serie                  VARCHAR(50) NULL,
+  UUID                   VARCHAR(50) NULL,
+  date_created           DATE NULL,
+  email                  VARCHAR(150) NULL,
+  invoice_date           DATE NULL,
+  type                   VARCHAR(50) NULL,
+  sale_order_id          INT NULL,
+  SAT_status             VARCHAR(50) NULL,
   PRIMARY KEY (id),
-  KEY ix_walmart_order (walmart_order_number)
+  KEY ix_invoice_info_sale_order (sale_order_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- Pedidos de Shein con su paquete.
-CREATE TABLE IF NOT EXISTS m_sheinorders (
-  id           INT NOT NULL AUTO_INCREMENT,
-  order_number VARCHAR(100) NOT NULL,
-  package_id   VARCHAR(100) NULL,
+-- response_id: '1' el punto de venta contestó OK, '0' error.
+CREATE TABLE autofactura_request (
+  id                     INT NOT NULL AUTO_INCREMENT,
+  sale_order_id          INT NULL,
+  reference_order_number VARCHAR(100) NULL,
+  source                 VARCHAR(20) NULL,
+  response_id            CHAR(1) NULL,
+  request_str            TEXT NULL,
+  response_str           TEXT NULL,
+  date_created           DATETIME NULL,
   PRIMARY KEY (id),
-  KEY ix_shein_order (order_number)
+  KEY ix_autofactura_sale_order (sale_order_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- Amazon: el id del marketplace (México) y la fila donde GetTokenAZ guarda el token de acceso.
-INSERT IGNORE INTO m_configuration (name, value) VALUES
-  ('MarketplaceIds_AMZ', 'A1AM78C64UM0Y8'),
-  ('refresh_token_AMZ', '');
-ALTER TABLE product
-  ADD COLUMN IF NOT EXISTS seller_sku VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS reference VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS product_name VARCHAR(255) NULL,
-  ADD COLUMN IF NOT EXISTS category_id INT NULL,
-  ADD COLUMN IF NOT EXISTS supplier_id INT NULL;
-
-CREATE TABLE IF NOT EXISTS supplier (
+CREATE TABLE supplier (
   supplier_id   INT NOT NULL AUTO_INCREMENT,
   supplier_name VARCHAR(150) NOT NULL,
   active        TINYINT NOT NULL DEFAULT 1,
   PRIMARY KEY (supplier_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_header
-  ADD COLUMN IF NOT EXISTS customer_id INT NULL,
-  ADD COLUMN IF NOT EXISTS user_id INT NULL,
-  ADD COLUMN IF NOT EXISTS sale_order_type_id INT NULL,
-  ADD COLUMN IF NOT EXISTS payment_id INT NULL,
-  ADD COLUMN IF NOT EXISTS sale_order_status_id INT NULL,
-  ADD COLUMN IF NOT EXISTS carrier_id INT NULL,
-  ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(255) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_address1 VARCHAR(255) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_address2 VARCHAR(255) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_city VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_zipcode VARCHAR(10) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_phone VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_cost DECIMAL(12,2) NULL,
-  ADD COLUMN IF NOT EXISTS comments TEXT NULL,
-  ADD COLUMN IF NOT EXISTS linio_order_number VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS ml_order_number VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS shipment_provider VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_status VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_substatus VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_id_number VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS status_split_carrito TINYINT NOT NULL DEFAULT 0,
-  ADD COLUMN IF NOT EXISTS date_add DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP;
-
-CREATE TABLE IF NOT EXISTS customer (
-  customer_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (customer_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE customer ADD COLUMN IF NOT EXISTS customer_name VARCHAR(255) NULL;
-
-CREATE TABLE IF NOT EXISTS sale_order_header (
-  sale_order_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (sale_order_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_header
-  ADD COLUMN IF NOT EXISTS customer_id INT NULL,
-  ADD COLUMN IF NOT EXISTS sale_order_type_id INT NULL,
-  ADD COLUMN IF NOT EXISTS reference_order_number VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(255) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_status VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS shipping_substatus VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS date_add DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP;
-
-CREATE TABLE IF NOT EXISTS sale_order_detail (
-  sale_order_detail_id INT NOT NULL AUTO_INCREMENT,
-  sale_order_id        INT NOT NULL,
-  product_id           INT NOT NULL,
-  PRIMARY KEY (sale_order_detail_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_detail
-  ADD COLUMN IF NOT EXISTS quantity INT NOT NULL DEFAULT 1,
-  ADD COLUMN IF NOT EXISTS unit_price_tax_inc DECIMAL(12,2) NULL,
-  ADD COLUMN IF NOT EXISTS sale_order_status_id INT NULL;
-
-CREATE TABLE IF NOT EXISTS sale_order_status (
-  sale_order_status_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (sale_order_status_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_status ADD COLUMN IF NOT EXISTS status_name VARCHAR(100) NULL;
-ALTER TABLE customer
-  ADD COLUMN IF NOT EXISTS customer_name VARCHAR(255) NULL,
-  ADD COLUMN IF NOT EXISTS customer_phone VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS customer_address1 VARCHAR(255) NULL,
-  ADD COLUMN IF NOT EXISTS customer_address2 VARCHAR(255) NULL,
-  ADD COLUMN IF NOT EXISTS customer_address3 VARCHAR(255) NULL,
-  ADD COLUMN IF NOT EXISTS customer_taxid VARCHAR(20) NULL,
-  ADD COLUMN IF NOT EXISTS grouptype VARCHAR(50) NULL;
-
-CREATE TABLE IF NOT EXISTS `user` (
-  user_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (user_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE `user` ADD COLUMN IF NOT EXISTS user_name VARCHAR(100) NULL;
-
--- Tipos de pedido: 1 normal, 3 fulfillment (los que ActualizaEstatus escribe según logistic_type).
-CREATE TABLE IF NOT EXISTS sale_order_type (
-  sale_order_type_id INT NOT NULL,
-  PRIMARY KEY (sale_order_type_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_type ADD COLUMN IF NOT EXISTS order_sale_name VARCHAR(100) NULL;
-INSERT IGNORE INTO sale_order_type (sale_order_type_id, order_sale_name) VALUES (1, 'Normal'), (3, 'Fulfillment');
-
-CREATE TABLE IF NOT EXISTS sale_order_payment_list (
-  payment_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (payment_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_payment_list ADD COLUMN IF NOT EXISTS payment_name VARCHAR(100) NULL;
 
 -- Estatus de los pedidos en los marketplaces (filtro "Estatus canal": shipping_status / shipping_substatus).
-CREATE TABLE IF NOT EXISTS sale_mkp_status (
+CREATE TABLE sale_mkp_status (
   status_name VARCHAR(50) NOT NULL,
   PRIMARY KEY (status_name)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
-CREATE TABLE IF NOT EXISTS bank_name (
+CREATE TABLE bank_name (
   id        INT NOT NULL AUTO_INCREMENT,
   bank_name VARCHAR(100) NOT NULL,
   PRIMARY KEY (id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Estado de la mercancía devuelta.
-CREATE TABLE IF NOT EXISTS return_merchandise_state (
+CREATE TABLE return_merchandise_state (
   id         INT NOT NULL AUTO_INCREMENT,
   state_name VARCHAR(100) NOT NULL,
   PRIMARY KEY (id)
@@ -1046,7 +840,7 @@ CREATE TABLE IF NOT EXISTS return_merchandise_state (
 
 -- Un reembolso por orden de venta. TipoDevolucion: T total, P parcial, otro compensación. refund_status_id: 1
 -- solicitado, 2 autorizado. Comprobante: el PDF adjunto. user_id: quien lo guardó en el diálogo Reembolsos.
-CREATE TABLE IF NOT EXISTS sale_order_refunds (
+CREATE TABLE sale_order_refunds (
   sale_order_id            INT NOT NULL,
   FechaSolicitudDevolucion DATETIME NOT NULL,
   TipoDevolucion           CHAR(1) NOT NULL,
@@ -1068,60 +862,157 @@ CREATE OR REPLACE VIEW v_getSaleOrderHeaderList AS
   SELECT soh.sale_order_id, soh.customer_id, c.customer_name, soh.sale_order_type_id, soh.reference_order_number,
          soh.date_add
   FROM sale_order_header soh JOIN customer c ON soh.customer_id = c.customer_id;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS company VARCHAR(150) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS contact_name VARCHAR(150) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS contact_email VARCHAR(150) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS contact_phone VARCHAR(50) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_1 VARCHAR(255) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_2 VARCHAR(255) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS country VARCHAR(100) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS zipcode VARCHAR(10) NULL;
 
-CREATE TABLE IF NOT EXISTS zipcode_state (
-  zipcode VARCHAR(10) NOT NULL,
-  PRIMARY KEY (zipcode)
+-- Guías PDF y ZPL (clsPDF): detalle del kit; los datos de la orden que se estampan y las guías leídas de la
+-- etiqueta están en las tablas compartidas.
+
+-- Componentes de un kit: product_id es el kit, kit_product_id el componente y quantity las piezas por kit.
+CREATE TABLE product_kit (
+  id             INT NOT NULL AUTO_INCREMENT,
+  product_id     INT NOT NULL,
+  kit_product_id INT NOT NULL,
+  quantity       INT NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  KEY ix_product_kit_product (product_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE zipcode_state ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
 
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(255) NULL;
+-- Pedidos de ClaroShop, Sears, Elektra y Linio (mdlShein GetOrder/GetLabel, mdlElektra, mdlLinio): partidas de cada
+-- marketplace y la vista de partidas por combinación.
 
-CREATE TABLE IF NOT EXISTS sale_order_comments (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
-ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS comment_type_id INT NULL;
-ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS comments TEXT NULL;
-ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS user_id INT NULL;
-ALTER TABLE sale_order_comments ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
+-- Partidas de ClaroShop (cs_id: id del pedido en ClaroShop) y de Sears (sr_id).
+CREATE TABLE m_claroshoporderitem (
+  id                     INT NOT NULL AUTO_INCREMENT,
+  cs_id                  VARCHAR(50) NOT NULL,
+  claroshop_order_number VARCHAR(100) NOT NULL,
+  estatus                VARCHAR(50) NULL,
+  guia                   VARCHAR(100) NULL,
+  estatus_guia           VARCHAR(50) NULL,
+  PRIMARY KEY (id),
+  KEY ix_claroshop_order (claroshop_order_number),
+  KEY ix_claroshop_cs (cs_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS pack_id VARCHAR(50) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS customer_id INT NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS comments TEXT NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_recipient VARCHAR(200) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_address1 VARCHAR(255) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_address2 VARCHAR(255) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_city VARCHAR(100) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_state VARCHAR(100) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shippinig_statecode VARCHAR(10) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_zipcode VARCHAR(10) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_neighborhood VARCHAR(150) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_municipality VARCHAR(150) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_phone VARCHAR(50) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_cost DECIMAL(12,2) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS comments TEXT NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS total_cost_tax_inc DECIMAL(12,2) NULL;
+CREATE TABLE m_searsorderitem (
+  id                 INT NOT NULL AUTO_INCREMENT,
+  sr_id              VARCHAR(50) NOT NULL,
+  sears_order_number VARCHAR(100) NOT NULL,
+  estatus            VARCHAR(50) NULL,
+  guia               VARCHAR(100) NULL,
+  estatus_guia       VARCHAR(50) NULL,
+  PRIMARY KEY (id),
+  KEY ix_sears_order (sears_order_number),
+  KEY ix_sears_sr (sr_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_phone VARCHAR(30) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS shipping_cost DECIMAL(12,2) NULL;
-ALTER TABLE sale_order_header ADD COLUMN IF NOT EXISTS total_cost_tax_inc DECIMAL(12,2) NULL;
+-- Partidas de Elektra: ek_oid es el pedido, item_id la partida (la combinación), quantity las piezas.
+CREATE TABLE m_elektraorderitem (
+  id       INT NOT NULL AUTO_INCREMENT,
+  ek_oid   VARCHAR(100) NOT NULL,
+  item_id  VARCHAR(100) NOT NULL,
+  quantity INT NOT NULL DEFAULT 1,
+  PRIMARY KEY (id),
+  KEY ix_elektra_order_item (ek_oid, item_id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
-ALTER TABLE sale_order_detail ADD COLUMN IF NOT EXISTS quantity INT NOT NULL DEFAULT 1;
+-- Partidas de Linio: OrderNumber es el número del pedido en la tienda, linio_oid el OrderId de Linio.
+CREATE TABLE m_linioorderitem (
+  id          INT NOT NULL AUTO_INCREMENT,
+  OrderNumber VARCHAR(100) NOT NULL,
+  linio_oid   VARCHAR(100) NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_linio_order (OrderNumber)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
-ALTER TABLE product ADD COLUMN IF NOT EXISTS product_name VARCHAR(255) NULL;
-ALTER TABLE product ADD COLUMN IF NOT EXISTS weight DECIMAL(10,2) NULL;
-ALTER TABLE product ADD COLUMN IF NOT EXISTS height DECIMAL(10,2) NULL;
-ALTER TABLE product ADD COLUMN IF NOT EXISTS width DECIMAL(10,2) NULL;
-ALTER TABLE product ADD COLUMN IF NOT EXISTS length DECIMAL(10,2) NULL;
-ALTER TABLE product ADD COLUMN IF NOT EXISTS is_kit TINYINT NOT NULL DEFAULT 0;
+-- Partidas de los pedidos con su encabezado: combination es el id de la partida en el marketplace.
+CREATE OR REPLACE VIEW v_getSaleOrderDetailList2 AS
+  SELECT h.sale_order_id, h.reference_order_number, d.sale_order_detail_id, d.product_id, d.quantity, d.combination
+  FROM sale_order_header h JOIN sale_order_detail d ON d.sale_order_id = h.sale_order_id;
+
+-- Tiendas Shopify, Dramelio y Home Depot
+
+-- Partidas de las órdenes de compra de Home Depot (DSCO); ConfirmHD toma la primera del poNumber.
+CREATE TABLE m_homedepot_orderitem (
+  id         INT NOT NULL AUTO_INCREMENT,
+  poNumber   VARCHAR(100) NOT NULL,
+  dscoItemId VARCHAR(100) NULL,
+  lineNumber INT NULL,
+  sku        VARCHAR(100) NULL,
+  PRIMARY KEY (id),
+  KEY ix_m_homedepot_orderitem_po (poNumber)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Cotizaciones y guías de Código Envío e iEnvios
+
+-- Contador de errores de Código Envío; cada llamada correcta lo regresa a 0.
+INSERT IGNORE INTO m_configuration (name, value) VALUES ('CONTADOR-ERRORES-CODIGOENVIAME', '0');
+
+-- Pedidos de Walmart, Shein y Amazon (mdlWalmart, mdlShein, mdlAmazon): partidas de Walmart con su orden de compra,
+-- paquetes de Shein y la configuración de Amazon.
+
+-- Partidas de Walmart: walmart_order_number es el pedido en la tienda, purchase_order la orden de compra de Walmart.
+CREATE TABLE m_walmartorderitem (
+  id                   INT NOT NULL AUTO_INCREMENT,
+  walmart_order_number VARCHAR(100) NOT NULL,
+  purchase_order       VARCHAR(100) NOT NULL,
+  PRIMARY KEY (id),
+  KEY ix_walmart_order (walmart_order_number)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Pedidos de Shein con su paquete.
+CREATE TABLE m_sheinorders (
+  id           INT NOT NULL AUTO_INCREMENT,
+  order_number VARCHAR(100) NOT NULL,
+  package_id   VARCHAR(100) NULL,
+  PRIMARY KEY (id),
+  KEY ix_shein_order (order_number)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Amazon: el id del marketplace (México) y la fila donde GetTokenAZ guarda el token de acceso.
+INSERT IGNORE INTO m_configuration (name, value) VALUES
+  ('MarketplaceIds_AMZ', 'A1AM78C64UM0Y8'),
+  ('refresh_token_AMZ', '');
+
+-- FedEx (cotización, guías, Carta Porte), sincronización de devoluciones FedEx, Redpack multiguía
+
+-- Cartas Porte enviadas a FedEx; estatus guarda el "message" de la respuesta.
+CREATE TABLE pcg_carta_porte (
+  id              INT NOT NULL AUTO_INCREMENT,
+  sale_order_id   INT NULL,
+  tracking_number VARCHAR(100) NULL,
+  customer_id     INT NULL,
+  carrier_id      INT NULL,
+  request_str     LONGTEXT NULL,
+  response_str    LONGTEXT NULL,
+  estatus         VARCHAR(500) NULL,
+  date_created    DATETIME NULL,
+  source          VARCHAR(100) NULL,
+  user_id         INT NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Devoluciones sincronizadas desde FedEx (mldFedex).
+CREATE TABLE returns_orders_sync (
+  id                 INT NOT NULL AUTO_INCREMENT,
+  tracking_return    VARCHAR(100) NULL,
+  carrier_return     VARCHAR(100) NULL,
+  date_create        DATETIME NULL,
+  otherIdentifiers   VARCHAR(255) NULL,
+  date_return        VARCHAR(50) NULL,
+  events_descripcion TEXT NULL,
+  comments           VARCHAR(255) NULL,
+  PRIMARY KEY (id),
+  KEY ix_returns_orders_sync_tracking (tracking_return)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Folios de guía por paquetería (carrier_id 6 = Redpack); estatus 1 = disponible, user_id_assigned 0 = compartido.
+CREATE TABLE sale_order_folio (
+  id               INT NOT NULL AUTO_INCREMENT,
+  folio            VARCHAR(50) NULL,
+  carrier_id       INT NULL,
+  estatus          TINYINT NULL,
+  user_id_assigned INT NOT NULL DEFAULT 0,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Redpack: número de cliente y los tokens que guarda _Redpack_GetAccessToken.
 INSERT IGNORE INTO m_configuration (name, value) VALUES
@@ -1129,57 +1020,24 @@ INSERT IGNORE INTO m_configuration (name, value) VALUES
   ('ACCESSTOKE-REDPACK', ''),
   ('TOKEN-REFRESH-REDPACK', '');
 
-CREATE TABLE IF NOT EXISTS sale_order_tracking_number (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS sale_order_id INT NULL;
-ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL;
-ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS tracking_base64 LONGTEXT NULL;
-ALTER TABLE sale_order_tracking_number ADD COLUMN IF NOT EXISTS date_created DATETIME NULL;
-CREATE TABLE IF NOT EXISTS sale_order_status (
-  sale_order_status_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (sale_order_status_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE sale_order_status ADD COLUMN IF NOT EXISTS status_name VARCHAR(100) NULL;
+-- Mercado Libre (mdlMercadoLibre): estatus de la orden, mensajes al comprador, guías, divisiones
+-- La búsqueda de la orden une sale_order_header con cliente, usuario, tipo, pago, estatus y paquetería (todos deben existir).
 
--- tracking_url lleva #tracking donde va la guía (URLTraking).
-CREATE TABLE IF NOT EXISTS carrier (
-  carrier_id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (carrier_id)
+-- Tipos de pedido: 1 normal, 3 fulfillment (los que ActualizaEstatus escribe según logistic_type).
+CREATE TABLE sale_order_type (
+  sale_order_type_id INT NOT NULL,
+  order_sale_name    VARCHAR(100) NULL,
+  PRIMARY KEY (sale_order_type_id)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE carrier
-  ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS tracking_url VARCHAR(500) NULL;
-
-CREATE TABLE IF NOT EXISTS shipping_label_info (
-  id            INT NOT NULL AUTO_INCREMENT,
-  sale_order_id INT NOT NULL,
-  PRIMARY KEY (id),
-  KEY ix_sli_sale_order (sale_order_id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE shipping_label_info
-  ADD COLUMN IF NOT EXISTS tracking_number VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
-
--- Bitácora de llamadas a los marketplaces.
-CREATE TABLE IF NOT EXISTS pcg_request (
-  id INT NOT NULL AUTO_INCREMENT,
-  PRIMARY KEY (id)
-) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE pcg_request
-  ADD COLUMN IF NOT EXISTS request_str LONGTEXT NULL,
-  ADD COLUMN IF NOT EXISTS response_str LONGTEXT NULL,
-  ADD COLUMN IF NOT EXISTS purchase_order_id VARCHAR(100) NULL,
-  ADD COLUMN IF NOT EXISTS sale_order_id INT NULL,
-  ADD COLUMN IF NOT EXISTS date_created DATETIME NULL,
-  ADD COLUMN IF NOT EXISTS source VARCHAR(50) NULL;
+INSERT IGNORE INTO sale_order_type (sale_order_type_id, order_sale_name) VALUES (1, 'Normal'), (3, 'Fulfillment');
 
 -- Órdenes de Mercado Libre: comprador y paquete (pack) de cada orden.
-CREATE TABLE IF NOT EXISTS m_meliorder (
+CREATE TABLE m_meliorder (
   meli_oid VARCHAR(50) NOT NULL,
+  buyer_id VARCHAR(50) NULL,
+  pack_id  VARCHAR(50) NULL,
   PRIMARY KEY (meli_oid)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE m_meliorder
-  ADD COLUMN IF NOT EXISTS buyer_id VARCHAR(50) NULL,
-  ADD COLUMN IF NOT EXISTS pack_id VARCHAR(50) NULL;
 
 -- Mensajes al comprador (#guia, #link y #carrier se reemplazan) y el speed que se reporta con la guía (va tal cual en el JSON).
 INSERT IGNORE INTO m_configuration (name, value) VALUES
@@ -1187,29 +1045,26 @@ INSERT IGNORE INTO m_configuration (name, value) VALUES
   ('MERCH_CX_MESSAGE_SHIPMENT_INFO_MULTI', 'Tu pedido va en camino en varios paquetes; te enviamos la guía de cada uno.'),
   ('MERCH_CX_MESSAGE_SHIPMENT_INFO_MULTI_2', 'Tu pedido va en camino en varios paquetes con Tres Guerras; todos se siguen con una guía.'),
   ('MELI_SPEED_CUSTOM', '24');
-ALTER TABLE product ADD COLUMN IF NOT EXISTS category_id INT NULL;
-ALTER TABLE product ADD COLUMN IF NOT EXISTS product_real_cost DECIMAL(12,2) NULL;
 
-CREATE TABLE IF NOT EXISTS warehouse (warehouse_id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (warehouse_id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS contact_name VARCHAR(150) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_1 VARCHAR(255) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS address_2 VARCHAR(255) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS city VARCHAR(100) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
-ALTER TABLE warehouse ADD COLUMN IF NOT EXISTS zipcode VARCHAR(10) NULL;
+-- Liverpool, Coppel y Total Play (mdlLiverpool, mdlTotal_Play)
 
--- tracking_url lleva #tracking donde va el número de guía.
-CREATE TABLE IF NOT EXISTS carrier (carrier_id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (carrier_id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE carrier ADD COLUMN IF NOT EXISTS carrier_name VARCHAR(100) NULL;
-ALTER TABLE carrier ADD COLUMN IF NOT EXISTS tracking_url VARCHAR(500) NULL;
+CREATE TABLE sale_order_comments (
+  id              INT NOT NULL AUTO_INCREMENT,
+  sale_order_id   INT NULL,
+  comment_type_id INT NULL,
+  comments        TEXT NULL,
+  user_id         INT NULL,
+  date_created    DATETIME NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 -- Claves de paquetería que la logística de Liverpool recibe como pl3 (id, alias).
-CREATE TABLE IF NOT EXISTS status_code (id INT NOT NULL AUTO_INCREMENT, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE status_code ADD COLUMN IF NOT EXISTS carrier_id INT NULL;
-ALTER TABLE status_code ADD COLUMN IF NOT EXISTS status_code VARCHAR(50) NULL;
-ALTER TABLE status_code ADD COLUMN IF NOT EXISTS status_code_name VARCHAR(100) NULL;
-
-CREATE TABLE IF NOT EXISTS zipcode_state (zipcode VARCHAR(10) NOT NULL, PRIMARY KEY (zipcode)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
-ALTER TABLE zipcode_state ADD COLUMN IF NOT EXISTS state VARCHAR(100) NULL;
+CREATE TABLE status_code (
+  id               INT NOT NULL AUTO_INCREMENT,
+  carrier_id       INT NULL,
+  status_code      VARCHAR(50) NULL,
+  status_code_name VARCHAR(100) NULL,
+  PRIMARY KEY (id)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
 INSERT IGNORE INTO m_configuration (name, value) VALUES ('COMPANY_CONFIRM_LIVERPOOL', 'Empresa vendedora');

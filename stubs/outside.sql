@@ -1,11 +1,12 @@
 -- Configuración que apunta el código a los servicios de stubs/Outside; se carga después de db/schema.sql.
 
--- [issue 6, Claro/Sears/Elektra/Linio] Elektra: el token del vendedor que acepta el servicio y la base de pedidos.
+-- Elektra: el token del vendedor que acepta el servicio y la base de pedidos.
 INSERT INTO m_configuration (name, value) VALUES
   ('ENDPOINT_EK_TOKEN', 'ek-token-vendedor-local'),
   ('ENDPOINT_EK_ORDERS', 'https://elektra.mysellercenter.com/sellercenter/api/v1/orders/')
 ON DUPLICATE KEY UPDATE value = VALUES(value);
--- [issue 3] FedEx (token OAuth y rastreo) y evidencias de Estafeta
+
+-- Recepción de paquetes devueltos: FedEx (token OAuth y rastreo) y evidencias de Estafeta
 INSERT IGNORE INTO m_configuration_apis (nombreEndpoint, url, method_type, header_key, header_values, params_key, params_values, body_template, body_key, class_response, activo) VALUES
   ('ENDPOINT_TOKEN_FEDEX', 'http://127.0.0.1/fedex/oauth/token', 'POST', NULL, NULL,
    'grant_type|client_id|client_secret', 'client_credentials|merchant-fedex|merchant-fedex-secreto', NULL, NULL, NULL, 1),
@@ -15,7 +16,8 @@ INSERT IGNORE INTO m_configuration_apis (nombreEndpoint, url, method_type, heade
 
 INSERT INTO carrier_credentials (carrier_name, title, value) VALUES ('ESTAFETA', 'UrlEvidence', 'http://127.0.0.1/estafeta/evidencias')
   ON DUPLICATE KEY UPDATE value = VALUES(value);
--- [issue 6, Walmart/Shein/Amazon] La etiqueta de Walmart, la API abierta de Shein con la llave del vendedor, y el
+
+-- Walmart, Shein y Amazon: la etiqueta de Walmart, la API abierta de Shein con la llave del vendedor, y el
 -- token y la confirmación de envíos de Amazon con la aplicación del vendedor.
 INSERT INTO m_configuration (name, value) VALUES
   ('ENDPOINT_WM_PANGEA_LABEL', 'https://marketplace.walmartapis.com/v3/pangea/label/'),
@@ -29,13 +31,13 @@ INSERT INTO m_configuration (name, value) VALUES
   ('token_AMZ', 'Atzr|refresh-local')
 ON DUPLICATE KEY UPDATE value = VALUES(value);
 
--- [issue 10] Redpack (token y guías) en el stand-in
+-- Redpack (token y guías) en el stand-in
 INSERT INTO m_configuration (name, value) VALUES
   ('ACCES-TOKEN-URL-REDPACK', 'http://127.0.0.1/redpack/oauth/token'),
   ('ENPOINT-GETLABE-REDPACK', 'http://127.0.0.1/redpack/guias')
 ON DUPLICATE KEY UPDATE value = VALUES(value);
 
--- [issue 7] Tiendas Shopify (una ruta por tienda con su token), Dramelio (token y confirmación) y Home Depot (DSCO).
+-- Tiendas Shopify (una ruta por tienda con su token), Dramelio (token y confirmación) y Home Depot (DSCO).
 INSERT INTO m_configuration (name, value) VALUES
   ('ENDPOINT_SHOPIFY_NF', 'http://127.0.0.1/shopify/brivanex/admin/api/2024-01/'),
   ('ACCESS_TOKEN_SHOPIFY_NF', 'shpat-brivanex-local'),
@@ -60,7 +62,7 @@ INSERT INTO m_configuration (name, value) VALUES
   ('ENDPOINT_HOME_DEPOT_CONFIRM', 'http://127.0.0.1/dsco/api/v3/order/shipment')
 ON DUPLICATE KEY UPDATE value = VALUES(value);
 
--- [issue 8] Código Envío (Moova: llave, aplicaciones y envíos), iEnvios (cotización, guía y estatus) y Tres Guerras.
+-- Código Envío (Moova: llave, aplicaciones y envíos), iEnvios (cotización, guía y estatus) y Tres Guerras.
 INSERT INTO m_configuration (name, value) VALUES
   ('AUTHORIZATION_MOVA', 'moova-llave-local'),
   ('APPID_MOVA', 'moova-app-cotiza'),
@@ -73,11 +75,12 @@ INSERT INTO m_configuration (name, value) VALUES
   ('PASSWORD_TRES_GUERRAS', '3g-clave-local'),
   ('ENDPOINT_TRES_GUERRAS_QUOTE', 'http://127.0.0.1/tresguerras/api/cotizador')
 ON DUPLICATE KEY UPDATE value = VALUES(value);
--- [issue 4] Mercado Libre: el token del vendedor que el sustituto de api.mercadolibre.com acepta.
+
+-- Mercado Libre: el token del vendedor que el sustituto de api.mercadolibre.com acepta.
 INSERT INTO m_configuration (name, value) VALUES ('MLM_ACCESS_TOKEN_TOML', 'APP_USR-158689680-local')
   ON DUPLICATE KEY UPDATE value = VALUES(value);
 
--- [issue 5] Liverpool (logística) y Total Play
+-- Liverpool (logística) y Total Play
 INSERT INTO m_configuration (name, value) VALUES
   ('ENPOINT-LP', 'http://127.0.0.1/liverpool/logistica/guias'),
   ('LIVERPOOL-TOKEN', 'lp-logistica-llave-local'),
