@@ -77,13 +77,13 @@ namespace MerchantTests
         {
             string elektra = new mdlElektra().ManipulatePdf(Pdf(2), "6b-etq-ek");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6b-etq-ek.pdf"), Convert.FromBase64String(elektra));
-            Assert.Equal("1,2", Paginas(elektra, out Rectangle hoja));
-            Assert.Equal(new[] { 437.5f, 358.75f }, new[] { hoja.Width, hoja.Height });
+            Assert.Equal("1,2", Etiquetas.Paginas(elektra, out float[] hoja));
+            Assert.Equal(new[] { 437.5f, 358.75f }, hoja);
 
             string linio = new mdlLinio().ManipulatePdfWarranty(Pdf(1), "6b-etq-ln");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6b-etq-ln.pdf"), Convert.FromBase64String(linio));
-            Assert.Equal("1", Paginas(linio, out hoja));
-            Assert.Equal(new[] { 283.46f, 566.93f }, new[] { hoja.Width, hoja.Height }, new Cerca());
+            Assert.Equal("1", Etiquetas.Paginas(linio, out hoja));
+            Assert.Equal(new[] { 283.46f, 566.93f }, hoja, new Cerca());
         }
 
         // Claro or Sears by customer: any customer other than 80 reads the Sears order and asks on the SR channel.
@@ -186,7 +186,7 @@ namespace MerchantTests
                 ? new object[] { Pdf(paginas), "6b-pag-" + metodo + paginas + multiguias, multiguias }
                 : new object[] { Pdf(paginas), "6b-pag-" + metodo + paginas };
             string resultado = (string)m.Invoke(clase, argumentos);
-            Assert.Equal(esperadas, resultado == "0" ? "0" : Paginas(resultado, out _));
+            Assert.Equal(esperadas, resultado == "0" ? "0" : Etiquetas.Paginas(resultado, out _));
         }
 
         // A narrow label is not laid out again: the file already written for the order is returned.
@@ -240,32 +240,6 @@ namespace MerchantTests
                 doc.Close();
                 return Convert.ToBase64String(ms.ToArray());
             }
-        }
-
-        /// <summary>The source page placed on each output page, found by the width of its form; and the sheet size.</summary>
-        private static string Paginas(string base64, out Rectangle hoja)
-        {
-            PdfReader r = new PdfReader(Convert.FromBase64String(base64));
-            hoja = r.GetPageSizeWithRotation(1);
-            List<string> lista = new List<string>();
-            for (int i = 1; i <= r.NumberOfPages; i++)
-            {
-                PdfDictionary recursos = (PdfDictionary)PdfReader.GetPdfObject(r.GetPageN(i).Get(PdfName.Resources));
-                PdfDictionary formas = (PdfDictionary)PdfReader.GetPdfObject(recursos.Get(PdfName.Xobject));
-                foreach (PdfName nombre in formas.Keys)
-                {
-                    PdfArray caja = (PdfArray)PdfReader.GetPdfObject(((PdfDictionary)PdfReader.GetPdfObject(formas.Get(nombre))).Get(PdfName.Bbox));
-                    float ancho = ((PdfNumber)caja[2]).FloatValue - ((PdfNumber)caja[0]).FloatValue;
-                    lista.Add(((int)Math.Round((ancho - 400) / 10)).ToString());
-                }
-            }
-            return string.Join(",", lista);
-        }
-
-        private class Cerca : IEqualityComparer<float>
-        {
-            public bool Equals(float a, float b) => Math.Abs(a - b) < 0.1f;
-            public int GetHashCode(float a) => 0;
         }
     }
 }

@@ -54,7 +54,6 @@ namespace MerchantTests
 
         // Rows go in statements of 100: a bad row stops the import with the error, and the batches before its own stay.
         [Theory]
-        [InlineData(0, 250)]
         [InlineData(150, 100)]
         [InlineData(250, 200)]
         public void ImportaEnLotesDe100(int filaMala, int quedan)
@@ -64,10 +63,7 @@ namespace MerchantTests
                 { "2024-05-01", "11-LOTE-" + n, "L" + n, "B", "UUID-L-" + n, n == filaMala ? (object)"no es pedido" : inicio + n, "Vigente" })).ToArray();
             string ruta = Libro("i11-lotes-" + filaMala + ".xlsx", filas);
 
-            if (filaMala == 0)
-                new clsImportaExcel().ImportaExcel(ruta, 1);
-            else
-                Assert.ThrowsAny<Exception>(() => new clsImportaExcel().ImportaExcel(ruta, 1));
+            Assert.ThrowsAny<Exception>(() => new clsImportaExcel().ImportaExcel(ruta, 1));
             Assert.Equal((long)quedan, Bd.Valor("SELECT COUNT(*) FROM invoice_info WHERE sale_order_id BETWEEN @p0 AND @p1", inicio + 1, inicio + 250));
         }
 

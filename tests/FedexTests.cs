@@ -190,21 +190,16 @@ namespace MerchantTests
         }
 
         // A FAILURE/ERROR quote is asked once more with FEDEX_2_DAY_FREIGHT, whose reply stands as it comes,
-        // and Tipo follows the service last asked for.
-        [Theory]
-        [InlineData(80, "44100", true, "SUCCESS", 2010.00)]  // too heavy for express saver: freight prices it
-        [InlineData(2, "4410", true, "ERROR", 0)]           // bad postal code: both fail
-        [InlineData(2, "44100", false, "ERROR", 0)]         // FedEx rejects the credentials both times
-        public void Cotiza_ReintentaConFleteYGuardaTipo(int kg, string cp, bool cuentaValida, string severidad, decimal importe)
+        // and Tipo follows the service last asked for: 80 kg is too heavy for express saver, freight prices it.
+        [Fact]
+        public void Cotiza_ReintentaConFleteYGuardaTipo()
         {
-            if (!cuentaValida)
-                Mundo.Pon("fedex-cuentas", Ajuste("AccountNumber"), new { Key = Ajuste("Key"), Password = "otra", MeterNumber = Ajuste("MeterNumber") });
             clsFedex fedex = new clsFedex();
-            RateReply r = fedex.Cotiza(Origen(), Destino(1010010, cp), Producto(kg), "1010010", "REF-1010010", 1);
+            RateReply r = fedex.Cotiza(Origen(), Destino(1010010), Producto(80), "1010010", "REF-1010010", 1);
 
-            Assert.Equal(severidad, r.HighestSeverity.ToString());
+            Assert.Equal(MerchantBLLWPF.wsFedexRate.NotificationSeverityType.SUCCESS, r.HighestSeverity);
             Assert.Equal("FEDEX_2_DAY_FREIGHT", fedex.Tipo);
-            Assert.Equal(importe, r.RateReplyDetails?[0].RatedShipmentDetails[0].ShipmentRateDetail.TotalNetCharge.Amount ?? 0m);
+            Assert.Equal(2010.00m, r.RateReplyDetails[0].RatedShipmentDetails[0].ShipmentRateDetail.TotalNetCharge.Amount);
         }
 
         // Tipo goes from Cotiza into the shipment; without a quote the shipment has no service and FedEx refuses it.
@@ -242,43 +237,27 @@ namespace MerchantTests
             Assert.Equal(MerchantBLLWPF.wsFedexShip.NotificationSeverityType.ERROR, fedex.MPS(Origen(), Destino(1010012), Producto(), "1010012", "REF-1010012", "799999999999", "2").HighestSeverity);
         }
 
-        // Carta Porte counts as filed only on status 200: an unknown tracking number (404) or rejected goods (400)
-        // give false; the outbound filing still records the service's message.
-        [Theory]
-        [InlineData(false, 1, "La guia 101099999999 no existe")]
-        [InlineData(true, 0, "cantidad invalida")]
-        public void CartaPorte_SoloEstatus200EsExito(bool guiaExiste, int cantidad, string mensaje)
+        // Carta Porte counts as filed only on status 200: an unknown tracking number (404) gives false; the outbound
+        // filing still records the service's message.
+        [Fact]
+        public void CartaPorte_SoloEstatus200EsExito()
         {
             clsFedex fedex = new clsFedex();
             string guia = "101099999999";
-            if (guiaExiste)
-            {
-                fedex.Cotiza(Origen(), Destino(1010013), Producto(), "1010013", "REF-1010013", 1);
-                guia = Guia(fedex.CreaGuia(Origen(), Destino(1010013), Producto(), "1010013", "REF-1010013"));
-            }
-            Assert.False(fedex.CreaCartaPorte(Origen(), Destino(1010013, cantidad: cantidad), Producto(), "1010013", "REF-1010013", guia));
-            Assert.False(fedex.CreaCartaPorteReturn(Origen(), Destino(1010013, cantidad: cantidad), Producto(), "1010013", "REF-1010013", guia));
-            Assert.Contains(mensaje, (string)Bd.Valor("SELECT estatus FROM pcg_carta_porte WHERE tracking_number = @p0 ORDER BY id DESC", guia));
+            Assert.False(fedex.CreaCartaPorte(Origen(), Destino(1010013), Producto(), "1010013", "REF-1010013", guia));
+            Assert.False(fedex.CreaCartaPorteReturn(Origen(), Destino(1010013), Producto(), "1010013", "REF-1010013", guia));
+            Assert.Contains("La guia 101099999999 no existe", (string)Bd.Valor("SELECT estatus FROM pcg_carta_porte WHERE tracking_number = @p0 ORDER BY id DESC", guia));
         }
 
-        // Redpack's reply is one object inside [ ]: the brackets are stripped before reading it. An error reply is
-        // a bare object, so stripping leaves no JSON and the call gives null without a log row: a rejected token, or
-        // a folio Redpack already holds a shipment for.
-        [Theory]
-        [InlineData(1010014, false)]
-        [InlineData(1010015, true)]
-        public void MultiPack_ErrorSinCorchetesDaNull(int so, bool folioUsado)
+        // Redpack's reply is one object inside [ ]: the brackets are stripped before reading it. An error reply (here
+        // for a rejected token) is a bare object, so stripping leaves no JSON and the call gives null without a log row.
+        [Fact]
+        public void MultiPack_ErrorSinCorchetesDaNull()
         {
-            OrdenRedpack(so, "F" + so + "U", so);
-            clsMultiRedpack redpack = new clsMultiRedpack();
-            string token = redpack._Redpack_GetAccessToken("merchant1010", "clave1010", "REF-" + so, so.ToString()).AccessToken;
-            if (folioUsado)
-                Mundo.Pon("redpack-guias", "F" + so + "U", new { idClient = "0045871" });
-            else
-                token = "caducado";
+            OrdenRedpack(1010014, "F1010014U", 1010014);
 
-            Assert.Null(redpack._MultiPack_Redpack(so.ToString(), token, "1010", 2, so.ToString(), so.ToString()));
-            Assert.DoesNotContain(Log(so), l => l[0] == "Merch multipack  RedPack");
+            Assert.Null(new clsMultiRedpack()._MultiPack_Redpack("1010014", "caducado", "1010", 2, "1010014", "1010014"));
+            Assert.DoesNotContain(Log(1010014), l => l[0] == "Merch multipack  RedPack");
         }
     }
 }

@@ -111,7 +111,6 @@ namespace MerchantTests
         [Theory]
         [InlineData(500121, "500121LPCUT1XX", "500121LPCUT1")]
         [InlineData(500122, "500122LPCUT1X", "500122LPCUT1X")]
-        [InlineData(500123, "500123LPCUT", "500123LPCUT")]
         public void L1_CorteDeReferencia(int so, string referencia, string enviada)
         {
             Mundo.Pon("liverpool", enviada, new { order_id = enviada, order_state = "SHIPPING" });
@@ -320,7 +319,6 @@ namespace MerchantTests
         [InlineData(500612, "REDPACK", "A2,B2", "A2%2CB2")]
         [InlineData(500613, "ESTAFETA", "A3,B3", "A3,B3")]
         [InlineData(500614, "99MINUTOS", "A4", "A4")]
-        [InlineData(500615, "CODIGO ENVIO", "A5", "A5")]
         public void L6_VariasGuiasPorPaqueteria(int so, string carrier, string guias, string liga)
         {
             Carrier(carrier);

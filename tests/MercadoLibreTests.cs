@@ -1,5 +1,5 @@
 // Mercado Libre client (mdlMercadoLibre), jobs M1-M6, against the api.mercadolibre.com stand-in and MariaDB.
-// Ids start with 4 (issue 4): ML orders 40000xxxxx, shipments 41000xxxxx, buyers 49xx, sale orders 400xxx.
+// Ids start with 4: ML orders 40000xxxxx, shipments 41000xxxxx, buyers 49xx, sale orders 400xxx.
 using System;
 using System.Collections.Generic;
 using System.Data;

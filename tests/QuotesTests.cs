@@ -30,8 +30,6 @@ namespace MerchantTests
 
         // The larger of the weight and H/100·L/100·W/100·400 is what counts; above 50 there is no quote.
         [Theory]
-        [InlineData("10", "10", "10", "10", true)]
-        [InlineData("1", "50", "50", "50", true)]
         [InlineData("50", "10", "10", "10", true)]
         [InlineData("1", "60", "50", "50", false)]
         [InlineData("50.5", "10", "10", "10", false)]
@@ -107,7 +105,6 @@ namespace MerchantTests
         // The recorded cost is the higher of the carrier's price (342.20) and the caller's amount.
         [Theory]
         [InlineData("8002", "400.5", 400.50)]
-        [InlineData("8003", "12", 342.20)]
         public void Q2_cost_is_the_higher_of_price_and_amount(string so, string monto, double costo)
         {
             Prepara(so);

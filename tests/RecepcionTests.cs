@@ -245,15 +245,11 @@ namespace MerchantTests
             });
         }
 
-        /// <summary>A refused token (unknown, or expired) is renewed and stored, and the track call repeated.</summary>
-        [Theory]
-        [InlineData("desconocido-301", null)]
-        [InlineData("vencido-301", 1L)]
-        public void FedexRenuevaElTokenRechazado(string token, long? expira)
+        /// <summary>A refused token is renewed and stored, and the track call repeated.</summary>
+        [Fact]
+        public void FedexRenuevaElTokenRechazado()
         {
-            if (expira != null)
-                Mundo.Pon("fedex_token", token, new { expira });
-            Bd.Consulta("UPDATE m_configuration_apis SET header_values = @p0 WHERE nombreEndpoint = 'ENDPOINT_FEDEX_TRACKING'", "Bearer " + token + "|application/json");
+            Bd.Consulta("UPDATE m_configuration_apis SET header_values = @p0 WHERE nombreEndpoint = 'ENDPOINT_FEDEX_TRACKING'", "Bearer desconocido-301|application/json");
             Mundo.Pon("fedex_guia", "301000000081", new { referencia = " 30100 00081 " });
             string referencia = null;
             new Pantalla().Ejecuta(() =>

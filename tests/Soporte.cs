@@ -1,5 +1,5 @@
-// Test support: the database, the outside-world stand-in's data, and screens run on their own UI thread
-// with the user's answers to the dialogs they open.
+// Test support: the database, the outside-world stand-in's data, screens run on their own UI thread
+// with the user's answers to the dialogs they open, and the pages of laid-out label PDFs.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -9,6 +9,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using iTextSharp.text.pdf;
 using MerchantBLLWPF.Modelos;
 using MySqlConnector;
 using Newtonsoft.Json;
@@ -154,5 +155,38 @@ namespace MerchantTests
         {
             return (T)objeto.GetType().GetField(nombre, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(objeto);
         }
+    }
+
+    /// <summary>What the label layouts make of a PDF whose source page i is 400 + 10·i points wide.</summary>
+    public static class Etiquetas
+    {
+        /// <summary>The source page placed on each output page, found by the width of its form; and the sheet size
+        /// (width, height) as shown, rotation included.</summary>
+        public static string Paginas(string base64, out float[] hoja)
+        {
+            PdfReader r = new PdfReader(Convert.FromBase64String(base64));
+            iTextSharp.text.Rectangle tamaño = r.GetPageSizeWithRotation(1);
+            hoja = new[] { tamaño.Width, tamaño.Height };
+            List<string> lista = new List<string>();
+            for (int i = 1; i <= r.NumberOfPages; i++)
+            {
+                PdfDictionary recursos = (PdfDictionary)PdfReader.GetPdfObject(r.GetPageN(i).Get(PdfName.Resources));
+                PdfDictionary formas = (PdfDictionary)PdfReader.GetPdfObject(recursos.Get(PdfName.Xobject));
+                foreach (PdfName nombre in formas.Keys)
+                {
+                    PdfArray caja = (PdfArray)PdfReader.GetPdfObject(((PdfDictionary)PdfReader.GetPdfObject(formas.Get(nombre))).Get(PdfName.Bbox));
+                    float ancho = ((PdfNumber)caja[2]).FloatValue - ((PdfNumber)caja[0]).FloatValue;
+                    lista.Add(((int)Math.Round((ancho - 400) / 10)).ToString());
+                }
+            }
+            return string.Join(",", lista);
+        }
+    }
+
+    /// <summary>Sizes in points compared to a tenth of a point.</summary>
+    public class Cerca : IEqualityComparer<float>
+    {
+        public bool Equals(float a, float b) => Math.Abs(a - b) < 0.1f;
+        public int GetHashCode(float a) => 0;
     }
 }

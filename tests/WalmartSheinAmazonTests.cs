@@ -1,7 +1,6 @@
 // Walmart, Shein and Amazon clients against MariaDB and the outside-world stand-in (jobs X1, X2, X3, X7 and the
 // Walmart/Shein labels of X8), then the rules they rest on.
 using System;
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -96,12 +95,12 @@ namespace MerchantTests
         {
             string walmart = new mdlWalmart().ManipulatePdf(Pdf(2), "6a-etq-wm");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6a-etq-wm.pdf"), Convert.FromBase64String(walmart));
-            Assert.Equal("1,2", Paginas(walmart, out float[] hoja));
+            Assert.Equal("1,2", Etiquetas.Paginas(walmart, out float[] hoja));
             Assert.Equal(new[] { 283.46f, 566.93f }, hoja, new Cerca());
 
             string shein = new mdlShein().ManipulatePdfSheinJT(Pdf(2), "6a-etq-sh");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6a-etq-sh.pdf"), Convert.FromBase64String(shein));
-            Assert.Equal("1,2", Paginas(shein, out hoja));
+            Assert.Equal("1,2", Etiquetas.Paginas(shein, out hoja));
             Assert.Equal(new[] { 283.46f, 566.93f }, hoja, new Cerca());
         }
 
@@ -179,7 +178,7 @@ namespace MerchantTests
                 ? new object[] { Pdf(paginas), "6a-pag-" + paginas + multiguias, multiguias }
                 : new object[] { Pdf(paginas), "6a-pag-" + paginas };
             string resultado = (string)m.Invoke(clase, argumentos);
-            Assert.Equal(esperadas, resultado == "0" ? "0" : Paginas(resultado, out _));
+            Assert.Equal(esperadas, resultado == "0" ? "0" : Etiquetas.Paginas(resultado, out _));
         }
 
         private static object OrdenWalmart(string estatus, string paqueteria, string guia, string etiqueta = null) => new
@@ -226,32 +225,6 @@ namespace MerchantTests
                 doc.Close();
                 return Convert.ToBase64String(ms.ToArray());
             }
-        }
-
-        /// <summary>The source page placed on each output page, found by the width of its form; and the sheet size.</summary>
-        private static string Paginas(string base64, out float[] hoja)
-        {
-            PdfReader r = new PdfReader(Convert.FromBase64String(base64));
-            hoja = new[] { r.GetPageSize(1).Width, r.GetPageSize(1).Height };
-            List<string> lista = new List<string>();
-            for (int i = 1; i <= r.NumberOfPages; i++)
-            {
-                PdfDictionary recursos = (PdfDictionary)PdfReader.GetPdfObject(r.GetPageN(i).Get(PdfName.Resources));
-                PdfDictionary formas = (PdfDictionary)PdfReader.GetPdfObject(recursos.Get(PdfName.Xobject));
-                foreach (PdfName nombre in formas.Keys)
-                {
-                    PdfArray caja = (PdfArray)PdfReader.GetPdfObject(((PdfDictionary)PdfReader.GetPdfObject(formas.Get(nombre))).Get(PdfName.Bbox));
-                    float ancho = ((PdfNumber)caja[2]).FloatValue - ((PdfNumber)caja[0]).FloatValue;
-                    lista.Add(((int)Math.Round((ancho - 400) / 10)).ToString());
-                }
-            }
-            return string.Join(",", lista);
-        }
-
-        private class Cerca : IEqualityComparer<float>
-        {
-            public bool Equals(float a, float b) => Math.Abs(a - b) < 0.1f;
-            public int GetHashCode(float a) => 0;
         }
     }
 }
