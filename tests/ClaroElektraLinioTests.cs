@@ -22,7 +22,7 @@ namespace MerchantTests
         {
             Bd.Consulta("INSERT INTO sale_order_header (sale_order_id, reference_order_number, tracking_number) VALUES (620001, '6B-CS-1', '6BTRK1')");
             Bd.Consulta("INSERT INTO m_claroshoporderitem (cs_id, claroshop_order_number) VALUES ('6B901', '6B-CS-1')");
-            string etiqueta = Pdf(1);
+            string etiqueta = Etiquetas.Pdf(1);
             Mundo.Pon("claroshop", "6B901", new { estatuspedido = new { estatus = "Enviado" }, guias = new Dictionary<string, string> { ["6BTRK1"] = etiqueta } });
 
             mdlShein claro = new mdlShein();
@@ -75,12 +75,12 @@ namespace MerchantTests
         [Fact]
         public void Etiquetas_ElektraYLinio()
         {
-            string elektra = new mdlElektra().ManipulatePdf(Pdf(2), "6b-etq-ek");
+            string elektra = new mdlElektra().ManipulatePdf(Etiquetas.Pdf(2), "6b-etq-ek");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6b-etq-ek.pdf"), Convert.FromBase64String(elektra));
             Assert.Equal("1,2", Etiquetas.Paginas(elektra, out float[] hoja));
             Assert.Equal(new[] { 437.5f, 358.75f }, hoja);
 
-            string linio = new mdlLinio().ManipulatePdfWarranty(Pdf(1), "6b-etq-ln");
+            string linio = new mdlLinio().ManipulatePdfWarranty(Etiquetas.Pdf(1), "6b-etq-ln");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6b-etq-ln.pdf"), Convert.FromBase64String(linio));
             Assert.Equal("1", Etiquetas.Paginas(linio, out hoja));
             Assert.Equal(new[] { 283.46f, 566.93f }, hoja, new Cerca());
@@ -93,8 +93,8 @@ namespace MerchantTests
             Bd.Consulta("INSERT INTO sale_order_header (sale_order_id, reference_order_number, tracking_number) VALUES (620031, '6B-SR-1', '6BTRK2')");
             Bd.Consulta("INSERT INTO m_claroshoporderitem (cs_id, claroshop_order_number) VALUES ('6B902', '6B-SR-1')");
             Bd.Consulta("INSERT INTO m_searsorderitem (sr_id, sears_order_number) VALUES ('6B903', '6B-SR-1')");
-            Mundo.Pon("claroshop", "6B902", new { guias = new Dictionary<string, string> { ["6BTRK2"] = Pdf(1) } });
-            string sears = Pdf(2);
+            Mundo.Pon("claroshop", "6B902", new { guias = new Dictionary<string, string> { ["6BTRK2"] = Etiquetas.Pdf(1) } });
+            string sears = Etiquetas.Pdf(2);
             Mundo.Pon("sears", "6B903", new { guias = new Dictionary<string, string> { ["6BTRK2"] = sears } });
 
             Assert.Equal(sears, new mdlShein().GetLabel("6B-SR-1", 7, "620031").guia.base64);
@@ -183,8 +183,8 @@ namespace MerchantTests
             object clase = metodo.StartsWith("Elektra") ? (object)new mdlElektra() : new mdlLinio();
             var m = clase.GetType().GetMethod(metodo.Split('.')[1]);
             object[] argumentos = m.GetParameters().Length == 3
-                ? new object[] { Pdf(paginas), "6b-pag-" + metodo + paginas + multiguias, multiguias }
-                : new object[] { Pdf(paginas), "6b-pag-" + metodo + paginas };
+                ? new object[] { Etiquetas.Pdf(paginas), "6b-pag-" + metodo + paginas + multiguias, multiguias }
+                : new object[] { Etiquetas.Pdf(paginas), "6b-pag-" + metodo + paginas };
             string resultado = (string)m.Invoke(clase, argumentos);
             Assert.Equal(esperadas, resultado == "0" ? "0" : Etiquetas.Paginas(resultado, out _));
         }
@@ -194,8 +194,8 @@ namespace MerchantTests
         public void Elektra_EtiquetaAngostaDevuelveLaYaGuardada()
         {
             mdlElektra elektra = new mdlElektra();
-            string ancha = elektra.ManipulatePdfNew(Pdf(1), "6b-ang");
-            Assert.Equal(ancha, elektra.ManipulatePdfNew(Pdf(1, 200f), "6b-ang"));
+            string ancha = elektra.ManipulatePdfNew(Etiquetas.Pdf(1), "6b-ang");
+            Assert.Equal(ancha, elektra.ManipulatePdfNew(Etiquetas.Pdf(1, 200f), "6b-ang"));
         }
 
         // Linio's Estafeta layout: a label whose pages cannot be imported (owner-password PDF) is rasterised and laid
@@ -203,9 +203,9 @@ namespace MerchantTests
         [Fact]
         public void Linio_EstafetaReintentaConPdfConvertido()
         {
-            string resultado = new mdlLinio().ManipulatePdfEstafeta(Pdf(2, 0f, "dueño"), "6b-est");
+            string resultado = new mdlLinio().ManipulatePdfEstafeta(Etiquetas.Pdf(2, 0f, "dueño"), "6b-est");
             Assert.Equal(2, new PdfReader(Convert.FromBase64String(resultado)).NumberOfPages);
-            string resultado2 = new mdlLinio().ManipularPdfEstafetaNew(Pdf(2, 0f, "dueño"), "6b-est2");
+            string resultado2 = new mdlLinio().ManipularPdfEstafetaNew(Etiquetas.Pdf(2, 0f, "dueño"), "6b-est2");
             Assert.Equal(2, new PdfReader(Convert.FromBase64String(resultado2)).NumberOfPages);
         }
 
@@ -219,27 +219,5 @@ namespace MerchantTests
 
         private static object ItemLinio(string id, string estatus, string guia) =>
             new { OrderItemId = id, Status = estatus, ShipmentProvider = "Estafeta", TrackingCode = guia };
-
-        /// <summary>A PDF of n pages 500 pt high; page i is 400 + 10·i pt wide (or all the given width).</summary>
-        private static string Pdf(int paginas, float ancho = 0f, string dueño = null)
-        {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                Document doc = new Document(new Rectangle(ancho > 0 ? ancho : 410, 500));
-                PdfWriter w = PdfWriter.GetInstance(doc, ms);
-                if (dueño != null)
-                    w.SetEncryption(null, System.Text.Encoding.ASCII.GetBytes(dueño), PdfWriter.AllowPrinting, PdfWriter.STRENGTH128BITS);
-                doc.Open();
-                for (int i = 1; i <= paginas; i++)
-                {
-                    doc.SetPageSize(new Rectangle(ancho > 0 ? ancho : 400 + 10 * i, 500));
-                    doc.NewPage();
-                    w.DirectContent.Rectangle(10, 10, 100, 100);
-                    w.DirectContent.Fill();
-                }
-                doc.Close();
-                return Convert.ToBase64String(ms.ToArray());
-            }
-        }
     }
 }

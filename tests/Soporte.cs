@@ -157,9 +157,32 @@ namespace MerchantTests
         }
     }
 
-    /// <summary>What the label layouts make of a PDF whose source page i is 400 + 10·i points wide.</summary>
+    /// <summary>Label PDFs whose source page i is 400 + 10·i points wide, and what the label layouts make of them.</summary>
     public static class Etiquetas
     {
+        /// <summary>A PDF of n pages 500 pt high; page i is 400 + 10·i pt wide (or all the given width), optionally
+        /// with an owner password.</summary>
+        public static string Pdf(int paginas, float ancho = 0f, string dueño = null)
+        {
+            using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
+            {
+                iTextSharp.text.Document doc = new iTextSharp.text.Document(new iTextSharp.text.Rectangle(ancho > 0 ? ancho : 410, 500));
+                PdfWriter w = PdfWriter.GetInstance(doc, ms);
+                if (dueño != null)
+                    w.SetEncryption(null, Encoding.ASCII.GetBytes(dueño), PdfWriter.AllowPrinting, PdfWriter.STRENGTH128BITS);
+                doc.Open();
+                for (int i = 1; i <= paginas; i++)
+                {
+                    doc.SetPageSize(new iTextSharp.text.Rectangle(ancho > 0 ? ancho : 400 + 10 * i, 500));
+                    doc.NewPage();
+                    w.DirectContent.Rectangle(10, 10, 100, 100);
+                    w.DirectContent.Fill();
+                }
+                doc.Close();
+                return Convert.ToBase64String(ms.ToArray());
+            }
+        }
+
         /// <summary>The source page placed on each output page, found by the width of its form; and the sheet size
         /// (width, height) as shown, rotation included.</summary>
         public static string Paginas(string base64, out float[] hoja)

@@ -93,12 +93,12 @@ namespace MerchantTests
         [Fact]
         public void Etiquetas_SeAcomodanEnHojaDe10x20()
         {
-            string walmart = new mdlWalmart().ManipulatePdf(Pdf(2), "6a-etq-wm");
+            string walmart = new mdlWalmart().ManipulatePdf(Etiquetas.Pdf(2), "6a-etq-wm");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6a-etq-wm.pdf"), Convert.FromBase64String(walmart));
             Assert.Equal("1,2", Etiquetas.Paginas(walmart, out float[] hoja));
             Assert.Equal(new[] { 283.46f, 566.93f }, hoja, new Cerca());
 
-            string shein = new mdlShein().ManipulatePdfSheinJT(Pdf(2), "6a-etq-sh");
+            string shein = new mdlShein().ManipulatePdfSheinJT(Etiquetas.Pdf(2), "6a-etq-sh");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6a-etq-sh.pdf"), Convert.FromBase64String(shein));
             Assert.Equal("1,2", Etiquetas.Paginas(shein, out hoja));
             Assert.Equal(new[] { 283.46f, 566.93f }, hoja, new Cerca());
@@ -175,8 +175,8 @@ namespace MerchantTests
             object clase = metodo.StartsWith("Walmart") ? (object)new mdlWalmart() : new mdlShein();
             var m = clase.GetType().GetMethod(metodo.Split('.')[1]);
             object[] argumentos = m.GetParameters().Length == 3
-                ? new object[] { Pdf(paginas), "6a-pag-" + paginas + multiguias, multiguias }
-                : new object[] { Pdf(paginas), "6a-pag-" + paginas };
+                ? new object[] { Etiquetas.Pdf(paginas), "6a-pag-" + paginas + multiguias, multiguias }
+                : new object[] { Etiquetas.Pdf(paginas), "6a-pag-" + paginas };
             string resultado = (string)m.Invoke(clase, argumentos);
             Assert.Equal(esperadas, resultado == "0" ? "0" : Etiquetas.Paginas(resultado, out _));
         }
@@ -203,26 +203,6 @@ namespace MerchantTests
                 g.Clear(Color.White);
                 g.FillRectangle(Brushes.Black, 50, 50, 700, 200);
                 b.Save(ms, ImageFormat.Png);
-                return Convert.ToBase64String(ms.ToArray());
-            }
-        }
-
-        /// <summary>A PDF whose page i is 400 + 10·i points wide.</summary>
-        private static string Pdf(int paginas)
-        {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                iTextSharp.text.Document doc = new iTextSharp.text.Document(new iTextSharp.text.Rectangle(410, 500));
-                PdfWriter w = PdfWriter.GetInstance(doc, ms);
-                doc.Open();
-                for (int i = 1; i <= paginas; i++)
-                {
-                    doc.SetPageSize(new iTextSharp.text.Rectangle(400 + 10 * i, 500));
-                    doc.NewPage();
-                    w.DirectContent.Rectangle(10, 10, 100, 100);
-                    w.DirectContent.Fill();
-                }
-                doc.Close();
                 return Convert.ToBase64String(ms.ToArray());
             }
         }
