@@ -1,8 +1,8 @@
 // Stand-in for the point-of-sale service's sales API (pos-sales.example/modules/PDV/api_pdv/pdv/sales/), to which
 // clsAutoFactura posts each sale to be invoiced. The company's account is checked from the Company, User and Password
-// headers; the form carries ref and items[n][stock_id], [description], [price], [discount], [qty]. Each sale accepted
-// gets the next transaction number and is recorded in Mundo "pos" by its ref (a ref already recorded is refused);
-// the answer is {success, msg, trans_no, ref}, msg "OK" when recorded.
+// headers, which it takes over HTTPS only; the form carries ref and items[n][stock_id], [description], [price],
+// [discount], [qty]. Each sale accepted gets the next transaction number and is recorded in Mundo "pos" by its ref (a
+// ref already recorded is refused); the answer is {success, msg, trans_no, ref}, msg "OK" when recorded.
 using System.Globalization;
 using System.Text.Json.Nodes;
 
@@ -20,6 +20,8 @@ namespace Outside
         {
             app.MapPost("/modules/PDV/api_pdv/pdv/sales/", async (HttpRequest req) =>
             {
+                if (!req.IsHttps)
+                    return Error(403, "HTTPS required");
                 if (req.Headers["Company"] != Empresa || req.Headers["User"] != Usuario || req.Headers["Password"] != Clave)
                     return Error(401, "Invalid credentials");
                 if (!req.HasFormContentType)

@@ -15,14 +15,15 @@ namespace MerchantBLLWPF.Modelos
 
             try
             {
-                HttpClient apifac = new HttpClient();
-                apifac.DefaultRequestHeaders.Add("Company", "<COMPANY_ID>");
-                apifac.DefaultRequestHeaders.Add("Password", "<PASSWORD>");
-                apifac.DefaultRequestHeaders.Add("User", "<USER>");
+                using (HttpClient apifac = new HttpClient())
+                {
+                    apifac.DefaultRequestHeaders.Add("Company", "<COMPANY_ID>");
+                    apifac.DefaultRequestHeaders.Add("Password", "<PASSWORD>");
+                    apifac.DefaultRequestHeaders.Add("User", "<USER>");
 
-                HttpResponseMessage responsefac = apifac.PostAsync("http://pos-sales.example/modules/PDV/api_pdv/pdv/sales/", new StringContent(pedido, Encoding.UTF8, "application/x-www-form-urlencoded")).Result;
-
-                respuesta = JsonConvert.DeserializeObject<RespuestaAutoFactura>(responsefac.Content.ReadAsStringAsync().Result);
+                    using (HttpResponseMessage responsefac = apifac.PostAsync("https://pos-sales.example/modules/PDV/api_pdv/pdv/sales/", new StringContent(pedido, Encoding.UTF8, "application/x-www-form-urlencoded")).Result)
+                        respuesta = JsonConvert.DeserializeObject<RespuestaAutoFactura>(responsefac.Content.ReadAsStringAsync().Result);
+                }
 
             }
             catch (Exception ex)
