@@ -68,8 +68,8 @@ namespace MerchantBLLWPF.Modelos
     public string IntendedUse { get; set; }
 
     /// <summary>
-    /// A non-nullable DateTimeOffset cannot take a JSON null, so an invoice missing issue,
-    /// certification, cancellation or due dates fails to deserialize.
+    /// A non-nullable DateTimeOffset cannot take a JSON null, so an invoice missing its issue,
+    /// certification or cancellation date fails to deserialize. The due date may be null.
     /// </summary>
     [JsonProperty("issued_on")]
     public DateTimeOffset IssuedOn { get; set; }
@@ -150,11 +150,11 @@ namespace MerchantBLLWPF.Modelos
     public DateTimeOffset CertifiedOn { get; set; }
 
     /// <summary>
-    /// Discounts, IVA rate and exchange rate are longs, so a fractional value in the response (for
-    /// example a rate of 0.16 or 17.25) does not fit these properties.
+    /// Discounts, IVA rate and exchange rate are doubles, like the amounts, so a fractional value
+    /// in the response (for example a rate of 0.16 or 17.25) is kept.
     /// </summary>
     [JsonProperty("discounts")]
-    public long Discounts { get; set; }
+    public double Discounts { get; set; }
 
     [JsonProperty("payments")]
     public List<object> Payments { get; set; }
@@ -190,16 +190,16 @@ namespace MerchantBLLWPF.Modelos
     public string PaymentFormDisplay { get; set; }
 
     [JsonProperty("due_on")]
-    public DateTimeOffset DueOn { get; set; }
+    public DateTimeOffset? DueOn { get; set; }
 
     [JsonProperty("iva")]
     public double Iva { get; set; }
 
     [JsonProperty("iva_rate")]
-    public long IvaRate { get; set; }
+    public double IvaRate { get; set; }
 
     [JsonProperty("exchange_rate")]
-    public long ExchangeRate { get; set; }
+    public double ExchangeRate { get; set; }
 
     [JsonProperty("lineitems")]
     public List<Lineitem> Lineitems { get; set; }
@@ -251,10 +251,10 @@ public partial class Lineitem
     public long ProductCode { get; set; }
 
     [JsonProperty("discounts_mxn")]
-    public long DiscountsMxn { get; set; }
+    public double DiscountsMxn { get; set; }
 
     [JsonProperty("discounts")]
-    public long Discounts { get; set; }
+    public double Discounts { get; set; }
 
     [JsonProperty("units")]
     public object Units { get; set; }

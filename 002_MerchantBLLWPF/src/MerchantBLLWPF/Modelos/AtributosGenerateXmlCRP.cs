@@ -68,12 +68,11 @@ namespace MerchantBLLWPF.Modelos
         public string Currency { get; set; }
 
         /// <summary>
-        /// Parsed as a long, so a fractional exchange rate string such as "17.25" makes reading
-        /// fail.
+        /// Kept as its decimal text, so a fractional exchange rate such as "17.25" reads and goes
+        /// out as it is.
         /// </summary>
         [JsonProperty("exchange_rate")]
-        [JsonConverter(typeof(ParseStringConverter))]
-        public long ExchangeRate { get; set; }
+        public string ExchangeRate { get; set; }
 
         [JsonProperty("payment_method")]
         public string PaymentMethod { get; set; }
@@ -128,8 +127,7 @@ namespace MerchantBLLWPF.Modelos
         public bool IsIncome { get; set; }
 
         /// <summary>
-        /// Amounts and balances are strings to keep their decimal text exact; only RemainingBalance
-        /// is a long, so "0" works there but "10.50" cannot be read.
+        /// Amounts and balances are strings to keep their decimal text exact, e.g. "10.50".
         /// </summary>
         [JsonProperty("amount")]
         public string Amount { get; set; }
@@ -141,8 +139,7 @@ namespace MerchantBLLWPF.Modelos
         public string PreviousBalance { get; set; }
 
         [JsonProperty("remaining_balance")]
-        [JsonConverter(typeof(ParseStringConverter))]
-        public long RemainingBalance { get; set; }
+        public string RemainingBalance { get; set; }
 
         [JsonProperty("exchange_rate_p")]
         public string ExchangeRateP { get; set; }
@@ -177,12 +174,11 @@ namespace MerchantBLLWPF.Modelos
         public string TaxType { get; set; }
 
         /// <summary>
-        /// Rate is parsed through the string converter, so "16" reads but a fractional rate such as
-        /// "0.16" fails.
+        /// Rate is kept as its decimal text, like the amounts, so a fractional rate such as "0.16"
+        /// reads and goes out as it is.
         /// </summary>
         [JsonProperty("rate")]
-        [JsonConverter(typeof(ParseStringConverter))]
-        public long Rate { get; set; }
+        public string Rate { get; set; }
 
         [JsonProperty("rate_type")]
         public string RateType { get; set; }
