@@ -176,14 +176,14 @@ namespace MerchantBLLWPF.Formas
                 var dtRecords = conexion.TraeDataTable(consulta, parametros.ToArray(), CommandType.Text);
 
                 // The query joins sale_order_detail, so a refund whose order has three product
-                // lines gives three rows. Money values are parsed as float and formatted with the
+                // lines gives three rows. Money values are parsed as decimal and formatted with the
                 // current culture's currency format.
                 reembolsos = dtRecords.Rows.Cast<DataRow>().Select(dr => new gridListadoReembolsos
                 {
                     sale_order_id = dr["sale_order_id"].ToString(), quantity = int.Parse(dr["quantity"].ToString()), CLABE = dr["CLABE"].ToString(), Factura = dr["Factura"].ToString(), FechaEntradaAlmacen = dr["FechaEntradaAlmacen"].ToString(),
-                    FechaSolicitudDevolucion = dr["FechaSolicitudDevolucion"].ToString(), Observacion = dr["Observacion"].ToString(), TipoDevolucion = dr["TipoDevolucion"].ToString(), Total = float.Parse(dr["Total"].ToString()).ToString("C"), bank_name = dr["bank_name"].ToString(),
+                    FechaSolicitudDevolucion = dr["FechaSolicitudDevolucion"].ToString(), Observacion = dr["Observacion"].ToString(), TipoDevolucion = dr["TipoDevolucion"].ToString(), Total = decimal.Parse(dr["Total"].ToString()).ToString("C"), bank_name = dr["bank_name"].ToString(),
                     customer_name = dr["customer_name"].ToString(), date_add = dr["date_add"].ToString(), payment_name = dr["payment_name"].ToString(), product_name = dr["product_name"].ToString(),
-                    reference_order_number = dr["reference_order_number"].ToString(), shipping_recipient = dr["shipping_recipient"].ToString(), unit_price_tax_inc = float.Parse(dr["unit_price_tax_inc"].ToString()).ToString("C"), TieneComprobante = dr["TieneComprobante"].ToString()
+                    reference_order_number = dr["reference_order_number"].ToString(), shipping_recipient = dr["shipping_recipient"].ToString(), unit_price_tax_inc = decimal.Parse(dr["unit_price_tax_inc"].ToString()).ToString("C"), TieneComprobante = dr["TieneComprobante"].ToString()
                 }).ToList();
 
                 gridReembolsos.ItemsSource = reembolsos;
