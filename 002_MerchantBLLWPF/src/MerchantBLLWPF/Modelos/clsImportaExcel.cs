@@ -240,11 +240,11 @@ namespace MerchantBLLWPF.Modelos
                     }
                     catch (Exception ex)
                     {
-                        // File.CreateText overwrites any existing file. The file name uses only
-                        // the month, day, minute and second, so two failures within the same
-                        // second leave only the last one. The folder must already exist, or this
-                        // call throws out of the loop.
-                        StreamWriter log = File.CreateText(Path.Combine(@"C:\MerchantExport", "errorlog_EnviaAF_" + DateTime.Now.Month.ToString() + "_" + DateTime.Now.Day.ToString() + "-" + DateTime.Now.Minute.ToString() + "-" + DateTime.Now.Second.ToString() + ".txt"));
+                        // File.AppendText adds to a file of the same name. The file name uses only
+                        // the month, day, minute and second, so failures within the same second
+                        // share one file. The folder must already exist, or this call throws out
+                        // of the loop.
+                        StreamWriter log = File.AppendText(Path.Combine(@"C:\MerchantExport", "errorlog_EnviaAF_" + DateTime.Now.Month.ToString() + "_" + DateTime.Now.Day.ToString() + "-" + DateTime.Now.Minute.ToString() + "-" + DateTime.Now.Second.ToString() + ".txt"));
                         log.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " SO: " + sale_order_id + " " + ex.Message);
                         log.WriteLine(@"================================================");
                         log.Close();
