@@ -58,7 +58,7 @@ namespace MerchantTests
             "total_cost_tax_inc", 1499.90m, "Customer_id", 100);
 
         private static DataRow Producto(decimal kg = 2m) => Fila("weight", kg, "height", 10m, "length", 30m, "width", 20m,
-            "seller_sku", "SKU-1010", "product_name", "Licuadora 3 velocidades", "category_id", 52141500);
+            "seller_sku", "SKU-1010", "product_name", "Licuadora 3 velocidades", "category_id", "01010101");
 
         private static string Guia(ProcessShipmentReply r) => r.CompletedShipmentDetail.CompletedPackageDetails[0].TrackingIds[0].TrackingNumber;
 
@@ -99,7 +99,7 @@ namespace MerchantTests
         }
 
         // F3: the Carta Porte of a shipped parcel is filed and logged; the street is address1 plus address2, the postal code
-        // keeps its leading zero.
+        // and the goods key keep their leading zero.
         [Fact]
         public void F3_CreaCartaPorte()
         {
@@ -113,7 +113,10 @@ namespace MerchantTests
             DataRow fila = Bd.Consulta("SELECT tracking_number, customer_id, estatus, source, request_str FROM pcg_carta_porte WHERE sale_order_id = @p0", 1010003).Rows.Cast<DataRow>().Single();
             Assert.Equal(new object[] { guia, 100, "Carta Porte registrada para la guia " + guia, "Merch Fedex - Carta Porte" }, fila.ItemArray.Take(4));
             Assert.Contains("\"calle\":\"Calle Morelos 25 Int 4\"", (string)fila["request_str"]);
-            JToken ubicaciones = Mundo.Toma("fedex-cartaporte", guia)["CustomerCartaPorteDalsavel"]["ubicaciones"]["ubicacion"];
+            Assert.Contains("\"bienesTransp\":\"01010101\"", (string)fila["request_str"]);
+            JToken carta = Mundo.Toma("fedex-cartaporte", guia)["CustomerCartaPorteDalsavel"];
+            Assert.Equal("01010101", (string)carta["mercancias"]["mercancia"][0]["bienesTransp"]);
+            JToken ubicaciones = carta["ubicaciones"]["ubicacion"];
             // The return (filed last) goes from the customer to the warehouse.
             Assert.Equal("Calle Morelos 25 Int 4", (string)ubicaciones[0]["domicilio"]["calle"]);
             Assert.Equal("Ana Ruiz", (string)ubicaciones[0]["origen"]["nombreRemitente"]);

@@ -36,12 +36,10 @@ namespace MerchantBLLWPF.Modelos
     public partial class Mercancia
     {
         /// <summary>
-        /// Goods key read from a JSON string into a long; a leading zero in the text is lost on the
-        /// way back out, e.g. "01010101" writes back as "1010101".
+        /// Goods key kept as text, so a leading zero survives the round trip, e.g. "01010101".
         /// </summary>
         [JsonProperty("bienesTransp")]
-        [JsonConverter(typeof(ParseStringConverter))]
-        public long BienesTransp { get; set; }
+        public string BienesTransp { get; set; }
 
         [JsonProperty("descripcion")]
         public string Descripcion { get; set; }
@@ -156,9 +154,9 @@ namespace MerchantBLLWPF.Modelos
         public string Calle { get; set; }
 
         /// <summary>
-        /// Interior number, neighbourhood, municipality and postal code are all parsed as longs, so
-        /// an empty string or a value like "12-B" cannot be read. Postal codes with a leading zero
-        /// lose it when written back.
+        /// Interior number, neighbourhood and municipality are parsed as longs, so an empty string
+        /// or a value like "12-B" cannot be read. The postal code stays text and keeps a leading
+        /// zero.
         /// </summary>
         [JsonProperty("numeroExterior")]
         [JsonConverter(typeof(ParseStringConverter))]

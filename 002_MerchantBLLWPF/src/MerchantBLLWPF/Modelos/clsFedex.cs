@@ -890,11 +890,11 @@ namespace MerchantBLLWPF.Modelos
                 }
 
 
-                // BienesTransp and Cantidad go through int.Parse, so a non-integer category id or
-                // quantity throws and ends in the catch, which returns false.
+                // Cantidad goes through int.Parse, so a non-integer quantity throws and ends in the
+                // catch, which returns false. The category id goes out as text.
                 var mercancia1 = new Mercancia()
                 {
-                    BienesTransp = int.Parse(producto["category_id"].ToString()),
+                    BienesTransp = producto["category_id"].ToString(),
                     Descripcion = descripproducto,
                     Cantidad = int.Parse(destino["quantity"].ToString()),
                     ClaveUnidad = "H87",
@@ -1091,7 +1091,7 @@ namespace MerchantBLLWPF.Modelos
                 // Unlike the outbound filing, Descripcion here is sent at full length.
                 var mercancia1 = new Mercancia()
                 {
-                    BienesTransp = int.Parse(producto["category_id"].ToString()),
+                    BienesTransp = producto["category_id"].ToString(),
                     Descripcion = producto["product_name"].ToString(),
                     Cantidad = int.Parse(destino["quantity"].ToString()),
                     ClaveUnidad = "H87",
