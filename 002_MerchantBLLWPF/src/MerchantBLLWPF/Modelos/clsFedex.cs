@@ -216,9 +216,8 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (System.Web.Services.Protocols.SoapException ex)
             {
-                // Detail can be null on a SoapException, in which case InnerText throws a
-                // NullReferenceException from this handler and the original fault is lost.
-                string code = !string.IsNullOrEmpty(ex.Detail.InnerText) ? ex.Detail.InnerText : ex.Message;
+                // A fault without a detail element keeps its own message.
+                string code = !string.IsNullOrEmpty(ex.Detail?.InnerText) ? ex.Detail.InnerText : ex.Message;
                 // The SOAP detail text becomes the message of a plain Exception, so callers cannot
                 // catch SoapException for this call.
                 throw new Exception(code);
@@ -408,7 +407,7 @@ namespace MerchantBLLWPF.Modelos
             catch (System.Web.Services.Protocols.SoapException ex)
             {
                 // Same unwrapping as in Cotiza: the detail text becomes the message when present.
-                string code = !string.IsNullOrEmpty(ex.Detail.InnerText) ? ex.Detail.InnerText : ex.Message;
+                string code = !string.IsNullOrEmpty(ex.Detail?.InnerText) ? ex.Detail.InnerText : ex.Message;
                 throw new Exception(code);
             }
             catch (System.Net.WebException ex)
@@ -594,7 +593,7 @@ namespace MerchantBLLWPF.Modelos
             catch (System.Web.Services.Protocols.SoapException ex)
             {
                 // Same unwrapping as in Cotiza.
-                string code = !string.IsNullOrEmpty(ex.Detail.InnerText) ? ex.Detail.InnerText : ex.Message;
+                string code = !string.IsNullOrEmpty(ex.Detail?.InnerText) ? ex.Detail.InnerText : ex.Message;
                 throw new Exception(code);
             }
             catch (System.Net.WebException ex)
@@ -785,7 +784,7 @@ namespace MerchantBLLWPF.Modelos
             catch (System.Web.Services.Protocols.SoapException ex)
             {
                 // Same unwrapping as in Cotiza.
-                string code = !string.IsNullOrEmpty(ex.Detail.InnerText) ? ex.Detail.InnerText : ex.Message;
+                string code = !string.IsNullOrEmpty(ex.Detail?.InnerText) ? ex.Detail.InnerText : ex.Message;
                 throw new Exception(code);
             }
             catch (System.Net.WebException ex)
@@ -881,8 +880,8 @@ namespace MerchantBLLWPF.Modelos
                 };
                 ubicaciones.Ubicacion.Add(ubicacion1);
                 ubicaciones.Ubicacion.Add(ubicacion2);
-                // The product name is cut to 99 characters, for example 150 becomes 99. The return
-                // filing below sends the full name without this cut.
+                // The product name is cut to 99 characters, for example 150 becomes 99, here and in
+                // the return filing below.
                 string descripproducto = producto["product_name"].ToString();
                 if (descripproducto.Length > 99)
                 {
@@ -1087,12 +1086,17 @@ namespace MerchantBLLWPF.Modelos
                 ubicaciones.Ubicacion.Add(ubicacion1);
                 ubicaciones.Ubicacion.Add(ubicacion2);
 
+                // Cut to 99 characters, as in the outbound filing.
+                string descripproducto = producto["product_name"].ToString();
+                if (descripproducto.Length > 99)
+                {
+                    descripproducto = descripproducto.Substring(0, 99);
+                }
 
-                // Unlike the outbound filing, Descripcion here is sent at full length.
                 var mercancia1 = new Mercancia()
                 {
                     BienesTransp = producto["category_id"].ToString(),
-                    Descripcion = producto["product_name"].ToString(),
+                    Descripcion = descripproducto,
                     Cantidad = int.Parse(destino["quantity"].ToString()),
                     ClaveUnidad = "H87",
                     Unidad = "Piezas",
