@@ -8,7 +8,7 @@ namespace MerchantBLLWPF.Modelos.Fedex.Quotes
         /// <summary>
         /// Información sobre el bróker.
         /// </summary>
-        public Broker broker { get; set; }
+        public Broker2 broker { get; set; }
 
         /// <summary>
         /// Tipo de bróker.
