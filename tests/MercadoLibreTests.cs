@@ -137,18 +137,20 @@ namespace MerchantTests
         }
 
         [Fact]
-        public void M1_OrdenConGuiaSoloSeActualizaConLaSegundaVersion()
+        public void M1_OrdenConGuiaActualizaEstatusYConservaSuGuia()
         {
             Envio(4100000121, "shipped", "NUEVA", "fulfillment");
             int id = Orden(4000000121, guia: "4MLYA121", envio: 4100000121);
             mdlMercadoLibre ml = Ml();
 
-            Assert.Equal(0, ml.ActualizaEstatus(ml.GetOrder("4000000121"), ml.GetShipmentInfo(4100000121)));
-            Assert.Equal(DBNull.Value, Encabezado(id)["shipping_status"]);
-
-            Assert.Equal(1, ml.ActualizaEstatus2(ml.GetOrder2("4000000121"), ml.GetShipmentInfo(4100000121)));
+            Assert.Equal(1, ml.ActualizaEstatus(ml.GetOrder("4000000121"), ml.GetShipmentInfo(4100000121)));
             DataRow r = Encabezado(id);
             Assert.Equal("shipped|4MLYA121|4100000121|3", r["shipping_status"] + "|" + r["tracking_number"] + "|" + r["shipping_id_number"] + "|" + r["sale_order_type_id"]);
+
+            Envio(4100000121, "delivered", "NUEVA", "fulfillment");
+            Assert.Equal(1, ml.ActualizaEstatus2(ml.GetOrder2("4000000121"), ml.GetShipmentInfo(4100000121)));
+            r = Encabezado(id);
+            Assert.Equal("delivered|4MLYA121", r["shipping_status"] + "|" + r["tracking_number"]);
 
             // An order with no tracking of its own takes the shipment's, whatever other orders' labels hold.
             Envio(4100000122, "shipped", "4MLTRK122");

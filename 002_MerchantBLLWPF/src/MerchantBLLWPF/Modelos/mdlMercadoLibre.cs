@@ -145,6 +145,15 @@ namespace MerchantBLLWPF.Modelos
                         new MySqlParameter("@sale_order_type_id",tipopedido),
                         new MySqlParameter("@reference_order_number", pedido.id) }, CommandType.Text);
                 }
+                else
+                {
+                    exito = cc.EjecutaConsulta("UPDATE sale_order_header SET shipping_status=@shipping_status,  shipping_id_number=@shipping_id_number, shipping_substatus=@shipping_substatus, sale_order_type_id=@sale_order_type_id WHERE reference_order_number=@reference_order_number", new MySqlParameter[] {
+                        new MySqlParameter("@shipping_status", estatus),
+                        new MySqlParameter("@shipping_id_number", pedido.shipping.id),
+                        new MySqlParameter("@shipping_substatus", shipment.substatus),
+                        new MySqlParameter("@sale_order_type_id", tipopedido),
+                        new MySqlParameter("@reference_order_number", pedido.id) }, CommandType.Text);
+                }
 
             }
             catch (Exception ex)
