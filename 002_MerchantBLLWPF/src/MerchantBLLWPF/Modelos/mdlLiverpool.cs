@@ -848,10 +848,9 @@ namespace MerchantBLLWPF.Modelos
                         {
                             Stream stream = entry.Open();
 
-                            // The buffer is sized from the entry's uncompressed length, so it can
-                            // hold the whole entry.
-                            byte[] bytes = new byte[entry.Length];
-                            stream.Read(bytes, 0, bytes.Length);
+                            // ReadBytes reads until it has the entry's uncompressed length; a single
+                            // Read of the deflate stream may return only part of it.
+                            byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                             filevalue = Convert.ToBase64String(bytes);
 
                             File.WriteAllBytes(@"C:\MerchantExport\guias\" + sale_order_id + ".pdf", bytes);
@@ -868,8 +867,7 @@ namespace MerchantBLLWPF.Modelos
                         {
                             Stream stream = entry.Open();
 
-                            byte[] bytes = new byte[entry.Length];
-                            stream.Read(bytes, 0, bytes.Length);
+                            byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                             filevalue = Convert.ToBase64String(bytes);
 
                             paths.Add(filevalue);
@@ -930,8 +928,7 @@ namespace MerchantBLLWPF.Modelos
 
                             Stream stream = entry.Open();
 
-                            byte[] bytes = new byte[entry.Length];
-                            stream.Read(bytes, 0, bytes.Length);
+                            byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                             filevalue = Convert.ToBase64String(bytes);
                             paths.Add(filevalue);
                             File.WriteAllBytes(@"C:\MerchantExport\guias\" + sale_order_id + ".pdf", bytes);
@@ -967,8 +964,7 @@ namespace MerchantBLLWPF.Modelos
 
                             Stream stream = entry.Open();
 
-                            byte[] bytes = new byte[entry.Length];
-                            stream.Read(bytes, 0, bytes.Length);
+                            byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                             filevalue = Convert.ToBase64String(bytes);
                             paths.Add(filevalue);
                             File.WriteAllBytes(@"C:\MerchantExport\guias\" + sale_order_id + ".pdf", bytes);
@@ -1000,8 +996,7 @@ namespace MerchantBLLWPF.Modelos
 
                             Stream stream = entry.Open();
 
-                            byte[] bytes = new byte[entry.Length];
-                            stream.Read(bytes, 0, bytes.Length);
+                            byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                             filevalue = Convert.ToBase64String(bytes);
                             paths.Add(filevalue);
 
@@ -1081,8 +1076,7 @@ namespace MerchantBLLWPF.Modelos
 
                             Stream stream = entry.Open();
 
-                            byte[] bytes = new byte[entry.Length];
-                            stream.Read(bytes, 0, bytes.Length);
+                            byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                             filevalue = Convert.ToBase64String(bytes);
                             paths.Add(filevalue);
 
@@ -1114,8 +1108,7 @@ namespace MerchantBLLWPF.Modelos
 
                             Stream stream = entry.Open();
 
-                            byte[] bytes = new byte[entry.Length];
-                            stream.Read(bytes, 0, bytes.Length);
+                            byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                             filevalue = Convert.ToBase64String(bytes);
                             paths.Add(filevalue);
 
@@ -1190,8 +1183,7 @@ namespace MerchantBLLWPF.Modelos
 
                             Stream stream = entry.Open();
 
-                            byte[] bytes = new byte[entry.Length];
-                            stream.Read(bytes, 0, bytes.Length);
+                            byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                             filevalue = Convert.ToBase64String(bytes);
                             paths.Add(filevalue);
                             File.WriteAllBytes(@"C:\MerchantExport\guias\" + sale_order_id + ".pdf", bytes);
@@ -1222,8 +1214,7 @@ namespace MerchantBLLWPF.Modelos
 
                             Stream stream = entry.Open();
 
-                            byte[] bytes = new byte[entry.Length];
-                            stream.Read(bytes, 0, bytes.Length);
+                            byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                             filevalue = Convert.ToBase64String(bytes);
                             paths.Add(filevalue);
 
@@ -1420,8 +1411,7 @@ namespace MerchantBLLWPF.Modelos
                     {
                         Stream stream = entry.Open();
 
-                        byte[] bytes = new byte[entry.Length];
-                        stream.Read(bytes, 0, bytes.Length);
+                        byte[] bytes = new BinaryReader(stream).ReadBytes((int)entry.Length);
                         filevalue = Convert.ToBase64String(bytes);
                         File.WriteAllBytes(@"C:\MerchantExport\guias\" + sale_order_id+ ".pdf",bytes);
                         break;
