@@ -281,6 +281,7 @@ namespace MerchantTests
             mdlMercadoLibre ml = Ml();
             string etiqueta = ml.GetLabelPDF(4100000601, "4601");
 
+            ml.ManipulatePdfEstafeta(etiqueta, "4601");   // the same order laid again rewrites its file
             string hoja = ml.ManipulatePdfEstafeta(etiqueta, "4601");
             Assert.Equal(Convert.FromBase64String(hoja), File.ReadAllBytes(@"C:\MerchantExport\guias\4601.pdf"));
             Assert.Equal("283x567", Medidas(hoja));

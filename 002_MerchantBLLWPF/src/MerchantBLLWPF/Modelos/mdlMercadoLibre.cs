@@ -246,7 +246,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize.Rotate(), 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -261,6 +262,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -291,7 +293,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -316,6 +319,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -346,7 +350,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -371,6 +376,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -404,7 +410,8 @@ namespace MerchantBLLWPF.Modelos
                 bool readerWith = (width > CmAUnits((float)11));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -430,6 +437,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -463,7 +471,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -490,6 +499,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -513,7 +523,8 @@ namespace MerchantBLLWPF.Modelos
                 iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -528,6 +539,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
@@ -551,7 +563,8 @@ namespace MerchantBLLWPF.Modelos
                 iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -567,6 +580,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
@@ -602,7 +616,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -627,6 +642,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -728,7 +744,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -743,6 +760,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -773,7 +791,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -788,6 +807,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
@@ -819,7 +839,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -834,6 +855,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
@@ -1490,7 +1512,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1505,6 +1528,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1539,7 +1563,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchHeight = heightNew / height;
                 float percentStretchWidth = widthNew / width;
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1555,6 +1580,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1584,7 +1610,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1598,6 +1625,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1627,7 +1655,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1642,6 +1671,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1671,7 +1701,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1687,6 +1718,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1716,7 +1748,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1731,6 +1764,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1751,7 +1785,8 @@ namespace MerchantBLLWPF.Modelos
                 iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1767,6 +1802,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1798,7 +1834,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize.Rotate(), 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1850,6 +1887,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1881,7 +1919,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize.Rotate(), 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1933,6 +1972,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1962,7 +2002,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1977,6 +2018,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -2010,7 +2052,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2026,6 +2069,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
@@ -2055,7 +2099,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2070,6 +2115,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
@@ -2099,7 +2145,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2114,6 +2161,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
@@ -2143,7 +2191,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2158,6 +2207,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
             else
             {
@@ -2170,7 +2220,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2185,6 +2236,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
@@ -2214,7 +2266,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2229,6 +2282,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
             else
             {
@@ -2241,7 +2295,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2256,6 +2311,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
