@@ -2164,7 +2164,7 @@ namespace MerchantBLLWPF.Modelos
                     "} ,\n" +
                     "\"guiaid\": \"" + JsonEscape(tracking_number) + "\",\n" +
                     "\"etiqueta\": \"" + JsonEscape(base64) + "\",\n" +
-                    "\" guiaTipoEtiqueta\": \"PDF\"\n}";
+                    "\"guiaTipoEtiqueta\": \"PDF\"\n}";
 
                 request.AddParameter("application/json", requestBody, ParameterType.RequestBody);
                 IRestResponse response = client.Execute(request);
