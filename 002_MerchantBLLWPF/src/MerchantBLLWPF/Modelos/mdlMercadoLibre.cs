@@ -180,7 +180,7 @@ namespace MerchantBLLWPF.Modelos
                     estatus = "cancelled";
                 else
                 {
-                    if (shipment.status.Length <= 2)
+                    if (String.IsNullOrEmpty(shipment.status) || shipment.status.Length <= 2)
                         estatus = pedido.status;
                     else
                         estatus = shipment.status;
@@ -656,30 +656,31 @@ namespace MerchantBLLWPF.Modelos
         {
             try
             {
-                MagickImageCollection images = new MagickImageCollection();
-
-                byte[] archivoBytes = Convert.FromBase64String(origenBase64);
-
-                MagickReadSettings settings = new MagickReadSettings();
-                settings.Density = new ImageMagick.Density(300, 300);
-                settings.UseMonochrome = true;
-                settings.Compression = CompressionMethod.NoCompression;
-
-                images.Read(archivoBytes, settings);
-
-                for (int p = 0; p < images.Count; p++)
+                using (MagickImageCollection images = new MagickImageCollection())
                 {
-                    images[p].Crop((uint)CmADPI((double)21.59), (uint)(p < images.Count -1  ? CmADPI((double)13.5) : CmADPI((double)16)));
-                    images[p].ResetPage();
-                }
+                    byte[] archivoBytes = Convert.FromBase64String(origenBase64);
 
-                string destinoURL = (@"C:\MerchantExport\guias\" + sale_order_id + ".pdf");
+                    MagickReadSettings settings = new MagickReadSettings();
+                    settings.Density = new ImageMagick.Density(300, 300);
+                    settings.UseMonochrome = true;
+                    settings.Compression = CompressionMethod.NoCompression;
 
-                using (FileStream fs = new FileStream(destinoURL, FileMode.Create))
-                {
-                    images.Write(fs, MagickFormat.Pdf);
+                    images.Read(archivoBytes, settings);
+
+                    for (int p = 0; p < images.Count; p++)
+                    {
+                        images[p].Crop((uint)CmADPI((double)21.59), (uint)(p < images.Count -1  ? CmADPI((double)13.5) : CmADPI((double)16)));
+                        images[p].ResetPage();
+                    }
+
+                    string destinoURL = (@"C:\MerchantExport\guias\" + sale_order_id + ".pdf");
+
+                    using (FileStream fs = new FileStream(destinoURL, FileMode.Create))
+                    {
+                        images.Write(fs, MagickFormat.Pdf);
+                    }
+                    return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
                 }
-                return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
             }
             catch (Exception ex)
             {
@@ -709,6 +710,8 @@ namespace MerchantBLLWPF.Modelos
                 var request = new RestRequest(Method.GET);
                 request.AddHeader("Authorization", "Bearer " + Token);
                 IRestResponse response = client.Execute(request);
+                if (response.StatusCode.ToString() != "OK")
+                    return "0";
 
                 File.WriteAllBytes(Path.Combine(destinoURL, sFileName), response.RawBytes);
 
