@@ -145,6 +145,15 @@ namespace MerchantBLLWPF.Modelos
                         new MySqlParameter("@sale_order_type_id",tipopedido),
                         new MySqlParameter("@reference_order_number", pedido.id) }, CommandType.Text);
                 }
+                else
+                {
+                    exito = cc.EjecutaConsulta("UPDATE sale_order_header SET shipping_status=@shipping_status,  shipping_id_number=@shipping_id_number, shipping_substatus=@shipping_substatus, sale_order_type_id=@sale_order_type_id WHERE reference_order_number=@reference_order_number", new MySqlParameter[] {
+                        new MySqlParameter("@shipping_status", estatus),
+                        new MySqlParameter("@shipping_id_number", pedido.shipping.id),
+                        new MySqlParameter("@shipping_substatus", shipment.substatus),
+                        new MySqlParameter("@sale_order_type_id", tipopedido),
+                        new MySqlParameter("@reference_order_number", pedido.id) }, CommandType.Text);
+                }
 
             }
             catch (Exception ex)
@@ -171,7 +180,7 @@ namespace MerchantBLLWPF.Modelos
                     estatus = "cancelled";
                 else
                 {
-                    if (shipment.status.Length <= 2)
+                    if (String.IsNullOrEmpty(shipment.status) || shipment.status.Length <= 2)
                         estatus = pedido.status;
                     else
                         estatus = shipment.status;
@@ -237,7 +246,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize.Rotate(), 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -252,6 +262,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -282,7 +293,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -307,6 +319,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -337,7 +350,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -362,6 +376,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -395,7 +410,8 @@ namespace MerchantBLLWPF.Modelos
                 bool readerWith = (width > CmAUnits((float)11));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -421,6 +437,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -454,7 +471,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -481,6 +499,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -504,7 +523,8 @@ namespace MerchantBLLWPF.Modelos
                 iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -519,6 +539,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
@@ -542,7 +563,8 @@ namespace MerchantBLLWPF.Modelos
                 iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -558,6 +580,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
@@ -593,7 +616,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -618,6 +642,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -631,30 +656,31 @@ namespace MerchantBLLWPF.Modelos
         {
             try
             {
-                MagickImageCollection images = new MagickImageCollection();
-
-                byte[] archivoBytes = Convert.FromBase64String(origenBase64);
-
-                MagickReadSettings settings = new MagickReadSettings();
-                settings.Density = new ImageMagick.Density(300, 300);
-                settings.UseMonochrome = true;
-                settings.Compression = CompressionMethod.NoCompression;
-
-                images.Read(archivoBytes, settings);
-
-                for (int p = 0; p < images.Count; p++)
+                using (MagickImageCollection images = new MagickImageCollection())
                 {
-                    images[p].Crop((uint)CmADPI((double)21.59), (uint)(p < images.Count -1  ? CmADPI((double)13.5) : CmADPI((double)16)));
-                    images[p].ResetPage();
-                }
+                    byte[] archivoBytes = Convert.FromBase64String(origenBase64);
 
-                string destinoURL = (@"C:\MerchantExport\guias\" + sale_order_id + ".pdf");
+                    MagickReadSettings settings = new MagickReadSettings();
+                    settings.Density = new ImageMagick.Density(300, 300);
+                    settings.UseMonochrome = true;
+                    settings.Compression = CompressionMethod.NoCompression;
 
-                using (FileStream fs = new FileStream(destinoURL, FileMode.Create))
-                {
-                    images.Write(fs, MagickFormat.Pdf);
+                    images.Read(archivoBytes, settings);
+
+                    for (int p = 0; p < images.Count; p++)
+                    {
+                        images[p].Crop((uint)CmADPI((double)21.59), (uint)(p < images.Count -1  ? CmADPI((double)13.5) : CmADPI((double)16)));
+                        images[p].ResetPage();
+                    }
+
+                    string destinoURL = (@"C:\MerchantExport\guias\" + sale_order_id + ".pdf");
+
+                    using (FileStream fs = new FileStream(destinoURL, FileMode.Create))
+                    {
+                        images.Write(fs, MagickFormat.Pdf);
+                    }
+                    return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
                 }
-                return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
             }
             catch (Exception ex)
             {
@@ -684,6 +710,8 @@ namespace MerchantBLLWPF.Modelos
                 var request = new RestRequest(Method.GET);
                 request.AddHeader("Authorization", "Bearer " + Token);
                 IRestResponse response = client.Execute(request);
+                if (response.StatusCode.ToString() != "OK")
+                    return "0";
 
                 File.WriteAllBytes(Path.Combine(destinoURL, sFileName), response.RawBytes);
 
@@ -719,7 +747,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -734,6 +763,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -764,7 +794,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -779,6 +810,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
@@ -810,7 +842,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -825,6 +858,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
@@ -1481,7 +1515,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1496,6 +1531,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1530,7 +1566,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchHeight = heightNew / height;
                 float percentStretchWidth = widthNew / width;
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1546,6 +1583,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1575,7 +1613,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1589,6 +1628,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1618,7 +1658,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1633,6 +1674,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1662,7 +1704,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1678,6 +1721,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1707,7 +1751,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1722,6 +1767,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1742,7 +1788,8 @@ namespace MerchantBLLWPF.Modelos
                 iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1758,6 +1805,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1789,7 +1837,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize.Rotate(), 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1841,6 +1890,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1872,7 +1922,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize.Rotate(), 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1924,6 +1975,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -1953,7 +2005,8 @@ namespace MerchantBLLWPF.Modelos
                 float percentStretchWidth = widthNew / width;
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -1968,6 +2021,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
                 return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
 
             }
@@ -2001,7 +2055,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2017,6 +2072,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
@@ -2046,7 +2102,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2061,6 +2118,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
@@ -2090,7 +2148,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2105,6 +2164,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
@@ -2134,7 +2194,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2149,6 +2210,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
             else
             {
@@ -2161,7 +2223,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2176,6 +2239,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
@@ -2205,7 +2269,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2220,6 +2285,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
             else
             {
@@ -2232,7 +2298,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
-                PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinoURL, FileMode.Create));
+                FileStream salida = new FileStream(destinoURL, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(document, salida);
                 writer.StrictImageSequence = true;
                 document.Open();
 
@@ -2247,6 +2314,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(img);
                 }
                 document.Close();
+                salida.Close();
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(destinoURL));
