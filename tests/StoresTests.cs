@@ -1,6 +1,7 @@
 // Jobs S1–S3: tracking posted to the Shopify stores, shipments confirmed to Dramelio and to Home Depot, against
 // the stand-ins of stubs/Outside (Shopify, Dramelio, HomeDepot) and MariaDB.
 using System;
+using System.Linq;
 using MerchantBLLWPF.Modelos;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -9,8 +10,8 @@ namespace MerchantTests
 {
     public class StoresTests
     {
-        private static void PonOrdenShopify(string tienda, long orden, int cantidad) =>
-            Mundo.Pon("shopify", tienda + "-" + orden, new { line_items = new[] { new { id = orden * 10 + 1, quantity = cantidad } }, location = new { id = 71, name = "CEDIS" } });
+        private static void PonOrdenShopify(string tienda, long orden, int cantidad, int lineas = 1) =>
+            Mundo.Pon("shopify", tienda + "-" + orden, new { line_items = Enumerable.Range(1, lineas).Select(n => new { id = orden * 10 + n, quantity = cantidad }), location = new { id = 71, name = "CEDIS" } });
 
         private static void PonCarrier(string nombre, string url) =>
             Bd.Consulta("INSERT INTO carrier (carrier_name, tracking_url) SELECT @p0, @p1 FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM carrier WHERE carrier_name=@p0)", nombre, url);
@@ -37,7 +38,8 @@ namespace MerchantTests
             Assert.Equal(2, (int)surtido["line_items"][0]["quantity"]);
         }
 
-        // Each id reaches its own store (with that store's token); 201 is true, a refused fulfilment is false.
+        // Each id reaches its own store (with that store's token) and every line of the order is fulfilled; 201 is true,
+        // a refused fulfilment is false.
         [Theory]
         [InlineData(98, "fenvoria")]
         [InlineData(107, "telrizo")]
@@ -49,15 +51,15 @@ namespace MerchantTests
         public void S1_each_store_id_posts_to_its_store_and_reports_the_outcome(int mk, string tienda)
         {
             long orden = 7100 + mk;
-            PonOrdenShopify(tienda, orden, 1);
+            PonOrdenShopify(tienda, orden, 1, 2);
             GlobalProgram programa = new GlobalProgram();
 
             Assert.True(programa.Swichi(mk, orden.ToString(), "1", "REDPACK", "RP" + orden));
             Assert.False(programa.Swichi(mk, orden.ToString(), "1", "REDPACK", "RP" + orden));
 
             JArray surtidos = (JArray)Mundo.Toma("shopify", tienda + "-" + orden)["fulfillments"];
-            Assert.Single(surtidos);
-            Assert.Equal("https://www.redpack.com.mx/es/rastreo/?guias=RP" + orden, (string)surtidos[0]["tracking_url"]);
+            Assert.Equal(new[] { orden * 10 + 1, orden * 10 + 2 }, surtidos.Select(s => (long)s["line_items"][0]["id"]));
+            Assert.All(surtidos, s => Assert.Equal("https://www.redpack.com.mx/es/rastreo/?guias=RP" + orden, (string)s["tracking_url"]));
         }
 
         [Fact]

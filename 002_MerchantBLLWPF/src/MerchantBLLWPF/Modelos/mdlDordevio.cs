@@ -121,8 +121,8 @@ namespace MerchantBLLWPF.Modelos
         }
 
         /// <summary>
-        /// Posts one fulfillment built from the first line item of the first fulfillment order that
-        /// has any; the return inside the inner loop ends the method after that single request.
+        /// Posts one fulfillment for each line item of each fulfillment order, stopping at the first
+        /// that is refused.
         /// </summary>
         public bool PostFull(GetOrdersFul get, string tracking, string qty, string url)
         {
@@ -130,6 +130,7 @@ namespace MerchantBLLWPF.Modelos
             // This line sits outside the try block, so a null get or a null list throws to the
             // caller instead of returning false.
             int fulfillment = get.fulfillment_orders.Count;
+            bool posteado = false;
             try
             {
                 for (int i = 0; i < fulfillment; i++)
@@ -181,16 +182,16 @@ namespace MerchantBLLWPF.Modelos
                         IRestResponse response = client.Execute(request);
 
 
-                        // True only for 201 Created, and the method returns after the first
-                        // request.
+                        // Only 201 Created counts; a refused line ends the method with false,
+                        // otherwise the next line item is posted.
                         if (response.StatusCode.ToString() == "Created")
-                            return true;
+                            posteado = true;
                         else
                             return false;
                     }
                 }
-                // Reached only when there are no fulfillment orders or all of them are empty.
-                return false;
+                // True once every line item is posted; false when there are none.
+                return posteado;
             }
             catch (Exception)
             {

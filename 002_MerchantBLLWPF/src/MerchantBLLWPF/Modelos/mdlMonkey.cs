@@ -142,6 +142,7 @@ namespace MerchantBLLWPF.Modelos
             // This line is outside the try block, so a null get or a null fulfillment_orders
             // throws to the caller instead of returning false.
             int arlenshop = get.fulfillment_orders.Count;
+            bool posteado = false;
 
             try
             {
@@ -200,20 +201,21 @@ namespace MerchantBLLWPF.Modelos
 
                         if (response.StatusCode.ToString() == "Created")
                         {
-                            return true;
+                            posteado = true;
                         }
                         else
                         {
                             return false;
                         }
+                        numarrayshopify++;
 
 
                     }
                 }
 
-                // Reached only when there are no fulfillment orders, or the first one has no line
-                // items.
-                return false;
+                // True once every line item of every fulfillment order is posted; false when there
+                // are none.
+                return posteado;
             }
             catch (Exception)
             {

@@ -113,13 +113,14 @@ namespace MerchantBLLWPF.Modelos
         }
 
         /// <summary>
-        /// Sends only the first line item found; posting needs Token to have been loaded by an
+        /// Sends one fulfillment per line item; posting needs Token to have been loaded by an
         /// earlier GetOrdersFul call on this instance.
         /// </summary>
         public bool PostFull(GetOrdersFul get, string tracking, string qty, string url)
         {
             clsConexion obj_conn = new clsConexion();
             int fulfillment = get.fulfillment_orders.Count;
+            bool posteado = false;
             try
             {
                 for (int i = 0; i < fulfillment; i++)
@@ -169,15 +170,15 @@ namespace MerchantBLLWPF.Modelos
                         IRestResponse response = client.Execute(request);
 
 
-                        // True only for 201 Created, and the method returns after the first
-                        // request.
+                        // Only 201 Created counts; a refused line ends the method with false,
+                        // otherwise the next line item is posted.
                         if (response.StatusCode.ToString() == "Created")
-                            return true;
+                            posteado = true;
                         else
                             return false;
                     }
                 }
-                return false;
+                return posteado;
             }
             catch (Exception)
             {

@@ -144,6 +144,7 @@ namespace MerchantBLLWPF.Modelos
             // This line is outside the try block, so a null get or a null fulfillment_orders
             // throws to the caller instead of returning false.
             int arlenshop = get.fulfillment_orders.Count;
+            bool posteado = false;
 
             try
             {
@@ -200,25 +201,25 @@ namespace MerchantBLLWPF.Modelos
                         request.AddJsonBody(cuerpofull);
                         IRestResponse response = client.Execute(request);
 
-                        // The status enum's name is compared, so only HTTP 201 counts as success.
-                        // Either branch returns, so only the first line item of the first
-                        // fulfillment order is posted.
+                        // The status enum's name is compared, so only HTTP 201 counts as success. A
+                        // refused line ends the method with false; otherwise the next line is posted.
                         if (response.StatusCode.ToString() == "Created")
                         {
-                            return true;
+                            posteado = true;
                         }
                         else
                         {
                             return false;
                         }
+                        numarrayshopify++;
 
 
                     }
                 }
 
-                // Reached only when there are no fulfillment orders, or the first one has no line
-                // items.
-                return false;
+                // True once every line item of every fulfillment order is posted; false when there
+                // are none.
+                return posteado;
             }
             catch (Exception)
             {

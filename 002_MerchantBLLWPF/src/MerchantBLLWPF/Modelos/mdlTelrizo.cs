@@ -124,6 +124,7 @@ namespace MerchantBLLWPF.Modelos
             clsConexion obj_conn = new clsConexion();
             // Outside the try block, so a null argument or a null list throws to the caller.
             int fulfillment = get.fulfillment_orders.Count;
+            bool posteado = false;
             try
             {
                 for (int i = 0; i < fulfillment; i++)
@@ -174,15 +175,15 @@ namespace MerchantBLLWPF.Modelos
                         IRestResponse response = client.Execute(request);
 
 
-                        // Returns after the first line item's request, true only for 201 Created;
-                        // the remaining items and orders are not posted.
+                        // Only 201 Created counts; a refused line ends the method with false,
+                        // otherwise the next line item is posted.
                         if (response.StatusCode.ToString() == "Created")
-                            return true;
+                            posteado = true;
                         else
                             return false;
                     }
                 }
-                return false;
+                return posteado;
             }
             catch (Exception)
             {
