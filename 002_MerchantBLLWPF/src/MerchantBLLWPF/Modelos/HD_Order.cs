@@ -75,7 +75,7 @@ namespace MerchantBLLWPF.Modelos
         public string title { get; set; }
 
         [JsonProperty("expectedCost")]
-        public int expectedCost { get; set; }
+        public double expectedCost { get; set; }
 
         [JsonProperty("lineNumber")]
         public int lineNumber { get; set; }
