@@ -38,8 +38,7 @@ namespace responseAMPM
     public class Entrega
     {
         /// <summary>
-        /// Typed as object, unlike the DateTime fEntrega on the parent, so a null here does not
-        /// fail deserialization.
+        /// Typed as object, so a null here does not fail deserialization.
         /// </summary>
         [JsonProperty("fEntrega")]
         public object fEntrega { get; set; }
@@ -101,7 +100,8 @@ namespace responseAMPM
     }
 
     /// <summary>
-    /// Root of the tracking response; every DateTime member here rejects null from the service.
+    /// Root of the tracking response; every DateTime member here but fEntrega rejects null from the
+    /// service.
     /// </summary>
     public class responseAMPM
     {
@@ -248,11 +248,10 @@ namespace responseAMPM
         public string numeroIntDestino { get; set; }
 
         /// <summary>
-        /// Non-nullable, so an undelivered shipment sending null throws; entrega.fEntrega tolerates
-        /// it instead.
+        /// Null while the shipment is not delivered.
         /// </summary>
         [JsonProperty("fEntrega")]
-        public DateTime fEntrega { get; set; }
+        public DateTime? fEntrega { get; set; }
 
         [JsonProperty("recibio")]
         public string recibio { get; set; }
