@@ -157,13 +157,17 @@ namespace MerchantTests
                 Assert.Contains("EST" + so + "00000000000000", Codigos(Convert.FromBase64String(salida))[0]);
         }
 
+        // An order with no tracking number yet, or one shorter than three characters, is stamped all the same.
         [Fact]
-        public void P1_Base64Converter_SinGuiaDeTresCaracteresDevuelveLaEntrada()
+        public void P1_SinGuiaOConGuiaCortaTambienSeEstampa()
         {
             Orden(909020, 81, "T1");
+            Orden(909025, 81, null);
             string entrada = Etiqueta(288, 432, "333");
-            Assert.Equal(entrada, pdf.Base64Converter(entrada, "909020", "909101", "SKU-9", 1, "DHL", 81, "REF"));
-            Assert.Equal(entrada, pdf.Base64Converter(entrada, "909029", "909101", "SKU-9", 1, "DHL", 81, "REF"));
+            using (PdfDocument d = Lee(pdf.Base64Converter(entrada, "909020", "909101", "SKU-9", 1, "DHL", 81, "REF")))
+                Assert.Equal((230, 380, 0), Donde(d.GetPage(1), "SO: 909020"));
+            using (PdfDocument d = Lee(pdf.Base64ConverterMultiBox(entrada, "909025", "DHL", "REF", "CAJA 1 DE 2", 1)))
+                Assert.Contains("CAJA 1 DE 2", Texto(d.GetPage(1)));
         }
 
         [Fact]

@@ -49,10 +49,9 @@ namespace MerchantBLLWPF.Modelos {
                 tracking_number = this._ObtieneTrackigNumber(sale_order_id);
                 string tracking_number_barra;
                 tracking_number_barra = this._ObtieneTrackigNumber(sale_order_id);
-                // Substring(0, 3) throws when the stored tracking number is shorter than 3
-                // characters, including the empty string returned when no row exists. The catch
-                // then returns the unstamped input.
-                tracking_number_barra = tracking_number_barra.Substring(0, 3);
+                // A tracking number shorter than 3 characters, including the empty string returned
+                // when none is stored yet, is kept whole.
+                tracking_number_barra = tracking_number_barra.Substring(0, Math.Min(3, tracking_number_barra.Length));
                 Rectangle pagesizedoc = reader.GetPageSize(1);
                 float alto = pagesizedoc.Height;
                 float ancho = pagesizedoc.Width;
@@ -840,9 +839,9 @@ namespace MerchantBLLWPF.Modelos {
                 _customer_id = this._ObtienerCustomer_id(sale_order_id);
                 string tracking_number;
                 tracking_number = this._ObtieneTrackigNumber(sale_order_id);
-                // Only the three-character prefix is kept, so the full tracking number is not
-                // available later in this method.
-                tracking_number = tracking_number.Substring(0, 3);
+                // Only the three-character prefix is kept (a shorter one whole), so the full
+                // tracking number is not available later in this method.
+                tracking_number = tracking_number.Substring(0, Math.Min(3, tracking_number.Length));
 
                 Rectangle pagesizedoc = reader.GetPageSize(1);
                 float alto = pagesizedoc.Height;
