@@ -55,6 +55,8 @@ namespace MerchantTests
         }
 
         static PdfDocument Lee(string b64) => PdfDocument.Open(Convert.FromBase64String(b64));
+        /// <summary>The PDF's bytes as text, without trailing white space: a whole PDF ends with %%EOF.</summary>
+        static string Final(string b64) => Encoding.ASCII.GetString(Convert.FromBase64String(b64)).TrimEnd();
         static string Texto(Page p) => string.Concat(p.Letters.Select(l => l.Value));
 
         /// <summary>Where the text starts (first glyph's baseline origin) and the direction it runs, in degrees.</summary>
@@ -203,6 +205,7 @@ namespace MerchantTests
         public void P1_Base64ConvertEstampaEnMemoriaSinLaBase()
         {
             string salida = pdf.Base64Convert(Etiqueta(288, 432, (string)null), "909023", "909101", "SKU-9", 4, "FEDEX", 80, "REF-23");
+            Assert.EndsWith("%%EOF", Final(salida));
             using (PdfDocument d = Lee(salida))
             {
                 Assert.Equal((100, 90, 0), Donde(d.GetPage(1), "SO: 909023"));
@@ -324,10 +327,13 @@ namespace MerchantTests
                 using (PdfDocument d = Lee(salida))
                     Assert.All(d.GetPages(), p => { Assert.Empty(p.Letters); Assert.Single(p.GetImages()); });
                 Assert.Equal(new[] { "R-1", "" }, Codigos(Convert.FromBase64String(salida)).Select(c => string.Join(",", c)).ToArray());
+                Assert.EndsWith("%%EOF", Final(salida));
             }
             // Shopee's labels go as images shrunk to fit 100 x 100 px.
-            using (PdfDocument d = Lee(pdf.ConviertePDFEditableShopee(entrada)))
+            string shopee = pdf.ConviertePDFEditableShopee(entrada);
+            using (PdfDocument d = Lee(shopee))
                 Assert.All(d.GetPages(), p => Assert.Equal(100, p.GetImages().Single().HeightInSamples));
+            Assert.EndsWith("%%EOF", Final(shopee));
             Assert.Equal("0", pdf.ConviertePDFEditable(B64("no es pdf")));
         }
 

@@ -2011,9 +2011,7 @@ namespace MerchantBLLWPF.Modelos {
                 }
                 stamper.Close();
                 reader.Close();
-                // GetBuffer returns the stream's internal array, which can be longer than the data
-                // written.
-                string result = Convert.ToBase64String(ms.GetBuffer());
+                string result = Convert.ToBase64String(ms.ToArray());
                 return result;
             } catch (Exception e) {
                 return string_b64;
@@ -2239,7 +2237,7 @@ namespace MerchantBLLWPF.Modelos {
                 }
                 document.Close();
 
-                string result = Convert.ToBase64String(ms.GetBuffer());
+                string result = Convert.ToBase64String(ms.ToArray());
                 return result;
             } catch (Exception e) {
                 return "0";
@@ -2269,7 +2267,7 @@ namespace MerchantBLLWPF.Modelos {
                     { var r = new PdfReader(outputStream.GetBuffer()); for (int p = 1; p <= r.NumberOfPages; p++) copy.AddPage(copy.GetImportedPage(r, p)); }
                 }
                 document.Close();
-                string result = Convert.ToBase64String(ms.GetBuffer());
+                string result = Convert.ToBase64String(ms.ToArray());
 
                 return result;
             } catch (Exception e) {
@@ -2295,7 +2293,7 @@ namespace MerchantBLLWPF.Modelos {
                     { var r = new PdfReader(outputStream.GetBuffer()); for (int p = 1; p <= r.NumberOfPages; p++) copy.AddPage(copy.GetImportedPage(r, p)); }
                 }
                 document.Close();
-                string result = Convert.ToBase64String(ms.GetBuffer());
+                string result = Convert.ToBase64String(ms.ToArray());
                 return result;
             } catch (Exception e) {
                 return "0";
