@@ -443,6 +443,7 @@ namespace MerchantTests
         [InlineData(100, 5, new[] { "JJD000909061", "AB-NO-DHL", null }, new[] { "JJD000909061/DHL/7/pdf" })]
         [InlineData(100, 1, new[] { "9622001900007000000000555566667777" }, new string[0])]
         [InlineData(23, 1, new[] { "9622001900007000000000555566667777", null }, new string[0])]
+        [InlineData(100, 1, new[] { "42067200", "9622001900007000000000555566667777" }, new[] { "555566667777/Fedex/7/pdf" })]
         public void P5_SoloClienteCienConVariasPaginasYCodigosDeSuPaqueteria(int cliente, int paqueteria, string[] codigos, string[] esperadas)
         {
             Orden(909061, cliente, "X", paqueteria: paqueteria);

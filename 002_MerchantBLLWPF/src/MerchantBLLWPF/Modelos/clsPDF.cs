@@ -2123,11 +2123,9 @@ namespace MerchantBLLWPF.Modelos {
                                             InsertaBase64(sale_order_id, _result.Text, archivos[i]);
                                         }
                                     } else {
-                                        if (_result.Text.Length < 100) {
-                                            // Other barcodes must be shorter than 100 characters.
-                                            // The tracking number is characters 23 to 34. A text
-                                            // under 34 characters makes Substring throw, which
-                                            // ends the whole run.
+                                        if (_result.Text.Length >= 34 && _result.Text.Length < 100) {
+                                            // Other barcodes must be 34 to 99 characters long.
+                                            // The tracking number is characters 23 to 34.
                                             BuscaShippingLabelInfo(sale_order_id, _result.Text.Substring(22, 12), user_id, int.Parse(dtCustomer["carrier_id"].ToString()));
                                             InsertaBase64(sale_order_id, _result.Text.Substring(22, 12), archivos[i]);
 
@@ -2165,7 +2163,7 @@ namespace MerchantBLLWPF.Modelos {
                                             if (encontrada) break;
                                         }
                                     } else {
-                                        if (_result.Text.Length < 100) {
+                                        if (_result.Text.Length >= 34 && _result.Text.Length < 100) {
                                             encontrada = BuscaShippingLabelInfoXTrackingNumber(_dt["sale_order_id"].ToString(), _result.Text.Substring(22, 12), user_id, int.Parse(dtCustomer["carrier_id"].ToString()));
                                             InsertaBase64(_dt["sale_order_id"].ToString(), _result.Text.Substring(22, 12), archivos[i]);
                                             if (encontrada) break;
