@@ -2113,7 +2113,8 @@ namespace MerchantBLLWPF.Modelos {
                                 MemoryStream outputStream = new MemoryStream();
                                 images[i].Write(outputStream, ImageMagick.MagickFormat.Png);
                                 BarcodeReader reader = new BarcodeReader();
-                                ZXing.Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
+                                ZXing.Result[] results;
+                                using (System.Drawing.Bitmap _imagen = new System.Drawing.Bitmap(outputStream)) results = reader.DecodeMultiple(_imagen);
                                 if (results != null) foreach (ZXing.Result _result in results) {
                                     if (int.Parse(dtCustomer["carrier_id"].ToString()) == 5) {
                                         // For carrier id 5, only decoded texts starting with "JJD"
@@ -2147,7 +2148,8 @@ namespace MerchantBLLWPF.Modelos {
                                 MemoryStream outputStream = new MemoryStream();
                                 images[i].Write(outputStream, ImageMagick.MagickFormat.Png);
                                 BarcodeReader reader = new BarcodeReader();
-                                ZXing.Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
+                                ZXing.Result[] results;
+                                using (System.Drawing.Bitmap _imagen = new System.Drawing.Bitmap(outputStream)) results = reader.DecodeMultiple(_imagen);
                                 // The current order's page replaces the return value. With several
                                 // units, the last matching page wins.
                                 if (String.Compare(sale_order_id, _dt["sale_order_id"].ToString(), StringComparison.CurrentCultureIgnoreCase) == 0) _base64 = Convert.ToBase64String(File.ReadAllBytes(archivos[i]));
@@ -2174,6 +2176,7 @@ namespace MerchantBLLWPF.Modelos {
                             }
                         }
                     }
+                    images.Dispose();
                 }
             } catch (Exception e) {
                 String message = e.Message;
