@@ -55,6 +55,8 @@ namespace MerchantTests
         }
 
         static PdfDocument Lee(string b64) => PdfDocument.Open(Convert.FromBase64String(b64));
+        /// <summary>The PDF's bytes as text, without trailing white space: a whole PDF ends with %%EOF.</summary>
+        static string Final(string b64) => Encoding.ASCII.GetString(Convert.FromBase64String(b64)).TrimEnd();
         static string Texto(Page p) => string.Concat(p.Letters.Select(l => l.Value));
 
         /// <summary>Where the text starts (first glyph's baseline origin) and the direction it runs, in degrees.</summary>
@@ -157,13 +159,17 @@ namespace MerchantTests
                 Assert.Contains("EST" + so + "00000000000000", Codigos(Convert.FromBase64String(salida))[0]);
         }
 
+        // An order with no tracking number yet, or one shorter than three characters, is stamped all the same.
         [Fact]
-        public void P1_Base64Converter_SinGuiaDeTresCaracteresDevuelveLaEntrada()
+        public void P1_SinGuiaOConGuiaCortaTambienSeEstampa()
         {
             Orden(909020, 81, "T1");
+            Orden(909025, 81, null);
             string entrada = Etiqueta(288, 432, "333");
-            Assert.Equal(entrada, pdf.Base64Converter(entrada, "909020", "909101", "SKU-9", 1, "DHL", 81, "REF"));
-            Assert.Equal(entrada, pdf.Base64Converter(entrada, "909029", "909101", "SKU-9", 1, "DHL", 81, "REF"));
+            using (PdfDocument d = Lee(pdf.Base64Converter(entrada, "909020", "909101", "SKU-9", 1, "DHL", 81, "REF")))
+                Assert.Equal((230, 380, 0), Donde(d.GetPage(1), "SO: 909020"));
+            using (PdfDocument d = Lee(pdf.Base64ConverterMultiBox(entrada, "909025", "DHL", "REF", "CAJA 1 DE 2", 1)))
+                Assert.Contains("CAJA 1 DE 2", Texto(d.GetPage(1)));
         }
 
         [Fact]
@@ -199,6 +205,7 @@ namespace MerchantTests
         public void P1_Base64ConvertEstampaEnMemoriaSinLaBase()
         {
             string salida = pdf.Base64Convert(Etiqueta(288, 432, (string)null), "909023", "909101", "SKU-9", 4, "FEDEX", 80, "REF-23");
+            Assert.EndsWith("%%EOF", Final(salida));
             using (PdfDocument d = Lee(salida))
             {
                 Assert.Equal((100, 90, 0), Donde(d.GetPage(1), "SO: 909023"));
@@ -320,10 +327,13 @@ namespace MerchantTests
                 using (PdfDocument d = Lee(salida))
                     Assert.All(d.GetPages(), p => { Assert.Empty(p.Letters); Assert.Single(p.GetImages()); });
                 Assert.Equal(new[] { "R-1", "" }, Codigos(Convert.FromBase64String(salida)).Select(c => string.Join(",", c)).ToArray());
+                Assert.EndsWith("%%EOF", Final(salida));
             }
             // Shopee's labels go as images shrunk to fit 100 x 100 px.
-            using (PdfDocument d = Lee(pdf.ConviertePDFEditableShopee(entrada)))
+            string shopee = pdf.ConviertePDFEditableShopee(entrada);
+            using (PdfDocument d = Lee(shopee))
                 Assert.All(d.GetPages(), p => Assert.Equal(100, p.GetImages().Single().HeightInSamples));
+            Assert.EndsWith("%%EOF", Final(shopee));
             Assert.Equal("0", pdf.ConviertePDFEditable(B64("no es pdf")));
         }
 
@@ -433,6 +443,7 @@ namespace MerchantTests
         [InlineData(100, 5, new[] { "JJD000909061", "AB-NO-DHL", null }, new[] { "JJD000909061/DHL/7/pdf" })]
         [InlineData(100, 1, new[] { "9622001900007000000000555566667777" }, new string[0])]
         [InlineData(23, 1, new[] { "9622001900007000000000555566667777", null }, new string[0])]
+        [InlineData(100, 1, new[] { "42067200", "9622001900007000000000555566667777" }, new[] { "555566667777/Fedex/7/pdf" })]
         public void P5_SoloClienteCienConVariasPaginasYCodigosDeSuPaqueteria(int cliente, int paqueteria, string[] codigos, string[] esperadas)
         {
             Orden(909061, cliente, "X", paqueteria: paqueteria);

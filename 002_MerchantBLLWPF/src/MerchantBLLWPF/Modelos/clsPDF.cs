@@ -49,10 +49,9 @@ namespace MerchantBLLWPF.Modelos {
                 tracking_number = this._ObtieneTrackigNumber(sale_order_id);
                 string tracking_number_barra;
                 tracking_number_barra = this._ObtieneTrackigNumber(sale_order_id);
-                // Substring(0, 3) throws when the stored tracking number is shorter than 3
-                // characters, including the empty string returned when no row exists. The catch
-                // then returns the unstamped input.
-                tracking_number_barra = tracking_number_barra.Substring(0, 3);
+                // A tracking number shorter than 3 characters, including the empty string returned
+                // when none is stored yet, is kept whole.
+                tracking_number_barra = tracking_number_barra.Substring(0, Math.Min(3, tracking_number_barra.Length));
                 Rectangle pagesizedoc = reader.GetPageSize(1);
                 float alto = pagesizedoc.Height;
                 float ancho = pagesizedoc.Width;
@@ -840,9 +839,9 @@ namespace MerchantBLLWPF.Modelos {
                 _customer_id = this._ObtienerCustomer_id(sale_order_id);
                 string tracking_number;
                 tracking_number = this._ObtieneTrackigNumber(sale_order_id);
-                // Only the three-character prefix is kept, so the full tracking number is not
-                // available later in this method.
-                tracking_number = tracking_number.Substring(0, 3);
+                // Only the three-character prefix is kept (a shorter one whole), so the full
+                // tracking number is not available later in this method.
+                tracking_number = tracking_number.Substring(0, Math.Min(3, tracking_number.Length));
 
                 Rectangle pagesizedoc = reader.GetPageSize(1);
                 float alto = pagesizedoc.Height;
@@ -2012,9 +2011,7 @@ namespace MerchantBLLWPF.Modelos {
                 }
                 stamper.Close();
                 reader.Close();
-                // GetBuffer returns the stream's internal array, which can be longer than the data
-                // written.
-                string result = Convert.ToBase64String(ms.GetBuffer());
+                string result = Convert.ToBase64String(ms.ToArray());
                 return result;
             } catch (Exception e) {
                 return string_b64;
@@ -2116,7 +2113,8 @@ namespace MerchantBLLWPF.Modelos {
                                 MemoryStream outputStream = new MemoryStream();
                                 images[i].Write(outputStream, ImageMagick.MagickFormat.Png);
                                 BarcodeReader reader = new BarcodeReader();
-                                ZXing.Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
+                                ZXing.Result[] results;
+                                using (System.Drawing.Bitmap _imagen = new System.Drawing.Bitmap(outputStream)) results = reader.DecodeMultiple(_imagen);
                                 if (results != null) foreach (ZXing.Result _result in results) {
                                     if (int.Parse(dtCustomer["carrier_id"].ToString()) == 5) {
                                         // For carrier id 5, only decoded texts starting with "JJD"
@@ -2126,11 +2124,9 @@ namespace MerchantBLLWPF.Modelos {
                                             InsertaBase64(sale_order_id, _result.Text, archivos[i]);
                                         }
                                     } else {
-                                        if (_result.Text.Length < 100) {
-                                            // Other barcodes must be shorter than 100 characters.
-                                            // The tracking number is characters 23 to 34. A text
-                                            // under 34 characters makes Substring throw, which
-                                            // ends the whole run.
+                                        if (_result.Text.Length >= 34 && _result.Text.Length < 100) {
+                                            // Other barcodes must be 34 to 99 characters long.
+                                            // The tracking number is characters 23 to 34.
                                             BuscaShippingLabelInfo(sale_order_id, _result.Text.Substring(22, 12), user_id, int.Parse(dtCustomer["carrier_id"].ToString()));
                                             InsertaBase64(sale_order_id, _result.Text.Substring(22, 12), archivos[i]);
 
@@ -2152,7 +2148,8 @@ namespace MerchantBLLWPF.Modelos {
                                 MemoryStream outputStream = new MemoryStream();
                                 images[i].Write(outputStream, ImageMagick.MagickFormat.Png);
                                 BarcodeReader reader = new BarcodeReader();
-                                ZXing.Result[] results = reader.DecodeMultiple((new System.Drawing.Bitmap(outputStream)));
+                                ZXing.Result[] results;
+                                using (System.Drawing.Bitmap _imagen = new System.Drawing.Bitmap(outputStream)) results = reader.DecodeMultiple(_imagen);
                                 // The current order's page replaces the return value. With several
                                 // units, the last matching page wins.
                                 if (String.Compare(sale_order_id, _dt["sale_order_id"].ToString(), StringComparison.CurrentCultureIgnoreCase) == 0) _base64 = Convert.ToBase64String(File.ReadAllBytes(archivos[i]));
@@ -2168,7 +2165,7 @@ namespace MerchantBLLWPF.Modelos {
                                             if (encontrada) break;
                                         }
                                     } else {
-                                        if (_result.Text.Length < 100) {
+                                        if (_result.Text.Length >= 34 && _result.Text.Length < 100) {
                                             encontrada = BuscaShippingLabelInfoXTrackingNumber(_dt["sale_order_id"].ToString(), _result.Text.Substring(22, 12), user_id, int.Parse(dtCustomer["carrier_id"].ToString()));
                                             InsertaBase64(_dt["sale_order_id"].ToString(), _result.Text.Substring(22, 12), archivos[i]);
                                             if (encontrada) break;
@@ -2179,6 +2176,7 @@ namespace MerchantBLLWPF.Modelos {
                             }
                         }
                     }
+                    images.Dispose();
                 }
             } catch (Exception e) {
                 String message = e.Message;
@@ -2240,7 +2238,7 @@ namespace MerchantBLLWPF.Modelos {
                 }
                 document.Close();
 
-                string result = Convert.ToBase64String(ms.GetBuffer());
+                string result = Convert.ToBase64String(ms.ToArray());
                 return result;
             } catch (Exception e) {
                 return "0";
@@ -2270,7 +2268,7 @@ namespace MerchantBLLWPF.Modelos {
                     { var r = new PdfReader(outputStream.GetBuffer()); for (int p = 1; p <= r.NumberOfPages; p++) copy.AddPage(copy.GetImportedPage(r, p)); }
                 }
                 document.Close();
-                string result = Convert.ToBase64String(ms.GetBuffer());
+                string result = Convert.ToBase64String(ms.ToArray());
 
                 return result;
             } catch (Exception e) {
@@ -2296,7 +2294,7 @@ namespace MerchantBLLWPF.Modelos {
                     { var r = new PdfReader(outputStream.GetBuffer()); for (int p = 1; p <= r.NumberOfPages; p++) copy.AddPage(copy.GetImportedPage(r, p)); }
                 }
                 document.Close();
-                string result = Convert.ToBase64String(ms.GetBuffer());
+                string result = Convert.ToBase64String(ms.ToArray());
                 return result;
             } catch (Exception e) {
                 return "0";
