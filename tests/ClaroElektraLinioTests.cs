@@ -189,13 +189,18 @@ namespace MerchantTests
             Assert.Equal(esperadas, resultado == "0" ? "0" : Etiquetas.Paginas(resultado, out _));
         }
 
-        // A narrow label is not laid out again: the file already written for the order is returned.
-        [Fact]
-        public void Elektra_EtiquetaAngostaDevuelveLaYaGuardada()
+        // A label no wider than 11 cm is not laid out again: it is kept as it came under the order's name, not replaced
+        // by the file an earlier label left there.
+        [Theory]
+        [InlineData("ManipulatePdfNew")]
+        [InlineData("ManipulatePdfFedexT1")]
+        public void Elektra_EtiquetaAngostaQuedaComoLlego(string metodo)
         {
             mdlElektra elektra = new mdlElektra();
-            string ancha = elektra.ManipulatePdfNew(Etiquetas.Pdf(1), "6b-ang");
-            Assert.Equal(ancha, elektra.ManipulatePdfNew(Etiquetas.Pdf(1, 200f), "6b-ang"));
+            var m = typeof(mdlElektra).GetMethod(metodo);
+            m.Invoke(elektra, new object[] { Etiquetas.Pdf(1), "6b-ang-" + metodo });
+            string angosta = Etiquetas.Pdf(1, 200f);
+            Assert.Equal(angosta, (string)m.Invoke(elektra, new object[] { angosta, "6b-ang-" + metodo }));
         }
 
         // Linio's Estafeta layout: a label whose pages cannot be imported (owner-password PDF) is rasterised and laid

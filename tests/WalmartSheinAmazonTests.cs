@@ -181,6 +181,20 @@ namespace MerchantTests
             Assert.Equal(esperadas, resultado == "0" ? "0" : Etiquetas.Paginas(resultado, out _));
         }
 
+        // A FedEx label no wider than 11 cm is not laid out again: it is kept as it came under the order's name, not
+        // replaced by the file an earlier label left there.
+        [Theory]
+        [InlineData("Walmart")]
+        [InlineData("Shein")]
+        public void Etiquetas_FedexAngostaQuedaComoLlego(string clase)
+        {
+            object modelo = clase == "Walmart" ? (object)new mdlWalmart() : new mdlShein();
+            var m = modelo.GetType().GetMethod("ManipulatePdfFedexT1");
+            m.Invoke(modelo, new object[] { Etiquetas.Pdf(1), "6a-fdx-" + clase });
+            string angosta = Etiquetas.Pdf(1, 200f);
+            Assert.Equal(angosta, (string)m.Invoke(modelo, new object[] { angosta, "6a-fdx-" + clase }));
+        }
+
         private static object OrdenWalmart(string estatus, string paqueteria, string guia, string etiqueta = null) => new
         {
             orderLines = new[] { new { orderLineStatus = new[] { new { status = estatus } } } },

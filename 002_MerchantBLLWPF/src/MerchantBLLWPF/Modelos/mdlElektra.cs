@@ -309,10 +309,8 @@ namespace MerchantBLLWPF.Modelos
             var originalWidth = originalPageSize.Width;     // Medida del ancho en cm a puntos
 
            
-            // CmAUnits(11) is about 311.8 pt. When the first page is not wider than that, nothing
-            // is written, and the file already at destinationPath is returned as it is.
-            // ReadAllBytes throws if no such file exists, and this method has no catch, so the
-            // exception reaches the caller.
+            // CmAUnits(11) is about 311.8 pt. When the first page is not wider than that, the
+            // label is written to destinationPath as it came.
             if (originalWidth > CmAUnits(11.0f))
             {
                 // 10 × 20 cm is about 283.5 × 566.9 pt.
@@ -344,13 +342,17 @@ namespace MerchantBLLWPF.Modelos
 
                 doc.Close();
             }
+            else
+            {
+                System.IO.File.WriteAllBytes(destinationPath, Convert.FromBase64String(origenBase64));
+            }
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
         }
 
         /// <summary>
-        /// This works like ManipulatePdfNew, including the 11 cm check and returning the existing
-        /// file when that check fails. The only difference is the vertical offset.
+        /// This works like ManipulatePdfNew, including the 11 cm check and writing a narrower label
+        /// as it came. The only difference is the vertical offset.
         /// </summary>
         public string ManipulatePdfFedexT1(string origenBase64, string sale_order_id)
         {
@@ -392,6 +394,10 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+            }
+            else
+            {
+                System.IO.File.WriteAllBytes(destinationPath, Convert.FromBase64String(origenBase64));
             }
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));

@@ -698,8 +698,7 @@ namespace MerchantBLLWPF.Modelos
 
         /// <summary>
         /// FedEx fit for landscape sources only, with no try/catch, so errors reach the caller. A
-        /// portrait source writes no new file and returns whatever file already exists at that
-        /// path, or throws if none exists.
+        /// portrait source is written as it came.
         /// </summary>
         public string ManipulatePdfFedexT1(string origenBase64, string sale_order_id)
         {
@@ -735,6 +734,10 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+            }
+            else
+            {
+                File.WriteAllBytes(strPDF, Convert.FromBase64String(origenBase64));
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(strPDF));

@@ -258,9 +258,8 @@ namespace MerchantBLLWPF.Modelos
             Rectangle sizePage = reader.GetPageSize(1);
             var widthPdf = sizePage.Height;
             var heightPdf = sizePage.Width;
-            // The threshold here is 11 cm, about 311.8 pt. Only then is a new file written.
-            // Otherwise nothing is written, and the bytes read below are whatever file is already
-            // at the path, or a FileNotFoundException is thrown.
+            // The threshold here is 11 cm, about 311.8 pt. Only then is the label laid out again;
+            // a narrower label is written as it came.
             bool isVerticalPage = heightPdf > CmAUnits(11);
             if (isVerticalPage)
             {
@@ -288,6 +287,10 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+            }
+            else
+            {
+                File.WriteAllBytes(pdfFilePath, Convert.FromBase64String(origenBase64));
             }
 
             byte[] bytes = File.ReadAllBytes(pdfFilePath);
