@@ -165,11 +165,11 @@ namespace MerchantTests
             Assert.Equal(DBNull.Value, Bd.Valor("SELECT tracking_number FROM sale_order_header WHERE sale_order_id = 620041"));
         }
 
-        // Which source pages each layout keeps ("0": none, and the method fails).
+        // Which source pages each layout keeps.
         [Theory]
         [InlineData("Elektra.ManipulatePdfExpressT1", 4, 1, "2,4")]
         [InlineData("Elektra.ManipulatePdfExpressT1", 6, 2, "3,6")]
-        [InlineData("Elektra.ManipulatePdfExpressT1", 5, 1, "0")]
+        [InlineData("Elektra.ManipulatePdfExpressT1", 5, 1, "1,2,3,4,5")]
         [InlineData("Elektra.ManipulatePdfPaqueteExpress", 3, 0, "3")]
         [InlineData("Linio.ManipulatePdfRedPack", 3, 0, "1,2")]
         [InlineData("Linio.ManipulatePdfRedPack", 1, 0, "1")]

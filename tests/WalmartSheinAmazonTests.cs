@@ -162,13 +162,14 @@ namespace MerchantTests
         }
 
         // Which source pages the layouts keep: Walmart's ExpressT1 and PaqueteExpress take every second page when the
-        // pages per guide are even, every third when divisible by three, none ("0") otherwise; Shein's PaqueteExpress
-        // keeps the last page.
+        // pages per guide are even, every third when divisible by three, every page otherwise (one page per guide, say);
+        // Shein's PaqueteExpress keeps the last page.
         [Theory]
         [InlineData("Walmart.ManipulatePdfExpressT1", 4, 1, "2,4")]
         [InlineData("Walmart.ManipulatePdfExpressT1", 6, 2, "3,6")]
+        [InlineData("Walmart.ManipulatePdfExpressT1", 2, 2, "1,2")]
         [InlineData("Walmart.ManipulatePdfPaqueteExpress", 6, 1, "2,4,6")]
-        [InlineData("Walmart.ManipulatePdfPaqueteExpress", 5, 1, "0")]
+        [InlineData("Walmart.ManipulatePdfPaqueteExpress", 5, 1, "1,2,3,4,5")]
         [InlineData("Shein.ManipulatePdfPaqueteExpress", 3, 0, "3")]
         public void Etiquetas_PaginasQueQuedan(string metodo, int paginas, int multiguias, string esperadas)
         {

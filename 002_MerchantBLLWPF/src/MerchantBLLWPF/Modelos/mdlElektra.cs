@@ -404,8 +404,8 @@ namespace MerchantBLLWPF.Modelos
         }
 
         /// <summary>
-        /// multiguias is the number of labels expected in the service response. Only some pages are
-        /// kept, on a 20 × 10 cm landscape sheet, each rotated 90°.
+        /// multiguias is the number of labels expected in the service response. The pages kept depend
+        /// on the pages per label, on a 20 × 10 cm landscape sheet, each rotated 90°.
         /// </summary>
         public string ManipulatePdfExpressT1(string origenBase64, string sale_order_id, int multiguias)
         {
@@ -497,12 +497,25 @@ namespace MerchantBLLWPF.Modelos
                         #endregion
                     }
                 }
+                else
+                {
+                    //Para una etiqueta por guia
+                    // When the count is neither even nor a multiple of 3 (for example 1 or 5), every
+                    // page is kept.
+                    for (int p = 1; p <= totalPaginas; p++)
+                    {
+                        doc.NewPage();   // Página de la nueva hoja 
+                        var page = writer.GetImportedPage(originalReader, p);   // Contenido de la página actual
 
-                
-                
-                // If the count is neither even nor a multiple of 3 (for example 1 or 5), no page
-                // has been added. iTextSharp then throws when the document closes, and the catch
-                // returns "0".
+                        var image = iTextSharp.text.Image.GetInstance(page); // Para añadir contenido de es página
+                        image.RotationDegrees = 90;
+                        image.ScalePercent(90);    // Escala de centímetros a puntos grándes, aproximados
+                        image.SetAbsolutePosition(60, 20);    // Posición de la página en la hoja
+
+                        doc.Add(image); // Añadiendo la página modificada a la hoja nueva
+                    }
+                }
+
                 doc.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));

@@ -337,9 +337,9 @@ namespace MerchantBLLWPF.Modelos
         }
 
         /// <summary>
-        /// Builds a landscape 20×10 cm label and keeps one page out of each group of 2 or 3,
-        /// rotated 180°. multiguias is the number of labels the source holds. Returns "0" on
-        /// failure.
+        /// Builds a landscape 20×10 cm label and keeps one page out of each group of 2 or 3, or
+        /// every page when the pages per label fall in neither, rotated 180°. multiguias is the
+        /// number of labels the source holds. Returns "0" on failure.
         /// </summary>
         public string ManipulatePdfExpressT1(string origenBase64, string sale_order_id, int multiguias)
         {
@@ -421,9 +421,21 @@ namespace MerchantBLLWPF.Modelos
 
                     }
                 }
-                // When divisor is neither even nor a multiple of 3 (1, 5, 7 …), no page was added.
-                // iTextSharp then throws "The document has no pages" here, and the method returns
-                // "0".
+                else
+                {
+                    //Guias de 1 en 1
+                    // When divisor is neither even nor a multiple of 3 (1, 5, 7 …), every page is kept.
+                    for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
+                    {
+                        document.NewPage();
+                        PdfImportedPage page = writer.GetImportedPage(reader, i);
+                        Image image = Image.GetInstance(page);
+                        image.RotationDegrees = 180;
+                        image.ScalePercent(90f);
+                        image.SetAbsolutePosition(60, 20);
+                        document.Add(image);
+                    }
+                }
                 document.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -511,8 +523,20 @@ namespace MerchantBLLWPF.Modelos
 
                     }
                 }
-                // Throws "The document has no pages" when neither branch added a page, which is
-                // caught below as "0".
+                else
+                {
+                    //Guias de 1 en 1
+                    for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
+                    {
+                        document.NewPage();
+                        PdfImportedPage page = writer.GetImportedPage(reader, i);
+                        Image image = Image.GetInstance(page);
+                        image.RotationDegrees = 180;
+                        image.ScalePercent(68f);
+                        image.SetAbsolutePosition(60, -28);
+                        document.Add(image);
+                    }
+                }
                 document.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
