@@ -48,10 +48,11 @@ namespace MerchantBLLWPF.Modelos
                 // into a null result, so callers must null-check.
                 DataRow dataRow = dt.Rows[0];
 
-                // Builds a local-clock timestamp with a fixed "-06:00" suffix, shaped like
-                // yyyy-MM-ddTHH:mm:ss-06:00. The suffix is appended as text and the clock is never
-                // converted, so the offset is only right when the machine runs at UTC-6.
-                string timestamp = DateTime.Now.ToString("yyyy-MM-dd")+ DateTime.Now.ToString("THH")+ DateTime.Now.ToString(":mm")+ DateTime.Now.ToString(":ss")+"-06:00";
+                // Builds a local-clock timestamp from one clock read, with a fixed "-06:00" suffix,
+                // shaped like yyyy-MM-ddTHH:mm:ss-06:00. The suffix is appended as text and the clock
+                // is never converted, so the offset is only right when the machine runs at UTC-6.
+                DateTime ahora = DateTime.Now;
+                string timestamp = ahora.ToString("yyyy-MM-dd")+ ahora.ToString("THH")+ ahora.ToString(":mm")+ ahora.ToString(":ss")+"-06:00";
                 string parameters = "Action=GetOrderItems&Format=JSON&OrderId="+dataRow["linio_oid"].ToString()+"&Timestamp="+timestamp+"&UserID=vendedor@tienda.example&Version=1.0";
                 
                 string key = "YOUR_API_KEY";

@@ -481,9 +481,9 @@ namespace MerchantBLLWPF.Modelos
                 }, CommandType.Text);
                 DataRow r = dtConfig.Rows[0];
 
-                // Builds yyyy-MM-ddTHH:mm:ss from four separate clock reads, so it can mix fields
-                // across a second or minute boundary.
-                string fechahora = DateTime.Now.ToString("yyyy-MM-dd") + DateTime.Now.ToString("THH") + DateTime.Now.ToString(":mm") + DateTime.Now.ToString(":ss");
+                // Builds yyyy-MM-ddTHH:mm:ss from one clock read.
+                DateTime ahora = DateTime.Now;
+                string fechahora = ahora.ToString("yyyy-MM-dd") + ahora.ToString("THH") + ahora.ToString(":mm") + ahora.ToString(":ss");
                 SHA256 sha256Hash = SHA256.Create();
                 byte[] data = sha256Hash.ComputeHash(Encoding.UTF8.GetBytes("CLAROSHOP_PUBLIC_KEY" + fechahora + "CLAROSHOP_PRIVATE_KEY"));
 
@@ -593,9 +593,10 @@ namespace MerchantBLLWPF.Modelos
                 }
                 else
                 {
-                    var hora = DateTime.Now.ToString("THH");
+                    var ahora = DateTime.Now;
+                    var hora = ahora.ToString("THH");
 
-                    fechahora = fechahora = DateTime.Now.ToString("yyyy-MM-dd") + hora + DateTime.Now.ToString(":mm") + DateTime.Now.ToString(":ss");
+                    fechahora = fechahora = ahora.ToString("yyyy-MM-dd") + hora + ahora.ToString(":mm") + ahora.ToString(":ss");
                     Console.WriteLine("El horario de verano no está activo en la zona horaria actual.");
 
                 }
