@@ -567,12 +567,12 @@ namespace MerchantBLLWPF.Modelos
                 TimeZoneInfo localZone = TimeZoneInfo.Local;
                 bool isDaylightSavingsTime = localZone.IsDaylightSavingTime(DateTime.Now);
 
-                // During daylight saving time the hour is sent one hour ahead and the minutes five
-                // minutes ahead. At 23:40:12 this gives tomorrow's date, T00, :45, :12.
+                // During daylight saving time the time is sent one hour and five minutes ahead.
+                // At 23:40:12 this gives tomorrow's date, T00, :45, :12; at 10:57:12, T12:02:12.
                 if (isDaylightSavingsTime == true)
                 {
                     var hora = DateTime.Now;
-                    hora = hora.AddHours(1);
+                    hora = hora.AddHours(1).AddMinutes(5);
                     var asd = hora.ToString("THH");
 
                     // The hour wrapped past midnight, so the date is taken from the next day to
@@ -581,13 +581,11 @@ namespace MerchantBLLWPF.Modelos
                     {
                         var date2 = DateTime.Now;
                         date2 = date2.AddDays(1);
-                        // The minutes come from a separate now+5 read and the seconds from another
-                        // now read, so the fields can straddle a minute change.
-                        fechahora = date2.ToString("yyyy-MM-dd") + asd + DateTime.Now.AddMinutes(5).ToString(":mm") + DateTime.Now.ToString(":ss");
+                        fechahora = date2.ToString("yyyy-MM-dd") + asd + hora.ToString(":mm") + hora.ToString(":ss");
                     }
                     else
                     {
-                        fechahora = DateTime.Now.ToString("yyyy-MM-dd") + asd + DateTime.Now.AddMinutes(5).ToString(":mm") + DateTime.Now.ToString(":ss");
+                        fechahora = hora.ToString("yyyy-MM-dd") + asd + hora.ToString(":mm") + hora.ToString(":ss");
                     }
                     Console.WriteLine("El horario de verano está activo en la zona horaria actual.");
                 }
