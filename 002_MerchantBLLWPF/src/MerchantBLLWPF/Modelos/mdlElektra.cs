@@ -159,6 +159,9 @@ namespace MerchantBLLWPF.Modelos
 
                 //Conteo de paquetes enviados anteriormente
                 var resPsOrden = GetOrder(reference_order_number);
+                // An order that could not be read is a failure, not an order without packages.
+                if (resPsOrden == null)
+                    return null;
                 bool yaTieneGuiaDeEsteItem = false;
                 int packageCount = 0;
                 try
@@ -171,7 +174,8 @@ namespace MerchantBLLWPF.Modelos
 
                     if (packageCount > 0)
                     {
-                        foreach (Package p in data)
+                        // Every package is checked, also those that share an invoice number.
+                        foreach (Package p in resPsOrden.packageAttachment.packages)
                         {
                             // Any earlier package that already lists this item id blocks a second
                             // post for the same item.
@@ -182,8 +186,8 @@ namespace MerchantBLLWPF.Modelos
                     }
                 }
                 catch (Exception ex) {
-                    // If GetOrder returned null or the order has no packages, the order is treated
-                    // as having none, and the post goes ahead as invoice number 0.
+                    // If the order has no packages, it is treated as having none, and the post goes
+                    // ahead as invoice number 0.
                     yaTieneGuiaDeEsteItem = false;
                     packageCount = 0;
                 }
