@@ -59,8 +59,9 @@ namespace MerchantBLLWPF.Modelos
 
                 string final = WebUtility.UrlEncode(parameters);
                 // The signature is computed over this re-encoded string, not over the raw query.
-                // Percent escapes are lowercased so that, for example, "%3A" becomes "%3a" before
-                // hashing. Changing the case rule changes every signature.
+                // WebUtility.UrlEncode writes upper-case escapes ("%3A", "%40"), which this pattern
+                // does not match, so they stay upper case, the form the seller center signs.
+                // Changing the case rule changes every signature.
                 final = System.Text.RegularExpressions.Regex.Replace(final, "(%[0-9a-f]{2})", m => m.Value.ToLowerInvariant());
                 // UrlEncode escaped the separators as well. "=" and "&" are put back so that only
                 // the parameter values stay encoded in the signed text.
