@@ -244,6 +244,7 @@ namespace MerchantBLLWPF.Modelos
 
         public string ManipulatePdf(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 // The output file is named only by sale_order_id, and FileMode.Create overwrites
@@ -266,7 +267,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize.Rotate(), 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -291,6 +293,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 // "0" is the failure marker returned by this method and the other methods that
                 // have a catch.
                 return "0";
@@ -413,6 +416,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfExpressT1(string origenBase64, string sale_order_id, int multiguias)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -431,7 +435,8 @@ namespace MerchantBLLWPF.Modelos
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 // Rotate() swaps the 10 × 20 cm sheet to about 566.9 × 283.5 pt landscape.
                 Document doc = new Document(pageSize.Rotate(), 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -526,6 +531,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -536,6 +542,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfPaqueteExpress(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -553,7 +560,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize.Rotate(), 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -585,6 +593,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -680,6 +689,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfEstafeta(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -689,7 +699,8 @@ namespace MerchantBLLWPF.Modelos
                 // Algunas medidas y propiedadas necesarias para la manipulación de la hoja 
                 var pageSize = new Rectangle((CmAUnits(10.0f)), (CmAUnits(20.0f)));
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -711,6 +722,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -720,6 +732,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfEstafetaEC(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -729,7 +742,8 @@ namespace MerchantBLLWPF.Modelos
                 // Algunas medidas y propiedadas necesarias para la manipulación de la hoja 
                 var pageSize = new Rectangle((CmAUnits(10.0f)), (CmAUnits(20.0f)));
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -752,6 +766,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -762,6 +777,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfTreGuerras(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -771,7 +787,8 @@ namespace MerchantBLLWPF.Modelos
                 // Algunas medidas y propiedadas necesarias para la manipulación de la hoja 
                 var pageSize = new Rectangle((CmAUnits(10.0f)), (CmAUnits(20.0f)));
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -794,6 +811,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }

@@ -149,6 +149,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfWarranty(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 // The output path is keyed by sale_order_id, and every method here writes to the
@@ -161,7 +162,8 @@ namespace MerchantBLLWPF.Modelos
                 // Zero margins let an absolute position of (0,0) mean the page's bottom-left
                 // corner.
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 // Keeps images in the order they are added instead of letting iText reorder them
                 // around text.
                 pdfWriter.StrictImageSequence = true;
@@ -191,6 +193,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 // "0" is the failure sentinel that callers compare against instead of a base64
                 // string.
                 return "0";
@@ -204,6 +207,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdf(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -211,7 +215,8 @@ namespace MerchantBLLWPF.Modelos
 
                 Rectangle rectangle = new Rectangle(CmAUnits(10f), CmAUnits(20f));
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
                 for (int j = pdfReader.NumberOfPages, i = 1; i <= j; i++)
@@ -231,6 +236,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -296,7 +302,8 @@ namespace MerchantBLLWPF.Modelos
 
                     Rectangle rectangle2 = new Rectangle(CmAUnits(10f), CmAUnits(20f));
                     Document document2 = new Document(rectangle2, 0, 0, 0, 0);
-                    PdfWriter pdfWriter2 = PdfWriter.GetInstance(document2, new FileStream(newReceipt2, FileMode.Create));
+                    fileStream = new FileStream(newReceipt2, FileMode.Create);
+                    PdfWriter pdfWriter2 = PdfWriter.GetInstance(document2, fileStream);
                     pdfWriter2.StrictImageSequence = true;
                     document2.Open();
                     for (int j2 = pdfReader2.NumberOfPages, i2 = 1; i2 <= j2; i2++)
@@ -320,7 +327,8 @@ namespace MerchantBLLWPF.Modelos
                 }
                 catch (Exception)
                 {
-                    // "0" is returned only when the retry also fails.
+                    // "0" is returned only when the retry also fails, with its file closed.
+                    fileStream.Close();
                     return "0";
                 }
             }
@@ -432,6 +440,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfEspecial(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -439,7 +448,8 @@ namespace MerchantBLLWPF.Modelos
 
                 Rectangle rectangle = new Rectangle(CmAUnits(10f), CmAUnits(20f));
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
                 for (int j = pdfReader.NumberOfPages, i = 1; i <= j; i++)
@@ -460,6 +470,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -468,6 +479,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfRedPack(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -490,7 +502,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -538,6 +551,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -548,6 +562,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfClubPremier(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -566,7 +581,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -609,6 +625,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -619,6 +636,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulateLinio99minutos(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -637,7 +655,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -678,6 +697,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -688,6 +708,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulateLinioPickit(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -706,7 +727,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -747,6 +769,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -759,6 +782,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfFlechaAmarilla(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -777,7 +801,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -818,6 +843,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -828,6 +854,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfLinio(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -846,7 +873,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -887,6 +915,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }

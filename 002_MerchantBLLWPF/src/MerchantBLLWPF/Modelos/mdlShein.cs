@@ -223,6 +223,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfRedPack(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -244,7 +245,8 @@ namespace MerchantBLLWPF.Modelos
                 //START Generacion de Etiqueta
                 iTextSharp.text.Document document = new iTextSharp.text.Document(pSize, 0f, 0f, 0f, 0f);
                 // FileMode.Create overwrites any earlier label for the same sale_order_id.
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 // Keeps each imported page in the order it was added, so pages cannot be reordered
                 // around text.
                 writer.StrictImageSequence = true;
@@ -276,6 +278,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -285,6 +288,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfAMPM(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -303,7 +307,8 @@ namespace MerchantBLLWPF.Modelos
 
                 //START Generacion de Etiqueta
                 iTextSharp.text.Document document = new iTextSharp.text.Document(pSize, 0f, 0f, 0f, 0f);
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -332,6 +337,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -341,6 +347,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfPaqueteExpress(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -358,7 +365,8 @@ namespace MerchantBLLWPF.Modelos
 
                 //START Generacion de Etiqueta
                 iTextSharp.text.Document document = new iTextSharp.text.Document(pSize.Rotate(), 0f, 0f, 0f, 0f);
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -385,6 +393,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
 
@@ -642,6 +651,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdf(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -663,7 +673,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -691,6 +702,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -747,6 +759,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfFedexClaro(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -766,7 +779,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -794,6 +808,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -803,6 +818,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfSheiniMile(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -822,7 +838,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -845,6 +862,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -855,6 +873,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfSheinJT(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -874,7 +893,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -910,6 +930,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -919,6 +940,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfShopeeExpress(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -938,7 +960,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -957,6 +980,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -966,6 +990,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfSears(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -989,7 +1014,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -1008,6 +1034,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }

@@ -127,6 +127,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdf(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 // FileMode.Create below truncates an existing file, so a later call for the same
@@ -140,7 +141,8 @@ namespace MerchantBLLWPF.Modelos
                 var doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
                 // The writer must be created before Open, and before GetImportedPage, which copies
                 // source pages into this writer.
-                var writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(doc, fileStream);
                 // Images are kept in the order they are added instead of being deferred behind
                 // other content.
                 writer.StrictImageSequence = true;
@@ -171,6 +173,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 // "0" is the failure marker returned to callers instead of Base64 text.
                 return "0";
             }
@@ -304,6 +307,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfTreGuerras(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -311,7 +315,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -332,6 +337,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -343,6 +349,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfExpressT1(string origenBase64, string sale_order_id, int multiguias)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -359,7 +366,8 @@ namespace MerchantBLLWPF.Modelos
 
                 // Rotate swaps the sides, so output pages are about 566.9 × 283.5 pt.
                 var document = new iTextSharp.text.Document(sizePDF.Rotate(), 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 int _count = reader.NumberOfPages;
@@ -443,6 +451,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -453,6 +462,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfPaqueteExpress(string origenBase64, string sale_order_id, int multiguias)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -469,7 +479,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 var document = new iTextSharp.text.Document(sizePDF.Rotate(), 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 int _count = reader.NumberOfPages;
@@ -544,6 +555,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -553,6 +565,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfSendex(string origenBase64, string sale_order_id, int multiguias)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -560,7 +573,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -585,6 +599,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -665,6 +680,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfDHL(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -672,7 +688,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -694,6 +711,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -714,6 +732,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfRedPack(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -721,7 +740,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -743,6 +763,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -755,6 +776,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfAMPM(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -772,7 +794,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -803,6 +826,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -814,6 +838,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdf99Min(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -821,7 +846,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -844,6 +870,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -855,6 +882,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfEstafeta(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -862,7 +890,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -884,6 +913,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -897,13 +927,15 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string CreatePDFWalmart(string tracking_number, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
                 string pngFilePath = @"C:\MerchantExport\guias\" + tracking_number + "_" + sale_order_id + ".png";
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
                 doc.Open();
                 doc.NewPage();
@@ -920,6 +952,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -972,6 +1005,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfWM(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -979,7 +1013,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -1001,6 +1036,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
                 return "0";
             }
         }
