@@ -97,6 +97,8 @@ namespace MerchantTests
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6a-etq-wm.pdf"), Convert.FromBase64String(walmart));
             Assert.Equal("1,2", Etiquetas.Paginas(walmart, out float[] hoja));
             Assert.Equal(new[] { 283.46f, 566.93f }, hoja, new Cerca());
+            // Laid out again (a reprint), the order's file is written anew.
+            Assert.Equal("1,2", Etiquetas.Paginas(new mdlWalmart().ManipulatePdf(Etiquetas.Pdf(2), "6a-etq-wm"), out _));
 
             string shein = new mdlShein().ManipulatePdfSheinJT(Etiquetas.Pdf(2), "6a-etq-sh");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6a-etq-sh.pdf"), Convert.FromBase64String(shein));

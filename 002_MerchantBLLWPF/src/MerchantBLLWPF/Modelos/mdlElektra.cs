@@ -288,6 +288,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image); // Añadiendo la página modificada a la hoja nueva
                 }
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
@@ -327,7 +328,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                FileStream fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -348,6 +350,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
             }
             else
             {
@@ -381,7 +384,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                FileStream fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -401,6 +405,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
             }
             else
             {
@@ -526,6 +531,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
@@ -588,6 +594,7 @@ namespace MerchantBLLWPF.Modelos
                     #endregion
                 }
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
@@ -625,7 +632,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                FileStream fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -642,6 +650,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
             }
             else
             {
@@ -651,7 +660,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                FileStream fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -669,6 +679,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
             }
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
@@ -717,6 +728,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
@@ -761,6 +773,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
@@ -806,6 +819,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }

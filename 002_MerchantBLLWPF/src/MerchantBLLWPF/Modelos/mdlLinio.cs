@@ -184,9 +184,11 @@ namespace MerchantBLLWPF.Modelos
                     imgReceipt.SetAbsolutePosition(-15f, 0);
                     document.Add(imgReceipt);
                 }
-                // Close flushes and releases the FileStream. It must come before ReadAllBytes, or
-                // the file may be incomplete or locked.
+                // Close flushes the document into the FileStream, which the writer leaves open, so
+                // the stream is closed next. Both must come before ReadAllBytes, or the file may be
+                // incomplete or locked.
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -230,6 +232,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgReceipt);
                 }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -276,6 +279,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgReceipt);
                 }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -319,6 +323,7 @@ namespace MerchantBLLWPF.Modelos
                         document2.Add(imgReceipt2);
                     }
                     document2.Close();
+                    fileStream.Close();
 
                     byte[] bytes2 = System.IO.File.ReadAllBytes(newReceipt2);
                     String file2 = Convert.ToBase64String(bytes2);
@@ -464,6 +469,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgReceipt);
                 }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -545,6 +551,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -619,6 +626,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -691,6 +699,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -763,6 +772,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -837,6 +847,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -909,6 +920,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;

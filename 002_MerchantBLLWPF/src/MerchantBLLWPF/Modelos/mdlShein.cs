@@ -273,6 +273,7 @@ namespace MerchantBLLWPF.Modelos
                 }
                 // Close must run before the read below, or the file is not complete on disk.
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
@@ -332,6 +333,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
@@ -388,6 +390,7 @@ namespace MerchantBLLWPF.Modelos
                     }
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
@@ -697,6 +700,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
@@ -731,7 +735,8 @@ namespace MerchantBLLWPF.Modelos
 
                 //START Generacion de Etiqueta
                 iTextSharp.text.Document document = new iTextSharp.text.Document(pSize, 0f, 0f, 0f, 0f);
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                FileStream fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -745,6 +750,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
             }
             else
             {
@@ -803,6 +809,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
@@ -857,6 +864,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
@@ -925,6 +933,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
@@ -975,6 +984,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
@@ -1029,6 +1039,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }

@@ -162,9 +162,11 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
 
-                // Close flushes and closes the file stream. The file has to be read only after
-                // this, or it would be incomplete.
+                // Close flushes the document into the file stream, which the writer leaves open, so
+                // the stream is closed next. The file has to be read only after this, or it would be
+                // incomplete or locked.
                 doc.Close();
+                fileStream.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
 
@@ -206,7 +208,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
                 doc.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -220,6 +223,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
             }
             else
             {
@@ -230,7 +234,8 @@ namespace MerchantBLLWPF.Modelos
                 float _scaleWidth = _size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(_sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
                 doc.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -243,6 +248,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
             }
 
             byte[] bytes = File.ReadAllBytes(pdfFilePath);
@@ -274,7 +280,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
                 doc.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -290,6 +297,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
             }
             else
             {
@@ -330,6 +338,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -445,6 +454,7 @@ namespace MerchantBLLWPF.Modelos
                     }
                 }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
                 return tecnica;
@@ -549,6 +559,7 @@ namespace MerchantBLLWPF.Modelos
                     }
                 }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
                 return tecnica;
@@ -591,6 +602,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -629,7 +641,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -643,6 +656,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
             }
             else
             {
@@ -653,7 +667,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -667,6 +682,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
             }
 
             byte[] bytes = File.ReadAllBytes(pdfFilePath);
@@ -703,6 +719,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -755,6 +772,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -818,6 +836,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -862,6 +881,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -905,6 +925,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -946,6 +967,7 @@ namespace MerchantBLLWPF.Modelos
                 image.SetAbsolutePosition(-2, 0);
                 doc.Add(image);
                 doc.Close();
+                fileStream.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
                 return tecnica;
@@ -1028,6 +1050,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
