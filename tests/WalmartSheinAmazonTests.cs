@@ -97,6 +97,8 @@ namespace MerchantTests
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6a-etq-wm.pdf"), Convert.FromBase64String(walmart));
             Assert.Equal("1,2", Etiquetas.Paginas(walmart, out float[] hoja));
             Assert.Equal(new[] { 283.46f, 566.93f }, hoja, new Cerca());
+            // Laid out again (a reprint), the order's file is written anew.
+            Assert.Equal("1,2", Etiquetas.Paginas(new mdlWalmart().ManipulatePdf(Etiquetas.Pdf(2), "6a-etq-wm"), out _));
 
             string shein = new mdlShein().ManipulatePdfSheinJT(Etiquetas.Pdf(2), "6a-etq-sh");
             Assert.Equal(File.ReadAllBytes(@"C:\MerchantExport\guias\6a-etq-sh.pdf"), Convert.FromBase64String(shein));
@@ -162,13 +164,14 @@ namespace MerchantTests
         }
 
         // Which source pages the layouts keep: Walmart's ExpressT1 and PaqueteExpress take every second page when the
-        // pages per guide are even, every third when divisible by three, none ("0") otherwise; Shein's PaqueteExpress
-        // keeps the last page.
+        // pages per guide are even, every third when divisible by three, every page otherwise (one page per guide, say);
+        // Shein's PaqueteExpress keeps the last page.
         [Theory]
         [InlineData("Walmart.ManipulatePdfExpressT1", 4, 1, "2,4")]
         [InlineData("Walmart.ManipulatePdfExpressT1", 6, 2, "3,6")]
+        [InlineData("Walmart.ManipulatePdfExpressT1", 2, 2, "1,2")]
         [InlineData("Walmart.ManipulatePdfPaqueteExpress", 6, 1, "2,4,6")]
-        [InlineData("Walmart.ManipulatePdfPaqueteExpress", 5, 1, "0")]
+        [InlineData("Walmart.ManipulatePdfPaqueteExpress", 5, 1, "1,2,3,4,5")]
         [InlineData("Shein.ManipulatePdfPaqueteExpress", 3, 0, "3")]
         public void Etiquetas_PaginasQueQuedan(string metodo, int paginas, int multiguias, string esperadas)
         {
@@ -179,6 +182,20 @@ namespace MerchantTests
                 : new object[] { Etiquetas.Pdf(paginas), "6a-pag-" + paginas };
             string resultado = (string)m.Invoke(clase, argumentos);
             Assert.Equal(esperadas, resultado == "0" ? "0" : Etiquetas.Paginas(resultado, out _));
+        }
+
+        // A FedEx label no wider than 11 cm is not laid out again: it is kept as it came under the order's name, not
+        // replaced by the file an earlier label left there.
+        [Theory]
+        [InlineData("Walmart")]
+        [InlineData("Shein")]
+        public void Etiquetas_FedexAngostaQuedaComoLlego(string clase)
+        {
+            object modelo = clase == "Walmart" ? (object)new mdlWalmart() : new mdlShein();
+            var m = modelo.GetType().GetMethod("ManipulatePdfFedexT1");
+            m.Invoke(modelo, new object[] { Etiquetas.Pdf(1), "6a-fdx-" + clase });
+            string angosta = Etiquetas.Pdf(1, 200f);
+            Assert.Equal(angosta, (string)m.Invoke(modelo, new object[] { angosta, "6a-fdx-" + clase }));
         }
 
         private static object OrdenWalmart(string estatus, string paqueteria, string guia, string etiqueta = null) => new

@@ -159,6 +159,9 @@ namespace MerchantBLLWPF.Modelos
 
                 //Conteo de paquetes enviados anteriormente
                 var resPsOrden = GetOrder(reference_order_number);
+                // An order that could not be read is a failure, not an order without packages.
+                if (resPsOrden == null)
+                    return null;
                 bool yaTieneGuiaDeEsteItem = false;
                 int packageCount = 0;
                 try
@@ -171,7 +174,8 @@ namespace MerchantBLLWPF.Modelos
 
                     if (packageCount > 0)
                     {
-                        foreach (Package p in data)
+                        // Every package is checked, also those that share an invoice number.
+                        foreach (Package p in resPsOrden.packageAttachment.packages)
                         {
                             // Any earlier package that already lists this item id blocks a second
                             // post for the same item.
@@ -182,8 +186,8 @@ namespace MerchantBLLWPF.Modelos
                     }
                 }
                 catch (Exception ex) {
-                    // If GetOrder returned null or the order has no packages, the order is treated
-                    // as having none, and the post goes ahead as invoice number 0.
+                    // If the order has no packages, it is treated as having none, and the post goes
+                    // ahead as invoice number 0.
                     yaTieneGuiaDeEsteItem = false;
                     packageCount = 0;
                 }
@@ -240,6 +244,7 @@ namespace MerchantBLLWPF.Modelos
 
         public string ManipulatePdf(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 // The output file is named only by sale_order_id, and FileMode.Create overwrites
@@ -262,7 +267,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize.Rotate(), 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -282,11 +288,13 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image); // Añadiendo la página modificada a la hoja nueva
                 }
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 // "0" is the failure marker returned by this method and the other methods that
                 // have a catch.
                 return "0";
@@ -309,10 +317,8 @@ namespace MerchantBLLWPF.Modelos
             var originalWidth = originalPageSize.Width;     // Medida del ancho en cm a puntos
 
            
-            // CmAUnits(11) is about 311.8 pt. When the first page is not wider than that, nothing
-            // is written, and the file already at destinationPath is returned as it is.
-            // ReadAllBytes throws if no such file exists, and this method has no catch, so the
-            // exception reaches the caller.
+            // CmAUnits(11) is about 311.8 pt. When the first page is not wider than that, the
+            // label is written to destinationPath as it came.
             if (originalWidth > CmAUnits(11.0f))
             {
                 // 10 × 20 cm is about 283.5 × 566.9 pt.
@@ -322,7 +328,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                FileStream fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -343,14 +350,19 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
+            }
+            else
+            {
+                System.IO.File.WriteAllBytes(destinationPath, Convert.FromBase64String(origenBase64));
             }
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
         }
 
         /// <summary>
-        /// This works like ManipulatePdfNew, including the 11 cm check and returning the existing
-        /// file when that check fails. The only difference is the vertical offset.
+        /// This works like ManipulatePdfNew, including the 11 cm check and writing a narrower label
+        /// as it came. The only difference is the vertical offset.
         /// </summary>
         public string ManipulatePdfFedexT1(string origenBase64, string sale_order_id)
         {
@@ -372,7 +384,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                FileStream fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -392,17 +405,23 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
+            }
+            else
+            {
+                System.IO.File.WriteAllBytes(destinationPath, Convert.FromBase64String(origenBase64));
             }
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
         }
 
         /// <summary>
-        /// multiguias is the number of labels expected in the service response. Only some pages are
-        /// kept, on a 20 × 10 cm landscape sheet, each rotated 90°.
+        /// multiguias is the number of labels expected in the service response. The pages kept depend
+        /// on the pages per label, on a 20 × 10 cm landscape sheet, each rotated 90°.
         /// </summary>
         public string ManipulatePdfExpressT1(string origenBase64, string sale_order_id, int multiguias)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -421,7 +440,8 @@ namespace MerchantBLLWPF.Modelos
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 // Rotate() swaps the 10 × 20 cm sheet to about 566.9 × 283.5 pt landscape.
                 Document doc = new Document(pageSize.Rotate(), 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -491,18 +511,33 @@ namespace MerchantBLLWPF.Modelos
                         #endregion
                     }
                 }
+                else
+                {
+                    //Para una etiqueta por guia
+                    // When the count is neither even nor a multiple of 3 (for example 1 or 5), every
+                    // page is kept.
+                    for (int p = 1; p <= totalPaginas; p++)
+                    {
+                        doc.NewPage();   // Página de la nueva hoja 
+                        var page = writer.GetImportedPage(originalReader, p);   // Contenido de la página actual
 
-                
-                
-                // If the count is neither even nor a multiple of 3 (for example 1 or 5), no page
-                // has been added. iTextSharp then throws when the document closes, and the catch
-                // returns "0".
+                        var image = iTextSharp.text.Image.GetInstance(page); // Para añadir contenido de es página
+                        image.RotationDegrees = 90;
+                        image.ScalePercent(90);    // Escala de centímetros a puntos grándes, aproximados
+                        image.SetAbsolutePosition(60, 20);    // Posición de la página en la hoja
+
+                        doc.Add(image); // Añadiendo la página modificada a la hoja nueva
+                    }
+                }
+
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -513,6 +548,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfPaqueteExpress(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -530,7 +566,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize.Rotate(), 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -557,11 +594,13 @@ namespace MerchantBLLWPF.Modelos
                     #endregion
                 }
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -593,7 +632,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                FileStream fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -610,6 +650,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
             }
             else
             {
@@ -619,7 +660,8 @@ namespace MerchantBLLWPF.Modelos
                 var heightScaleFactor = newHeight / originalHeight; // Proporción del cambio
                 var widthScaleFactor = newWidth / originalWidth;    // Proporción del cambio
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                FileStream fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -637,6 +679,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
             }
 
             return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
@@ -657,6 +700,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfEstafeta(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -666,7 +710,8 @@ namespace MerchantBLLWPF.Modelos
                 // Algunas medidas y propiedadas necesarias para la manipulación de la hoja 
                 var pageSize = new Rectangle((CmAUnits(10.0f)), (CmAUnits(20.0f)));
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -683,11 +728,13 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -697,6 +744,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfEstafetaEC(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -706,7 +754,8 @@ namespace MerchantBLLWPF.Modelos
                 // Algunas medidas y propiedadas necesarias para la manipulación de la hoja 
                 var pageSize = new Rectangle((CmAUnits(10.0f)), (CmAUnits(20.0f)));
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -724,11 +773,13 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -739,6 +790,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfTreGuerras(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string destinationPath = "C:\\MerchantExport\\guias\\" + sale_order_id + ".pdf";
@@ -748,7 +800,8 @@ namespace MerchantBLLWPF.Modelos
                 // Algunas medidas y propiedadas necesarias para la manipulación de la hoja 
                 var pageSize = new Rectangle((CmAUnits(10.0f)), (CmAUnits(20.0f)));
                 Document doc = new Document(pageSize, 0, 0, 0, 0); //Orientación vertical
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(destinationPath, FileMode.Create));
+                fileStream = new FileStream(destinationPath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
 
                 writer.StrictImageSequence = true;  // Algunas PC's lo necesitan, para no tener problemas de reestructuración de hoja
 
@@ -766,11 +819,13 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 doc.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(System.IO.File.ReadAllBytes(destinationPath));
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }

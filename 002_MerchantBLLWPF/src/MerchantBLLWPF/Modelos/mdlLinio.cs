@@ -48,18 +48,20 @@ namespace MerchantBLLWPF.Modelos
                 // into a null result, so callers must null-check.
                 DataRow dataRow = dt.Rows[0];
 
-                // Builds a local-clock timestamp with a fixed "-06:00" suffix, shaped like
-                // yyyy-MM-ddTHH:mm:ss-06:00. The suffix is appended as text and the clock is never
-                // converted, so the offset is only right when the machine runs at UTC-6.
-                string timestamp = DateTime.Now.ToString("yyyy-MM-dd")+ DateTime.Now.ToString("THH")+ DateTime.Now.ToString(":mm")+ DateTime.Now.ToString(":ss")+"-06:00";
+                // Builds a local-clock timestamp from one clock read, with a fixed "-06:00" suffix,
+                // shaped like yyyy-MM-ddTHH:mm:ss-06:00. The suffix is appended as text and the clock
+                // is never converted, so the offset is only right when the machine runs at UTC-6.
+                DateTime ahora = DateTime.Now;
+                string timestamp = ahora.ToString("yyyy-MM-dd")+ ahora.ToString("THH")+ ahora.ToString(":mm")+ ahora.ToString(":ss")+"-06:00";
                 string parameters = "Action=GetOrderItems&Format=JSON&OrderId="+dataRow["linio_oid"].ToString()+"&Timestamp="+timestamp+"&UserID=vendedor@tienda.example&Version=1.0";
                 
                 string key = "YOUR_API_KEY";
 
                 string final = WebUtility.UrlEncode(parameters);
                 // The signature is computed over this re-encoded string, not over the raw query.
-                // Percent escapes are lowercased so that, for example, "%3A" becomes "%3a" before
-                // hashing. Changing the case rule changes every signature.
+                // WebUtility.UrlEncode writes upper-case escapes ("%3A", "%40"), which this pattern
+                // does not match, so they stay upper case, the form the seller center signs.
+                // Changing the case rule changes every signature.
                 final = System.Text.RegularExpressions.Regex.Replace(final, "(%[0-9a-f]{2})", m => m.Value.ToLowerInvariant());
                 // UrlEncode escaped the separators as well. "=" and "&" are put back so that only
                 // the parameter values stay encoded in the signed text.
@@ -147,6 +149,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfWarranty(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 // The output path is keyed by sale_order_id, and every method here writes to the
@@ -159,7 +162,8 @@ namespace MerchantBLLWPF.Modelos
                 // Zero margins let an absolute position of (0,0) mean the page's bottom-left
                 // corner.
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 // Keeps images in the order they are added instead of letting iText reorder them
                 // around text.
                 pdfWriter.StrictImageSequence = true;
@@ -180,15 +184,18 @@ namespace MerchantBLLWPF.Modelos
                     imgReceipt.SetAbsolutePosition(-15f, 0);
                     document.Add(imgReceipt);
                 }
-                // Close flushes and releases the FileStream. It must come before ReadAllBytes, or
-                // the file may be incomplete or locked.
+                // Close flushes the document into the FileStream, which the writer leaves open, so
+                // the stream is closed next. Both must come before ReadAllBytes, or the file may be
+                // incomplete or locked.
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 // "0" is the failure sentinel that callers compare against instead of a base64
                 // string.
                 return "0";
@@ -202,6 +209,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdf(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -209,7 +217,8 @@ namespace MerchantBLLWPF.Modelos
 
                 Rectangle rectangle = new Rectangle(CmAUnits(10f), CmAUnits(20f));
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
                 for (int j = pdfReader.NumberOfPages, i = 1; i <= j; i++)
@@ -223,12 +232,14 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgReceipt);
                 }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -268,6 +279,7 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgReceipt);
                 }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
@@ -294,7 +306,8 @@ namespace MerchantBLLWPF.Modelos
 
                     Rectangle rectangle2 = new Rectangle(CmAUnits(10f), CmAUnits(20f));
                     Document document2 = new Document(rectangle2, 0, 0, 0, 0);
-                    PdfWriter pdfWriter2 = PdfWriter.GetInstance(document2, new FileStream(newReceipt2, FileMode.Create));
+                    fileStream = new FileStream(newReceipt2, FileMode.Create);
+                    PdfWriter pdfWriter2 = PdfWriter.GetInstance(document2, fileStream);
                     pdfWriter2.StrictImageSequence = true;
                     document2.Open();
                     for (int j2 = pdfReader2.NumberOfPages, i2 = 1; i2 <= j2; i2++)
@@ -310,6 +323,7 @@ namespace MerchantBLLWPF.Modelos
                         document2.Add(imgReceipt2);
                     }
                     document2.Close();
+                    fileStream.Close();
 
                     byte[] bytes2 = System.IO.File.ReadAllBytes(newReceipt2);
                     String file2 = Convert.ToBase64String(bytes2);
@@ -318,7 +332,8 @@ namespace MerchantBLLWPF.Modelos
                 }
                 catch (Exception)
                 {
-                    // "0" is returned only when the retry also fails.
+                    // "0" is returned only when the retry also fails, with its file closed.
+                    fileStream.Close();
                     return "0";
                 }
             }
@@ -430,6 +445,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfEspecial(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -437,7 +453,8 @@ namespace MerchantBLLWPF.Modelos
 
                 Rectangle rectangle = new Rectangle(CmAUnits(10f), CmAUnits(20f));
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
                 for (int j = pdfReader.NumberOfPages, i = 1; i <= j; i++)
@@ -452,12 +469,14 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgReceipt);
                 }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -466,6 +485,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfRedPack(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -488,7 +508,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -530,12 +551,14 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -546,6 +569,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfClubPremier(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -564,7 +588,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -601,12 +626,14 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -617,6 +644,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulateLinio99minutos(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -635,7 +663,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -670,12 +699,14 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -686,6 +717,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulateLinioPickit(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -704,7 +736,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -739,12 +772,14 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -757,6 +792,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfFlechaAmarilla(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -775,7 +811,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -810,12 +847,14 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -826,6 +865,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfLinio(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string newReceipt = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -844,7 +884,8 @@ namespace MerchantBLLWPF.Modelos
                 var wp = w / w2;
 
                 Document document = new Document(rectangle, 0, 0, 0, 0);
-                PdfWriter pdfWriter = PdfWriter.GetInstance(document, new FileStream(newReceipt, FileMode.Create));
+                fileStream = new FileStream(newReceipt, FileMode.Create);
+                PdfWriter pdfWriter = PdfWriter.GetInstance(document, fileStream);
                 pdfWriter.StrictImageSequence = true;
                 document.Open();
 
@@ -879,12 +920,14 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = System.IO.File.ReadAllBytes(newReceipt);
                 String file = Convert.ToBase64String(bytes);
                 return file;
             }
             catch (Exception ex)
             {
+                fileStream?.Close();
                 return "0";
             }
         }

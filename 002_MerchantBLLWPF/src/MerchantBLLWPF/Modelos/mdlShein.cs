@@ -223,6 +223,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfRedPack(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -244,7 +245,8 @@ namespace MerchantBLLWPF.Modelos
                 //START Generacion de Etiqueta
                 iTextSharp.text.Document document = new iTextSharp.text.Document(pSize, 0f, 0f, 0f, 0f);
                 // FileMode.Create overwrites any earlier label for the same sale_order_id.
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 // Keeps each imported page in the order it was added, so pages cannot be reordered
                 // around text.
                 writer.StrictImageSequence = true;
@@ -271,11 +273,13 @@ namespace MerchantBLLWPF.Modelos
                 }
                 // Close must run before the read below, or the file is not complete on disk.
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -285,6 +289,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfAMPM(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -303,7 +308,8 @@ namespace MerchantBLLWPF.Modelos
 
                 //START Generacion de Etiqueta
                 iTextSharp.text.Document document = new iTextSharp.text.Document(pSize, 0f, 0f, 0f, 0f);
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -327,11 +333,13 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -341,6 +349,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfPaqueteExpress(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -358,7 +367,8 @@ namespace MerchantBLLWPF.Modelos
 
                 //START Generacion de Etiqueta
                 iTextSharp.text.Document document = new iTextSharp.text.Document(pSize.Rotate(), 0f, 0f, 0f, 0f);
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -380,11 +390,13 @@ namespace MerchantBLLWPF.Modelos
                     }
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
 
@@ -481,9 +493,9 @@ namespace MerchantBLLWPF.Modelos
                 }, CommandType.Text);
                 DataRow r = dtConfig.Rows[0];
 
-                // Builds yyyy-MM-ddTHH:mm:ss from four separate clock reads, so it can mix fields
-                // across a second or minute boundary.
-                string fechahora = DateTime.Now.ToString("yyyy-MM-dd") + DateTime.Now.ToString("THH") + DateTime.Now.ToString(":mm") + DateTime.Now.ToString(":ss");
+                // Builds yyyy-MM-ddTHH:mm:ss from one clock read.
+                DateTime ahora = DateTime.Now;
+                string fechahora = ahora.ToString("yyyy-MM-dd") + ahora.ToString("THH") + ahora.ToString(":mm") + ahora.ToString(":ss");
                 SHA256 sha256Hash = SHA256.Create();
                 byte[] data = sha256Hash.ComputeHash(Encoding.UTF8.GetBytes("CLAROSHOP_PUBLIC_KEY" + fechahora + "CLAROSHOP_PRIVATE_KEY"));
 
@@ -567,12 +579,12 @@ namespace MerchantBLLWPF.Modelos
                 TimeZoneInfo localZone = TimeZoneInfo.Local;
                 bool isDaylightSavingsTime = localZone.IsDaylightSavingTime(DateTime.Now);
 
-                // During daylight saving time the hour is sent one hour ahead and the minutes five
-                // minutes ahead. At 23:40:12 this gives tomorrow's date, T00, :45, :12.
+                // During daylight saving time the time is sent one hour and five minutes ahead.
+                // At 23:40:12 this gives tomorrow's date, T00, :45, :12; at 10:57:12, T12:02:12.
                 if (isDaylightSavingsTime == true)
                 {
                     var hora = DateTime.Now;
-                    hora = hora.AddHours(1);
+                    hora = hora.AddHours(1).AddMinutes(5);
                     var asd = hora.ToString("THH");
 
                     // The hour wrapped past midnight, so the date is taken from the next day to
@@ -581,21 +593,20 @@ namespace MerchantBLLWPF.Modelos
                     {
                         var date2 = DateTime.Now;
                         date2 = date2.AddDays(1);
-                        // The minutes come from a separate now+5 read and the seconds from another
-                        // now read, so the fields can straddle a minute change.
-                        fechahora = date2.ToString("yyyy-MM-dd") + asd + DateTime.Now.AddMinutes(5).ToString(":mm") + DateTime.Now.ToString(":ss");
+                        fechahora = date2.ToString("yyyy-MM-dd") + asd + hora.ToString(":mm") + hora.ToString(":ss");
                     }
                     else
                     {
-                        fechahora = DateTime.Now.ToString("yyyy-MM-dd") + asd + DateTime.Now.AddMinutes(5).ToString(":mm") + DateTime.Now.ToString(":ss");
+                        fechahora = hora.ToString("yyyy-MM-dd") + asd + hora.ToString(":mm") + hora.ToString(":ss");
                     }
                     Console.WriteLine("El horario de verano está activo en la zona horaria actual.");
                 }
                 else
                 {
-                    var hora = DateTime.Now.ToString("THH");
+                    var ahora = DateTime.Now;
+                    var hora = ahora.ToString("THH");
 
-                    fechahora = fechahora = DateTime.Now.ToString("yyyy-MM-dd") + hora + DateTime.Now.ToString(":mm") + DateTime.Now.ToString(":ss");
+                    fechahora = fechahora = ahora.ToString("yyyy-MM-dd") + hora + ahora.ToString(":mm") + ahora.ToString(":ss");
                     Console.WriteLine("El horario de verano no está activo en la zona horaria actual.");
 
                 }
@@ -643,6 +654,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdf(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -664,7 +676,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -687,19 +700,20 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
 
         /// <summary>
         /// FedEx fit for landscape sources only, with no try/catch, so errors reach the caller. A
-        /// portrait source writes no new file and returns whatever file already exists at that
-        /// path, or throws if none exists.
+        /// portrait source is written as it came.
         /// </summary>
         public string ManipulatePdfFedexT1(string origenBase64, string sale_order_id)
         {
@@ -721,7 +735,8 @@ namespace MerchantBLLWPF.Modelos
 
                 //START Generacion de Etiqueta
                 iTextSharp.text.Document document = new iTextSharp.text.Document(pSize, 0f, 0f, 0f, 0f);
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                FileStream fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -735,6 +750,11 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
+            }
+            else
+            {
+                File.WriteAllBytes(strPDF, Convert.FromBase64String(origenBase64));
             }
 
             return Convert.ToBase64String(File.ReadAllBytes(strPDF));
@@ -745,6 +765,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfFedexClaro(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -764,7 +785,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -787,11 +809,13 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -801,6 +825,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfSheiniMile(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -820,7 +845,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -838,11 +864,13 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -853,6 +881,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfSheinJT(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -872,7 +901,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -903,11 +933,13 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -917,6 +949,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfShopeeExpress(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -936,7 +969,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -950,11 +984,13 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -964,6 +1000,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfSears(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string strPDF = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -987,7 +1024,8 @@ namespace MerchantBLLWPF.Modelos
                 document.AddSubject("Guia pedido " + sale_order_id);
                 document.AddTitle("Guia pedido " + sale_order_id);
 
-                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new FileStream(strPDF, FileMode.Create));
+                fileStream = new FileStream(strPDF, FileMode.Create);
+                iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = reader.NumberOfPages, page = 1; page <= i; ++page)
@@ -1001,11 +1039,13 @@ namespace MerchantBLLWPF.Modelos
                     document.Add(imgTMP);
                 }
                 document.Close();
+                fileStream.Close();
 
                 return Convert.ToBase64String(File.ReadAllBytes(strPDF));
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }

@@ -127,6 +127,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdf(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 // FileMode.Create below truncates an existing file, so a later call for the same
@@ -140,7 +141,8 @@ namespace MerchantBLLWPF.Modelos
                 var doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
                 // The writer must be created before Open, and before GetImportedPage, which copies
                 // source pages into this writer.
-                var writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(doc, fileStream);
                 // Images are kept in the order they are added instead of being deferred behind
                 // other content.
                 writer.StrictImageSequence = true;
@@ -160,9 +162,11 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
 
-                // Close flushes and closes the file stream. The file has to be read only after
-                // this, or it would be incomplete.
+                // Close flushes the document into the file stream, which the writer leaves open, so
+                // the stream is closed next. The file has to be read only after this, or it would be
+                // incomplete or locked.
                 doc.Close();
+                fileStream.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
 
@@ -171,6 +175,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 // "0" is the failure marker returned to callers instead of Base64 text.
                 return "0";
             }
@@ -203,7 +208,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
                 doc.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -217,6 +223,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
             }
             else
             {
@@ -227,7 +234,8 @@ namespace MerchantBLLWPF.Modelos
                 float _scaleWidth = _size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(_sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
                 doc.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -240,6 +248,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
             }
 
             byte[] bytes = File.ReadAllBytes(pdfFilePath);
@@ -258,9 +267,8 @@ namespace MerchantBLLWPF.Modelos
             Rectangle sizePage = reader.GetPageSize(1);
             var widthPdf = sizePage.Height;
             var heightPdf = sizePage.Width;
-            // The threshold here is 11 cm, about 311.8 pt. Only then is a new file written.
-            // Otherwise nothing is written, and the bytes read below are whatever file is already
-            // at the path, or a FileNotFoundException is thrown.
+            // The threshold here is 11 cm, about 311.8 pt. Only then is the label laid out again;
+            // a narrower label is written as it came.
             bool isVerticalPage = heightPdf > CmAUnits(11);
             if (isVerticalPage)
             {
@@ -272,7 +280,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
                 doc.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -288,6 +297,11 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
+            }
+            else
+            {
+                File.WriteAllBytes(pdfFilePath, Convert.FromBase64String(origenBase64));
             }
 
             byte[] bytes = File.ReadAllBytes(pdfFilePath);
@@ -301,6 +315,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfTreGuerras(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -308,7 +323,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -322,6 +338,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -329,17 +346,19 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
 
         /// <summary>
-        /// Builds a landscape 20×10 cm label and keeps one page out of each group of 2 or 3,
-        /// rotated 180°. multiguias is the number of labels the source holds. Returns "0" on
-        /// failure.
+        /// Builds a landscape 20×10 cm label and keeps one page out of each group of 2 or 3, or
+        /// every page when the pages per label fall in neither, rotated 180°. multiguias is the
+        /// number of labels the source holds. Returns "0" on failure.
         /// </summary>
         public string ManipulatePdfExpressT1(string origenBase64, string sale_order_id, int multiguias)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -356,7 +375,8 @@ namespace MerchantBLLWPF.Modelos
 
                 // Rotate swaps the sides, so output pages are about 566.9 × 283.5 pt.
                 var document = new iTextSharp.text.Document(sizePDF.Rotate(), 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 int _count = reader.NumberOfPages;
@@ -418,16 +438,30 @@ namespace MerchantBLLWPF.Modelos
 
                     }
                 }
-                // When divisor is neither even nor a multiple of 3 (1, 5, 7 …), no page was added.
-                // iTextSharp then throws "The document has no pages" here, and the method returns
-                // "0".
+                else
+                {
+                    //Guias de 1 en 1
+                    // When divisor is neither even nor a multiple of 3 (1, 5, 7 …), every page is kept.
+                    for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
+                    {
+                        document.NewPage();
+                        PdfImportedPage page = writer.GetImportedPage(reader, i);
+                        Image image = Image.GetInstance(page);
+                        image.RotationDegrees = 180;
+                        image.ScalePercent(90f);
+                        image.SetAbsolutePosition(60, 20);
+                        document.Add(image);
+                    }
+                }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
                 return tecnica;
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -438,6 +472,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfPaqueteExpress(string origenBase64, string sale_order_id, int multiguias)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -454,7 +489,8 @@ namespace MerchantBLLWPF.Modelos
 
 
                 var document = new iTextSharp.text.Document(sizePDF.Rotate(), 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 int _count = reader.NumberOfPages;
@@ -508,15 +544,29 @@ namespace MerchantBLLWPF.Modelos
 
                     }
                 }
-                // Throws "The document has no pages" when neither branch added a page, which is
-                // caught below as "0".
+                else
+                {
+                    //Guias de 1 en 1
+                    for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
+                    {
+                        document.NewPage();
+                        PdfImportedPage page = writer.GetImportedPage(reader, i);
+                        Image image = Image.GetInstance(page);
+                        image.RotationDegrees = 180;
+                        image.ScalePercent(68f);
+                        image.SetAbsolutePosition(60, -28);
+                        document.Add(image);
+                    }
+                }
                 document.Close();
+                fileStream.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
                 return tecnica;
             }
             catch (Exception)
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -526,6 +576,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfSendex(string origenBase64, string sale_order_id, int multiguias)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -533,7 +584,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -550,6 +602,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -558,6 +611,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -587,7 +641,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -601,6 +656,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
             }
             else
             {
@@ -611,7 +667,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                FileStream fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
 
                 doc.Open();
@@ -625,6 +682,7 @@ namespace MerchantBLLWPF.Modelos
                     doc.Add(image);
                 }
                 doc.Close();
+                fileStream.Close();
             }
 
             byte[] bytes = File.ReadAllBytes(pdfFilePath);
@@ -638,6 +696,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfDHL(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -645,7 +704,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -659,6 +719,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -667,6 +728,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -687,6 +749,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfRedPack(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -694,7 +757,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -708,6 +772,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -716,6 +781,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -728,6 +794,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfAMPM(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -745,7 +812,8 @@ namespace MerchantBLLWPF.Modelos
                 float scaleWidth = size6X10Width / heightPdf;
 
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -768,6 +836,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -776,6 +845,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -787,6 +857,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdf99Min(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -794,7 +865,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -809,6 +881,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -817,6 +890,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -828,6 +902,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfEstafeta(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -835,7 +910,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -849,6 +925,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -857,6 +934,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
 
                 return "0";
 
@@ -870,13 +948,15 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string CreatePDFWalmart(string tracking_number, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
                 string pngFilePath = @"C:\MerchantExport\guias\" + tracking_number + "_" + sale_order_id + ".png";
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 iTextSharp.text.Document doc = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                PdfWriter writer = PdfWriter.GetInstance(doc, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                PdfWriter writer = PdfWriter.GetInstance(doc, fileStream);
                 writer.StrictImageSequence = true;
                 doc.Open();
                 doc.NewPage();
@@ -887,12 +967,14 @@ namespace MerchantBLLWPF.Modelos
                 image.SetAbsolutePosition(-2, 0);
                 doc.Add(image);
                 doc.Close();
+                fileStream.Close();
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
                 return tecnica;
             }
             catch (Exception )
             {
+                fileStream?.Close();
                 return "0";
             }
         }
@@ -945,6 +1027,7 @@ namespace MerchantBLLWPF.Modelos
         /// </summary>
         public string ManipulatePdfWM(string origenBase64, string sale_order_id)
         {
+            FileStream fileStream = null;
             try
             {
                 string pdfFilePath = @"C:\MerchantExport\guias\" + sale_order_id + ".pdf";
@@ -952,7 +1035,8 @@ namespace MerchantBLLWPF.Modelos
                 PdfReader reader = new PdfReader(new MemoryStream(Convert.FromBase64String(origenBase64)));
                 Rectangle sizePDF = new Rectangle(CmAUnits(10), CmAUnits(20));
                 var document = new iTextSharp.text.Document(sizePDF, 0, 0, 0, 0);
-                var writer = PdfWriter.GetInstance(document, new FileStream(pdfFilePath, FileMode.Create));
+                fileStream = new FileStream(pdfFilePath, FileMode.Create);
+                var writer = PdfWriter.GetInstance(document, fileStream);
                 writer.StrictImageSequence = true;
                 document.Open();
                 for (int i = 1, length = reader.NumberOfPages; i <= length; i++)
@@ -966,6 +1050,7 @@ namespace MerchantBLLWPF.Modelos
                 }
 
                 document.Close();
+                fileStream.Close();
 
                 byte[] bytes = File.ReadAllBytes(pdfFilePath);
                 string tecnica = Convert.ToBase64String(bytes);
@@ -974,6 +1059,7 @@ namespace MerchantBLLWPF.Modelos
             }
             catch (Exception )
             {
+                fileStream?.Close();
                 return "0";
             }
         }
