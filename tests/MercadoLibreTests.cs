@@ -292,12 +292,12 @@ namespace MerchantTests
         }
 
         // Pages kept: T1 and PE2 take every 2nd page when n/multiguias is even, else every 3rd when divisible by 3,
-        // else none ("0"); DHL drops the last page. Each row writes its own file: a layout that fails leaves its file open.
+        // else every page; DHL drops the last page. Each row writes its own file: a layout that fails leaves its file open.
         [Theory]
         [InlineData("T1", 4, 1, "P2 P4")]
         [InlineData("T1", 6, 2, "P3 P6")]
         [InlineData("PE2", 6, 1, "P2 P4 P6")]
-        [InlineData("PE2", 5, 1, "0")]
+        [InlineData("PE2", 5, 1, "P1 P2 P3 P4 P5")]
         [InlineData("DHL", 3, 0, "P1 P2")]
         [InlineData("DHL", 1, 0, "0")]
         public void M6_PaginasQueSeToman(string metodo, int paginas, int multiguias, string esperado)

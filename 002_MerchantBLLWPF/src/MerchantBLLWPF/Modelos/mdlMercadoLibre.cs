@@ -1888,6 +1888,20 @@ namespace MerchantBLLWPF.Modelos
 
                     }
                 }
+                else
+                {
+                    // Neither even nor a multiple of 3 (1, 5, 7 ...): every page is kept.
+                    for (int p = 1; p <= n; p++)
+                    {
+                        document.NewPage();
+                        PdfImportedPage page = writer.GetImportedPage(reader, p);
+                        Image img = Image.GetInstance(page);
+                        img.RotationDegrees = 90;
+                        img.ScalePercent((float)90);
+                        img.SetAbsolutePosition(60, 20);
+                        document.Add(img);
+                    }
+                }
 
                 document.Close();
                 salida.Close();
@@ -1971,6 +1985,20 @@ namespace MerchantBLLWPF.Modelos
                             document.Add(img);
                         }
 
+                    }
+                }
+                else
+                {
+                    // Neither even nor a multiple of 3 (1, 5, 7 ...): every page is kept.
+                    for (int p = 1; p <= n; p++)
+                    {
+                        document.NewPage();
+                        PdfImportedPage page = writer.GetImportedPage(reader, p);
+                        Image img = Image.GetInstance(page);
+                        img.RotationDegrees = 180;
+                        img.ScalePercent((float)68);
+                        img.SetAbsolutePosition(60, -28);
+                        document.Add(img);
                     }
                 }
 
