@@ -263,5 +263,27 @@ namespace MerchantTests
             Assert.Matches("^Bearer [0-9a-f]+\\|application/json$", guardado);
             Assert.NotNull(Mundo.Toma("fedex_token", guardado.Substring(7, guardado.IndexOf('|') - 7)));
         }
+
+        /// <summary>With the token refused and the account refused too, the lookup gives up after one renewal.</summary>
+        [Fact]
+        public void FedexConLaCuentaRechazadaNoInsiste()
+        {
+            Bd.Consulta("UPDATE m_configuration_apis SET header_values = @p0 WHERE nombreEndpoint = 'ENDPOINT_FEDEX_TRACKING'", "Bearer desconocido-302|application/json");
+            Bd.Consulta("UPDATE m_configuration_apis SET params_values = REPLACE(params_values, 'merchant-fedex-secreto', 'otro-secreto') WHERE nombreEndpoint = 'ENDPOINT_TOKEN_FEDEX'");
+            string referencia = null;
+            try
+            {
+                new Pantalla().Ejecuta(() =>
+                {
+                    using (RecepcionPaquete forma = new RecepcionPaquete())
+                        referencia = forma.MDOFedex("301000000082");
+                });
+            }
+            finally
+            {
+                Bd.Consulta("UPDATE m_configuration_apis SET params_values = REPLACE(params_values, 'otro-secreto', 'merchant-fedex-secreto') WHERE nombreEndpoint = 'ENDPOINT_TOKEN_FEDEX'");
+            }
+            Assert.Equal("", referencia);
+        }
     }
 }

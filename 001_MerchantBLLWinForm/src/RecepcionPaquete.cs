@@ -1092,9 +1092,9 @@ namespace MerchantBLLWinForm
         /// <summary>
         /// Calls the Fedex tracking endpoint described by the ENDPOINT_FEDEX_TRACKING row and
         /// returns the value GetFedex extracts, or "" on any exception or non-OK, non-Unauthorized
-        /// status.
+        /// status. renovado is true on the one call repeated after a token refresh.
         /// </summary>
-        public string MDOFedex(string trackingNumber)
+        public string MDOFedex(string trackingNumber, bool renovado = false)
         {
             WPF.FedexModels fedexModels = new WPF.FedexModels();
             WPF.mldFedex Description_Error = new WPF.mldFedex();
@@ -1150,12 +1150,12 @@ namespace MerchantBLLWinForm
                         response_1 = Description_Error.GetFedex(deserializedResponse);
                     }
                 }
-                else if (response.StatusDescription == "Unauthorized")
+                else if (response.StatusDescription == "Unauthorized" && !renovado)
                 {
-                    // On Unauthorized, the token is refreshed and the call repeats itself. Each
-                    // further Unauthorized response repeats the refresh and call again.
+                    // On Unauthorized, the token is refreshed and the call repeated once. An
+                    // Unauthorized answer to the repeated call gives "".
                     RefresToken("ENDPOINT_TOKEN_FEDEX");
-                    response_1 = MDOFedex(trackingNumber);
+                    response_1 = MDOFedex(trackingNumber, true);
                 }
                 return response_1;
             }
