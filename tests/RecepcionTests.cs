@@ -219,6 +219,24 @@ namespace MerchantTests
             });
         }
 
+        /// <summary>A Mercado Libre QR with no reference after one with it: the second parcel isn't matched by the first's.</summary>
+        [Theory]
+        [InlineData("301ab0000031]]]]MX2]3010000031]]]]", "301ab0000032]]]]X]]]]", "3010000031")]
+        [InlineData("301ab0000033||||MX2|MX2|3010000033||x", "301ab0000034||||X||||", "3010000033")]
+        public void QrSinReferenciaNoTomaLaDelEscaneoAnterior(string primero, string segundo, string referencia)
+        {
+            Devolucion(null, referencia);
+            new Pantalla().Ejecuta(() =>
+            {
+                using (RecepcionPaquete forma = Abre())
+                {
+                    Escanea(forma, 7, Almacen, primero);
+                    Escanea(forma, 7, Almacen, segundo);
+                    Assert.Equal(segundo.Substring(0, 12).ToUpper() + "|No Sincroniza|---|---", Filas(forma)[1]);
+                }
+            });
+        }
+
         /// <summary>Scans refused before anything is written, and a parcel no return is waiting for.</summary>
         [Theory]
         [InlineData(0, Almacen, "3010000071", false, "Seleccione paqueteria", "")]

@@ -166,6 +166,9 @@ namespace MerchantBLLWinForm
                         case 7:
                             {
                                 //Guia Mercado Libre
+                                // A QR without the MX2 marker carries no reference; none is kept
+                                // from an earlier scan.
+                                var_references_number = "";
 
                                 if (TrackingNumberTXT.Text.Contains("]]]]"))
                                 {
