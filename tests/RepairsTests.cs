@@ -58,7 +58,7 @@ namespace MerchantTests
         }
 
         /// <summary>Answers the outcome dialog: repairer, workbench, reason and location by their texts.</summary>
-        private static Action<Form> Resultado(string razon, string ubicacion, bool reparado)
+        private static Action<Form> Resultado(string razon, string ubicacion, bool reparado, string comentario = "probado")
         {
             return f =>
             {
@@ -67,7 +67,7 @@ namespace MerchantTests
                 Pantalla.Campo<RadDropDownList>(f, "CMBX_reason").SelectedIndex = Pantalla.Campo<RadDropDownList>(f, "CMBX_reason").Items.First(i => i.Text == razon).Index;
                 Pantalla.Campo<RadDropDownList>(f, "CBX_location").SelectedIndex = Pantalla.Campo<RadDropDownList>(f, "CBX_location").Items.First(i => i.Text == ubicacion).Index;
                 Pantalla.Campo<CheckBox>(f, "CHK_repaired").Checked = reparado;
-                Pantalla.Campo<TextBox>(f, "TBX_comment").Text = "probado";
+                Pantalla.Campo<TextBox>(f, "TBX_comment").Text = comentario;
                 Pantalla.Campo<Button>(f, "BTN_accept").PerformClick();
             };
         }
@@ -126,7 +126,8 @@ namespace MerchantTests
             string razon = Razon(2);
             var pantalla = new Pantalla().Responde(Resultado(razon, "Scrap", true)).Responde(DialogResult.OK)
                 .Responde(DialogResult.OK)
-                .Responde(Resultado(Razon(1), "Stock", false)).Responde(DialogResult.OK);
+                .Responde(Resultado(Razon(1), "Stock", false)).Responde(DialogResult.OK)
+                .Responde(Resultado(Razon(3), "Scrap", true, new string('x', 1001))).Responde(DialogResult.OK);
             pantalla.Ejecuta(() =>
             {
                 var detalle = Detalle(repairId, batch);
@@ -151,17 +152,25 @@ namespace MerchantTests
                 Assert.Equal("1", fila["location_type_id"].ToString());
                 Assert.Equal("0", fila["repaired"].ToString());
                 Assert.Equal(Bd.Valor("SELECT id FROM repair_reason WHERE reason_category = @p0", Razon(1)).ToString(), fila["reason_id"].ToString());
+
+                // A change the database refuses says so and leaves the line as it was.
+                Pantalla.Invoca(detalle, "DGV_repairsDetail_CellContentDoubleClick", grid, new DataGridViewCellEventArgs(1, 0));
+                Assert.Contains(pantalla.Mensajes, m => m.Contains("Data too long"));
+                Assert.Equal("0", Bd.Valor("SELECT repaired FROM repairs_detail WHERE id = @p0", detailId).ToString());
                 detalle.Close();
             });
         }
 
-        [Fact]
-        public void Resultado_SinRazonOUbicacionNoSeGuarda()
+        /// <summary>An outcome not saved, for want of a reason or because the database refuses it, is told as such.</summary>
+        [Theory]
+        [InlineData(0, 7, "No se guardo la informacion, vuelva a intentarlo")]
+        [InlineData(1, 1001, "Data too long")]
+        public void Resultado_QueNoSeGuardaLoDice(int razon, int largo, string mensaje)
         {
             var orden = Orden();
             string repairId = NuevaReparacion("7" + orden.guia);
             Repositorio().AddRepair(4, repairId: repairId, saleOrderId: orden.orden, productId: orden.producto);
-            var pantalla = new Pantalla().Responde(Resultado(Razon(0), "Stock", true)).Responde(DialogResult.OK);
+            var pantalla = new Pantalla().Responde(Resultado(Razon(razon), "Stock", true, new string('x', largo))).Responde(DialogResult.OK);
             pantalla.Ejecuta(() =>
             {
                 var detalle = Detalle(repairId, "7" + orden.guia);
@@ -170,7 +179,8 @@ namespace MerchantTests
                 Pantalla.Campo<Button>(detalle, "BTN_apply").PerformClick();
                 detalle.Close();
             });
-            Assert.Contains("No se guardo la informacion, vuelva a intentarlo", pantalla.Mensajes);
+            Assert.Contains(pantalla.Mensajes, m => m.Contains(mensaje));
+            Assert.DoesNotContain("La información se guardo correctammente.", pantalla.Mensajes);
             Assert.Equal(DBNull.Value, Bd.Valor("SELECT reason_id FROM repairs_detail WHERE repair_id = @p0", repairId));
         }
 

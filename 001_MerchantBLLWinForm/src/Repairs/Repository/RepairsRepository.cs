@@ -10,7 +10,8 @@ using Telerik.WinControls;
 namespace MerchantBLLWinForm.Repairs.Repository
 {
     /// <summary>
-    /// Wraps the repair stored procedures; most methods swallow errors and return null or default.
+    /// Wraps the repair stored procedures. GetRepair returns null on errors as on no rows; the
+    /// other methods pass database errors on to the caller.
     /// </summary>
     public class RepairsRepository
     {
@@ -110,7 +111,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             )
         {
             // The return type picks the call: DataTable runs a query, Boolean executes and returns
-            // true, anything else returns default. Errors return default silently.
+            // true, anything else returns default. Errors are thrown to the caller.
             try {
                 //validate comments;
                 String _v_comment = var_comments.Replace("'", "");
@@ -163,7 +164,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
                     _transientDt = _cn.TraeDataTable(_query, _parameters, System.Data.CommandType.Text);
                     if (_transientDt == null || !(_transientDt.Rows.Count > 0))
                     {
-                        // An empty result gives null, same as an error.
+                        // An empty result gives null.
                         return default(T);
                     }
                     return (T)Convert.ChangeType(_transientDt, typeof(DataTable));
@@ -178,8 +179,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             catch (Exception ex)
             {
                 //  Block of code to handle errors
-                
-                return default(T);
+                throw;
             } 
         }
         /*Method to manipulate repairs add
@@ -196,7 +196,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             String productId="",String repaired=""
             )
         {
-            // Only options 3 and 4 do anything; others are ignored, and errors are hidden.
+            // Only options 3 and 4 do anything; others are ignored. Errors reach the caller.
             try
             {
                 switch (option)
@@ -238,7 +238,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             catch (Exception ex)
             {
                 //  Block of code to handle errors
-        
+                throw;
             }
         }
         /*Method to manipulate repairs add
@@ -252,7 +252,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             String workbenchId="", String detailId="")
         {
             // Only options 7 and 8 are handled; option 8 sends location in the product id slot and
-            // repaired in part1.
+            // repaired in part1. Errors reach the caller.
             try
             {
                 switch (option)
@@ -282,7 +282,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             catch (Exception ex)
             {
                 //  Block of code to handle errors
-        
+                throw;
             }
         }
 

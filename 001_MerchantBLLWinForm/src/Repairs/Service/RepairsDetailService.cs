@@ -180,8 +180,8 @@ namespace MerchantBLLWinForm.Repairs.Service
                 dgvObj.id_costo = ((_transientDt.Rows[0]["_id_costo"] == null) ? "0" : _transientDt.Rows[0]["_id_costo"].ToString());
                 dgvObj.ultimo_costo = ((_transientDt.Rows[0]["_UltimoCostoAgregado"] == null) ? "0" : _transientDt.Rows[0]["_UltimoCostoAgregado"].ToString());
 
-                // Option 4 links the sale order and product to repairId; failures are swallowed
-                // inside AddRepair, so no error shows here.
+                // Option 4 links the sale order and product to repairId; a database error ends
+                // in the catch below.
                 _repoRepairs.AddRepair(4, "", "", "", repairId, "", "", "", "", @saleOrderId: dgvObj.sale_order_id, @productId: dgvObj.product_id);
 
                 mainDGV.Text = "";
