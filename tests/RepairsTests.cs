@@ -184,6 +184,22 @@ namespace MerchantTests
             Assert.Equal(DBNull.Value, Bd.Valor("SELECT reason_id FROM repairs_detail WHERE repair_id = @p0", repairId));
         }
 
+        /// <summary>A line not finished yet has nothing to preselect; it opens for editing all the same.</summary>
+        [Fact]
+        public void Editar_LineaSinTerminar()
+        {
+            var orden = Orden();
+            string repairId = NuevaReparacion("3" + orden.guia);
+            Repositorio().AddRepair(4, repairId: repairId, saleOrderId: orden.orden, productId: orden.producto);
+            new Pantalla().Responde(Resultado(Razon(1), "Stock", true)).Responde(DialogResult.OK).Ejecuta(() =>
+            {
+                var detalle = Detalle(repairId, "3" + orden.guia);
+                Pantalla.Invoca(detalle, "DGV_repairsDetail_CellContentDoubleClick", Pantalla.Campo<DataGridView>(detalle, "DGV_repairsDetail"), new DataGridViewCellEventArgs(1, 0));
+                detalle.Close();
+            });
+            Assert.Equal("1", Bd.Valor("SELECT location_type_id FROM repairs_detail WHERE repair_id = @p0", repairId).ToString());
+        }
+
         [Fact]
         public void Listado_BuscaMuestraTiemposYCierraElBatch()
         {

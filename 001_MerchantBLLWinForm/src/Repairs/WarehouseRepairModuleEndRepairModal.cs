@@ -41,24 +41,24 @@ namespace MerchantBLLWinForm.Repairs
             CBX_repairerName.DataSource = _cn.TraeDataTable("CALL SP_RMA_GetRepairers(1)");
             CBX_repairerName.ValueMember = "user_id";
             CBX_repairerName.DisplayMember = "email";
-            // When editing, the item whose value equals the stored id is preselected. Otherwise
-            // the first item is.
-            CBX_repairerName.SelectedIndex = edit == true ? CBX_repairerName.Items.FirstOrDefault(x => x.Value.ToString() == repairer_id.ToString()).Index : 0;
+            // When editing, the item whose value equals the stored id is preselected. Otherwise,
+            // or when no item has that id, the first item is.
+            CBX_repairerName.SelectedIndex = edit == true ? (CBX_repairerName.Items.FirstOrDefault(x => x.Value.ToString() == repairer_id.ToString())?.Index ?? 0) : 0;
 
             CBX_workbenchName.DataSource = _cn.TraeDataTable("CALL SP_RMA_GetRepairers(2)");
             CBX_workbenchName.ValueMember = "user_id";
             CBX_workbenchName.DisplayMember = "email";
-            CBX_workbenchName.SelectedIndex = edit == true ? CBX_workbenchName.Items.FirstOrDefault(x => x.Value.ToString() == workbench_id.ToString()).Index : 0;
+            CBX_workbenchName.SelectedIndex = edit == true ? (CBX_workbenchName.Items.FirstOrDefault(x => x.Value.ToString() == workbench_id.ToString())?.Index ?? 0) : 0;
 
             CMBX_reason.DataSource = _cn.TraeDataTable("CALL SP_RMA_GetReasons");
             CMBX_reason.ValueMember = "id";
             CMBX_reason.DisplayMember = "reason_category";
-            CMBX_reason.SelectedIndex = edit == true ? CMBX_reason.Items.FirstOrDefault(x => x.Value.ToString() == reason_id.ToString()).Index : 0;
+            CMBX_reason.SelectedIndex = edit == true ? (CMBX_reason.Items.FirstOrDefault(x => x.Value.ToString() == reason_id.ToString())?.Index ?? 0) : 0;
 
             CBX_location.DataSource = _cn.TraeDataTable("CALL SP_RMA_GetLocations");
             CBX_location.ValueMember = "id";
             CBX_location.DisplayMember = "reason_category";
-            CBX_location.SelectedIndex = edit == true ? CBX_location.Items.FirstOrDefault(x => x.Value.ToString() == location_id.ToString()).Index : 0;
+            CBX_location.SelectedIndex = edit == true ? (CBX_location.Items.FirstOrDefault(x => x.Value.ToString() == location_id.ToString())?.Index ?? 0) : 0;
 
             // A stored comment is shown only when editing.
             TBX_comment.Text = edit == true ? comment : "";
