@@ -29,7 +29,7 @@ namespace MerchantTests
         /// <summary>A sale order with one product, found by its tracking number.</summary>
         private static (string orden, string guia, string sku, string producto) Orden()
         {
-            string guia = "RP" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpper();
+            string guia = "RP" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
             object producto = Bd.Valor("INSERT INTO product(seller_sku, codebar, name, provider) VALUES (@p0, @p1, 'Licuadora', 'Proveedor'); SELECT LAST_INSERT_ID()", "SKU-" + guia, "750" + guia);
             Bd.Consulta("INSERT INTO product_cost(product_id, cost) VALUES (@p0, 120.5)", producto);
             object orden = Bd.Valor("INSERT INTO sale_order_header(reference_order_number, tracking_number) VALUES (@p0, @p1); SELECT LAST_INSERT_ID()", "REF" + guia, guia);
@@ -248,11 +248,12 @@ namespace MerchantTests
                 var grid = new DataGridView();
                 foreach (string c in new[] { "_sale_order_id", "_seller_sku", "_product_id", "_item", "_provider", "_codebar", "_quantity", "_id_costo", "_ultimo_costo", "_user", "_date" })
                     grid.Columns.Add(c, c);
-                var busca = new RadTextBox();
+                var busca = new RadTextBox { Text = "0000000000" + orden.guia };
                 var errores = new RadTextBox();
                 var servicio = new RepairsService(Repositorio(), tarimas, new clsConexion()) { CurrentUserName = "admin" };
-                servicio.DGVAddRow(ref grid, ref busca, ref errores, new UI_Props { Search = orden.guia });
+                servicio.DGVAddRow(ref grid, ref busca, ref errores, new UI_Props { Search = busca.Text });
                 Assert.Equal(orden.sku, grid.Rows[0].Cells["_seller_sku"].Value);
+                Assert.Equal("", busca.Text);
             });
             Assert.True(tarima > 0);
             Assert.Equal(0, repetida);

@@ -184,8 +184,8 @@ namespace MerchantBLLWinForm.Repairs.Service
                 // in the catch below.
                 _repoRepairs.AddRepair(4, "", "", "", repairId, "", "", "", "", @saleOrderId: dgvObj.sale_order_id, @productId: dgvObj.product_id);
 
-                mainDGV.Text = "";
-                mainDGV.Focus();
+                searchTBX.Text = "";
+                searchTBX.Focus();
 
             }
             catch (Exception ex)

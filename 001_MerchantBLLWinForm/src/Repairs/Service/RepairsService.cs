@@ -57,8 +57,8 @@ namespace MerchantBLLWinForm.Repairs.Service
             Model.DB_Repairs dgvObj = new Model.DB_Repairs();
             try
             {
-                // 34 character scans keep the last 12; windowProps.Search is rewritten in place,
-                // so the caller sees the trimmed value.
+                // 34 character scans keep the last 12 and 20 character scans the last 10;
+                // windowProps.Search is rewritten in place, so the caller sees the trimmed value.
                 switch (windowProps.Search.Length)
                 {
                     case 34:
@@ -66,9 +66,7 @@ namespace MerchantBLLWinForm.Repairs.Service
                         break;
 
                     case 20:
-                        // Substring(10, 19) needs 29 characters, so a 20 character input always
-                        // throws here and lands in the catch as an error message.
-                        windowProps.Search = windowProps.Search.Substring(10, 19);
+                        windowProps.Search = windowProps.Search.Substring(10, 10);
                         break;
                 }
 
@@ -104,8 +102,8 @@ namespace MerchantBLLWinForm.Repairs.Service
                 // must match the grid.
                 mainDGV.Rows.Add(dgvObj.sale_order_id, dgvObj.seller_sku, dgvObj.product_id, dgvObj.product_name, dgvObj.provider, dgvObj.codebar, "1", dgvObj.id_costo, dgvObj.ultimo_costo, CurrentUserName, DateTime.Now.ToString());
 
-                mainDGV.Text = "";
-                mainDGV.Focus();
+                searchTBX.Text = "";
+                searchTBX.Focus();
             }
             catch (Exception ex)
             {
