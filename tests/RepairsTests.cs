@@ -264,9 +264,10 @@ namespace MerchantTests
             Repositorio().AddRepair(4, repairId: repairId, saleOrderId: orden.orden, productId: orden.producto);
             string detailId = Bd.Valor("SELECT id FROM repairs_detail WHERE repair_id = @p0", repairId).ToString();
             string etiqueta = null;
-            new Pantalla().Responde(f => { etiqueta = Pantalla.Campo<Label>(f, "LBL_saleOrderId").Text; f.Close(); }).Responde(DialogResult.OK)
+            new Pantalla().Responde(f => { etiqueta = Pantalla.Campo<Label>(f, "LBL_saleOrderId").Text; Resultado(Razon(2), "Scrap", true)(f); })
                 .Ejecuta(() => Repositorio().EndRepairByCodebar(new UI_Props { Search = "RMA-1-" + detailId + "-" }));
             Assert.Equal("SO:" + orden.orden, etiqueta);
+            Assert.Equal("9", Bd.Valor("SELECT location_type_id FROM repairs_detail WHERE id = @p0", detailId).ToString());
         }
     }
 }

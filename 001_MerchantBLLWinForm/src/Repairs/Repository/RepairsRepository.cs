@@ -68,10 +68,12 @@ namespace MerchantBLLWinForm.Repairs.Repository
                     return;
                 }
 
-                // The modal values are read but not saved here.
+                // Option 3 finishes the line with the dialog's outcome, as "Terminar" does on the
+                // detail screen.
                 _reasonId = _modal.reason_id;
                 _comment = _modal.comment;
                 _locationId = _modal.location_id;
+                AddRepair(_option, "3", _modal.workbench_id.ToString(), _detail_id, "", _modal.repairer_id.ToString(), _reasonId.ToString(), _comment, _locationId, "", "", _modal.repaired ? "1" : "0");
             }
             catch (Exception ex)
             {
