@@ -42,8 +42,9 @@ namespace MerchantBLLWinForm.Entities
                 #endregion
 
                 #region Body
+                // Body is JSON already, so it goes out as it is.
                 if (!string.IsNullOrEmpty(oParams.Body))
-                    request.AddJsonBody(oParams.Body);
+                    request.AddParameter("application/json", oParams.Body, ParameterType.RequestBody);
                 #endregion
 
                 #region Response
