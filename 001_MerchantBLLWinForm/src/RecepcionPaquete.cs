@@ -846,7 +846,7 @@ namespace MerchantBLLWinForm
                     var_tracking_number = "";
                 }
 
-                if (get_info_sync.Rows.Count > 0 || get_info_sync != null)
+                if (get_info_sync.Rows.Count > 0 && get_info_sync != null)
                 {
                     // An empty id_return means the parcel was not matched to a return record. The
                     // row then shows "No Sincroniza" with "---" placeholders, even if reason
@@ -936,7 +936,7 @@ namespace MerchantBLLWinForm
                     var_tracking_number = "";
                 }
 
-                if (get_info_sync.Rows.Count > 0 || get_info_sync != null)
+                if (get_info_sync.Rows.Count > 0 && get_info_sync != null)
                 {
                     if (var_tracking_number != "")
                     {
