@@ -121,14 +121,14 @@ namespace MerchantBLLWinForm.Repairs
                 var rand = new Random();
                 // The batch key is this 5-digit number (10000 to 99998) followed by today's date
                 // as yyyyMMdd, 13 characters in all, e.g. 48213 then the eight date digits.
-                var randBatch = rand.Next(10000, 99999);
+                var randBatch = rand.Next(10000, 99999).ToString() + DateTime.Now.ToString("yyyyMMdd");
 
                 // Action 1 creates the repair; the new repair id comes back in the first cell of
                 // the first row and is handed to the detail form.
                 DataTable resultRepair = _repoRepairs.GetRepair(option: 1, 
                                                                 repairId: "", 
                                                                 palletId: "", 
-                                                                batch: randBatch.ToString() + DateTime.Now.ToString("yyyyMMdd"), 
+                                                                batch: randBatch, 
                                                                 userId: CurrentUserId);
 
                 if (resultRepair == null || resultRepair.Rows.Count < 1)
@@ -141,16 +141,16 @@ namespace MerchantBLLWinForm.Repairs
                 {
                     CurrentUserId = this.CurrentUserId,
                     CurrentUserName = this.CurrentUserName,
-                    Batch = randBatch.ToString() + DateTime.Now.ToString("yyyyMMdd"),
+                    Batch = randBatch,
                     RepairId = resultRepair.Rows[0][0].ToString()
 
                 };
 
                 repairDetail.Show();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                Telerik.WinControls.RadMessageBox.Show(ex.Message, "Error", MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Error);
             }
         }
 
@@ -215,8 +215,8 @@ namespace MerchantBLLWinForm.Repairs
                     RepairId = Convert.ToString(row.Cells["_repair_id"].Value.ToString())
                 };
 
-                repairDetail.Show();
                 repairDetail.StartPosition = FormStartPosition.CenterParent;
+                repairDetail.Show();
             }
             catch(Exception ex)
             {

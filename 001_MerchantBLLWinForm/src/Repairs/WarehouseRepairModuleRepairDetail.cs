@@ -171,6 +171,7 @@ namespace MerchantBLLWinForm.Repairs
                 if (TBX_search.Text.Length == 0)
                 {
                     TBX_errors.Text = "Campo vacio";
+                    TBX_errors.Visible = true;
                     TBX_search.Text = "";
                     TBX_search.Focus();
                     RefreshDataGrid();

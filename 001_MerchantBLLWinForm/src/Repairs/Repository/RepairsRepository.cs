@@ -368,7 +368,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
           *  "6".SP_RMA_GetReportRepairs where workbench_id and batch LIKE "%@search%"
           *  */
         public DataTable GetRepairs(String batchOrRepair, String dateFrom, String dateTo, int option) {
-            // Returns null for both no rows and errors, so callers cannot tell them apart.
+            // Returns null when there are no rows; errors reach the caller.
             try
             {
                 _transientDt = _cn.TraeDataTable(
@@ -391,8 +391,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             catch (Exception ex)
             {
                 //  Block of code to handle errors
-        
-                return null;
+                throw;
             }
         }
 

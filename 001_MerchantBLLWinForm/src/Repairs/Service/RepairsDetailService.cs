@@ -175,10 +175,9 @@ namespace MerchantBLLWinForm.Repairs.Service
                 dgvObj.seller_sku = _transientDt.Rows[0]["_seller_sku"].ToString();
                 dgvObj.provider = _transientDt.Rows[0]["_provider"].ToString();
                 dgvObj.product_name = _transientDt.Rows[0]["_item"].ToString();
-                // A database NULL comes back as DBNull, not null, so these fall back to its string
-                // form rather than "0".
-                dgvObj.id_costo = ((_transientDt.Rows[0]["_id_costo"] == null) ? "0" : _transientDt.Rows[0]["_id_costo"].ToString());
-                dgvObj.ultimo_costo = ((_transientDt.Rows[0]["_UltimoCostoAgregado"] == null) ? "0" : _transientDt.Rows[0]["_UltimoCostoAgregado"].ToString());
+                // A database NULL comes back as DBNull and becomes "0".
+                dgvObj.id_costo = ((_transientDt.Rows[0]["_id_costo"] == DBNull.Value) ? "0" : _transientDt.Rows[0]["_id_costo"].ToString());
+                dgvObj.ultimo_costo = ((_transientDt.Rows[0]["_UltimoCostoAgregado"] == DBNull.Value) ? "0" : _transientDt.Rows[0]["_UltimoCostoAgregado"].ToString());
 
                 // Option 4 links the sale order and product to repairId; a database error ends
                 // in the catch below.

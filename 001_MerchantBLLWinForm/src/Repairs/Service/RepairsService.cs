@@ -94,8 +94,8 @@ namespace MerchantBLLWinForm.Repairs.Service
                     dgvObj.seller_sku = row["_seller_sku"].ToString();
                     dgvObj.provider = row["_provider"].ToString();
                     dgvObj.product_name = row["_item"].ToString();
-                    dgvObj.id_costo = ((row["_id_costo"] == null) ? "0" : row["_id_costo"].ToString());
-                    dgvObj.ultimo_costo = ((row["_UltimoCostoAgregado"] == null) ? "0" : row["_UltimoCostoAgregado"].ToString());
+                    dgvObj.id_costo = ((row["_id_costo"] == DBNull.Value) ? "0" : row["_id_costo"].ToString());
+                    dgvObj.ultimo_costo = ((row["_UltimoCostoAgregado"] == DBNull.Value) ? "0" : row["_UltimoCostoAgregado"].ToString());
                 }
 
                 // Adds a single row with quantity "1" and the current user and time; column order
