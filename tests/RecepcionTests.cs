@@ -219,6 +219,24 @@ namespace MerchantTests
             });
         }
 
+        /// <summary>A Mercado Libre QR with no reference after one with it: the second parcel isn't matched by the first's.</summary>
+        [Theory]
+        [InlineData("301ab0000031]]]]MX2]3010000031]]]]", "301ab0000032]]]]X]]]]", "3010000031")]
+        [InlineData("301ab0000033||||MX2|MX2|3010000033||x", "301ab0000034||||X||||", "3010000033")]
+        public void QrSinReferenciaNoTomaLaDelEscaneoAnterior(string primero, string segundo, string referencia)
+        {
+            Devolucion(null, referencia);
+            new Pantalla().Ejecuta(() =>
+            {
+                using (RecepcionPaquete forma = Abre())
+                {
+                    Escanea(forma, 7, Almacen, primero);
+                    Escanea(forma, 7, Almacen, segundo);
+                    Assert.Equal(segundo.Substring(0, 12).ToUpper() + "|No Sincroniza|---|---", Filas(forma)[1]);
+                }
+            });
+        }
+
         /// <summary>Scans refused before anything is written, and a parcel no return is waiting for.</summary>
         [Theory]
         [InlineData(0, Almacen, "3010000071", false, "Seleccione paqueteria", "")]
@@ -262,6 +280,28 @@ namespace MerchantTests
             string guardado = (string)Bd.Valor("SELECT header_values FROM m_configuration_apis WHERE nombreEndpoint = 'ENDPOINT_FEDEX_TRACKING'");
             Assert.Matches("^Bearer [0-9a-f]+\\|application/json$", guardado);
             Assert.NotNull(Mundo.Toma("fedex_token", guardado.Substring(7, guardado.IndexOf('|') - 7)));
+        }
+
+        /// <summary>With the token refused and the account refused too, the lookup gives up after one renewal.</summary>
+        [Fact]
+        public void FedexConLaCuentaRechazadaNoInsiste()
+        {
+            Bd.Consulta("UPDATE m_configuration_apis SET header_values = @p0 WHERE nombreEndpoint = 'ENDPOINT_FEDEX_TRACKING'", "Bearer desconocido-302|application/json");
+            Bd.Consulta("UPDATE m_configuration_apis SET params_values = REPLACE(params_values, 'merchant-fedex-secreto', 'otro-secreto') WHERE nombreEndpoint = 'ENDPOINT_TOKEN_FEDEX'");
+            string referencia = null;
+            try
+            {
+                new Pantalla().Ejecuta(() =>
+                {
+                    using (RecepcionPaquete forma = new RecepcionPaquete())
+                        referencia = forma.MDOFedex("301000000082");
+                });
+            }
+            finally
+            {
+                Bd.Consulta("UPDATE m_configuration_apis SET params_values = REPLACE(params_values, 'otro-secreto', 'merchant-fedex-secreto') WHERE nombreEndpoint = 'ENDPOINT_TOKEN_FEDEX'");
+            }
+            Assert.Equal("", referencia);
         }
     }
 }

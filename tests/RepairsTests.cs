@@ -29,7 +29,7 @@ namespace MerchantTests
         /// <summary>A sale order with one product, found by its tracking number.</summary>
         private static (string orden, string guia, string sku, string producto) Orden()
         {
-            string guia = "RP" + Guid.NewGuid().ToString("N").Substring(0, 10).ToUpper();
+            string guia = "RP" + Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
             object producto = Bd.Valor("INSERT INTO product(seller_sku, codebar, name, provider) VALUES (@p0, @p1, 'Licuadora', 'Proveedor'); SELECT LAST_INSERT_ID()", "SKU-" + guia, "750" + guia);
             Bd.Consulta("INSERT INTO product_cost(product_id, cost) VALUES (@p0, 120.5)", producto);
             object orden = Bd.Valor("INSERT INTO sale_order_header(reference_order_number, tracking_number) VALUES (@p0, @p1); SELECT LAST_INSERT_ID()", "REF" + guia, guia);
@@ -58,7 +58,7 @@ namespace MerchantTests
         }
 
         /// <summary>Answers the outcome dialog: repairer, workbench, reason and location by their texts.</summary>
-        private static Action<Form> Resultado(string razon, string ubicacion, bool reparado)
+        private static Action<Form> Resultado(string razon, string ubicacion, bool reparado, string comentario = "probado")
         {
             return f =>
             {
@@ -67,7 +67,7 @@ namespace MerchantTests
                 Pantalla.Campo<RadDropDownList>(f, "CMBX_reason").SelectedIndex = Pantalla.Campo<RadDropDownList>(f, "CMBX_reason").Items.First(i => i.Text == razon).Index;
                 Pantalla.Campo<RadDropDownList>(f, "CBX_location").SelectedIndex = Pantalla.Campo<RadDropDownList>(f, "CBX_location").Items.First(i => i.Text == ubicacion).Index;
                 Pantalla.Campo<CheckBox>(f, "CHK_repaired").Checked = reparado;
-                Pantalla.Campo<TextBox>(f, "TBX_comment").Text = "probado";
+                Pantalla.Campo<TextBox>(f, "TBX_comment").Text = comentario;
                 Pantalla.Campo<Button>(f, "BTN_accept").PerformClick();
             };
         }
@@ -126,7 +126,8 @@ namespace MerchantTests
             string razon = Razon(2);
             var pantalla = new Pantalla().Responde(Resultado(razon, "Scrap", true)).Responde(DialogResult.OK)
                 .Responde(DialogResult.OK)
-                .Responde(Resultado(Razon(1), "Stock", false)).Responde(DialogResult.OK);
+                .Responde(Resultado(Razon(1), "Stock", false)).Responde(DialogResult.OK)
+                .Responde(Resultado(Razon(3), "Scrap", true, new string('x', 1001))).Responde(DialogResult.OK);
             pantalla.Ejecuta(() =>
             {
                 var detalle = Detalle(repairId, batch);
@@ -151,17 +152,25 @@ namespace MerchantTests
                 Assert.Equal("1", fila["location_type_id"].ToString());
                 Assert.Equal("0", fila["repaired"].ToString());
                 Assert.Equal(Bd.Valor("SELECT id FROM repair_reason WHERE reason_category = @p0", Razon(1)).ToString(), fila["reason_id"].ToString());
+
+                // A change the database refuses says so and leaves the line as it was.
+                Pantalla.Invoca(detalle, "DGV_repairsDetail_CellContentDoubleClick", grid, new DataGridViewCellEventArgs(1, 0));
+                Assert.Contains(pantalla.Mensajes, m => m.Contains("Data too long"));
+                Assert.Equal("0", Bd.Valor("SELECT repaired FROM repairs_detail WHERE id = @p0", detailId).ToString());
                 detalle.Close();
             });
         }
 
-        [Fact]
-        public void Resultado_SinRazonOUbicacionNoSeGuarda()
+        /// <summary>An outcome not saved, for want of a reason or because the database refuses it, is told as such.</summary>
+        [Theory]
+        [InlineData(0, 7, "No se guardo la informacion, vuelva a intentarlo")]
+        [InlineData(1, 1001, "Data too long")]
+        public void Resultado_QueNoSeGuardaLoDice(int razon, int largo, string mensaje)
         {
             var orden = Orden();
             string repairId = NuevaReparacion("7" + orden.guia);
             Repositorio().AddRepair(4, repairId: repairId, saleOrderId: orden.orden, productId: orden.producto);
-            var pantalla = new Pantalla().Responde(Resultado(Razon(0), "Stock", true)).Responde(DialogResult.OK);
+            var pantalla = new Pantalla().Responde(Resultado(Razon(razon), "Stock", true, new string('x', largo))).Responde(DialogResult.OK);
             pantalla.Ejecuta(() =>
             {
                 var detalle = Detalle(repairId, "7" + orden.guia);
@@ -170,8 +179,25 @@ namespace MerchantTests
                 Pantalla.Campo<Button>(detalle, "BTN_apply").PerformClick();
                 detalle.Close();
             });
-            Assert.Contains("No se guardo la informacion, vuelva a intentarlo", pantalla.Mensajes);
+            Assert.Contains(pantalla.Mensajes, m => m.Contains(mensaje));
+            Assert.DoesNotContain("La información se guardo correctammente.", pantalla.Mensajes);
             Assert.Equal(DBNull.Value, Bd.Valor("SELECT reason_id FROM repairs_detail WHERE repair_id = @p0", repairId));
+        }
+
+        /// <summary>A line not finished yet has nothing to preselect; it opens for editing all the same.</summary>
+        [Fact]
+        public void Editar_LineaSinTerminar()
+        {
+            var orden = Orden();
+            string repairId = NuevaReparacion("3" + orden.guia);
+            Repositorio().AddRepair(4, repairId: repairId, saleOrderId: orden.orden, productId: orden.producto);
+            new Pantalla().Responde(Resultado(Razon(1), "Stock", true)).Responde(DialogResult.OK).Ejecuta(() =>
+            {
+                var detalle = Detalle(repairId, "3" + orden.guia);
+                Pantalla.Invoca(detalle, "DGV_repairsDetail_CellContentDoubleClick", Pantalla.Campo<DataGridView>(detalle, "DGV_repairsDetail"), new DataGridViewCellEventArgs(1, 0));
+                detalle.Close();
+            });
+            Assert.Equal("1", Bd.Valor("SELECT location_type_id FROM repairs_detail WHERE repair_id = @p0", repairId).ToString());
         }
 
         [Fact]
@@ -222,11 +248,12 @@ namespace MerchantTests
                 var grid = new DataGridView();
                 foreach (string c in new[] { "_sale_order_id", "_seller_sku", "_product_id", "_item", "_provider", "_codebar", "_quantity", "_id_costo", "_ultimo_costo", "_user", "_date" })
                     grid.Columns.Add(c, c);
-                var busca = new RadTextBox();
+                var busca = new RadTextBox { Text = "0000000000" + orden.guia };
                 var errores = new RadTextBox();
                 var servicio = new RepairsService(Repositorio(), tarimas, new clsConexion()) { CurrentUserName = "admin" };
-                servicio.DGVAddRow(ref grid, ref busca, ref errores, new UI_Props { Search = orden.guia });
+                servicio.DGVAddRow(ref grid, ref busca, ref errores, new UI_Props { Search = busca.Text });
                 Assert.Equal(orden.sku, grid.Rows[0].Cells["_seller_sku"].Value);
+                Assert.Equal("", busca.Text);
             });
             Assert.True(tarima > 0);
             Assert.Equal(0, repetida);
@@ -237,9 +264,10 @@ namespace MerchantTests
             Repositorio().AddRepair(4, repairId: repairId, saleOrderId: orden.orden, productId: orden.producto);
             string detailId = Bd.Valor("SELECT id FROM repairs_detail WHERE repair_id = @p0", repairId).ToString();
             string etiqueta = null;
-            new Pantalla().Responde(f => { etiqueta = Pantalla.Campo<Label>(f, "LBL_saleOrderId").Text; f.Close(); }).Responde(DialogResult.OK)
+            new Pantalla().Responde(f => { etiqueta = Pantalla.Campo<Label>(f, "LBL_saleOrderId").Text; Resultado(Razon(2), "Scrap", true)(f); })
                 .Ejecuta(() => Repositorio().EndRepairByCodebar(new UI_Props { Search = "RMA-1-" + detailId + "-" }));
             Assert.Equal("SO:" + orden.orden, etiqueta);
+            Assert.Equal("9", Bd.Valor("SELECT location_type_id FROM repairs_detail WHERE id = @p0", detailId).ToString());
         }
     }
 }

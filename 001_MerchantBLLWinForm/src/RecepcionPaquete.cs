@@ -166,6 +166,9 @@ namespace MerchantBLLWinForm
                         case 7:
                             {
                                 //Guia Mercado Libre
+                                // A QR without the MX2 marker carries no reference; none is kept
+                                // from an earlier scan.
+                                var_references_number = "";
 
                                 if (TrackingNumberTXT.Text.Contains("]]]]"))
                                 {
@@ -843,7 +846,7 @@ namespace MerchantBLLWinForm
                     var_tracking_number = "";
                 }
 
-                if (get_info_sync.Rows.Count > 0 || get_info_sync != null)
+                if (get_info_sync.Rows.Count > 0 && get_info_sync != null)
                 {
                     // An empty id_return means the parcel was not matched to a return record. The
                     // row then shows "No Sincroniza" with "---" placeholders, even if reason
@@ -933,7 +936,7 @@ namespace MerchantBLLWinForm
                     var_tracking_number = "";
                 }
 
-                if (get_info_sync.Rows.Count > 0 || get_info_sync != null)
+                if (get_info_sync.Rows.Count > 0 && get_info_sync != null)
                 {
                     if (var_tracking_number != "")
                     {
@@ -1092,9 +1095,9 @@ namespace MerchantBLLWinForm
         /// <summary>
         /// Calls the Fedex tracking endpoint described by the ENDPOINT_FEDEX_TRACKING row and
         /// returns the value GetFedex extracts, or "" on any exception or non-OK, non-Unauthorized
-        /// status.
+        /// status. renovado is true on the one call repeated after a token refresh.
         /// </summary>
-        public string MDOFedex(string trackingNumber)
+        public string MDOFedex(string trackingNumber, bool renovado = false)
         {
             WPF.FedexModels fedexModels = new WPF.FedexModels();
             WPF.mldFedex Description_Error = new WPF.mldFedex();
@@ -1150,12 +1153,12 @@ namespace MerchantBLLWinForm
                         response_1 = Description_Error.GetFedex(deserializedResponse);
                     }
                 }
-                else if (response.StatusDescription == "Unauthorized")
+                else if (response.StatusDescription == "Unauthorized" && !renovado)
                 {
-                    // On Unauthorized, the token is refreshed and the call repeats itself. Each
-                    // further Unauthorized response repeats the refresh and call again.
+                    // On Unauthorized, the token is refreshed and the call repeated once. An
+                    // Unauthorized answer to the repeated call gives "".
                     RefresToken("ENDPOINT_TOKEN_FEDEX");
-                    response_1 = MDOFedex(trackingNumber);
+                    response_1 = MDOFedex(trackingNumber, true);
                 }
                 return response_1;
             }

@@ -10,7 +10,8 @@ using Telerik.WinControls;
 namespace MerchantBLLWinForm.Repairs.Repository
 {
     /// <summary>
-    /// Wraps the repair stored procedures; most methods swallow errors and return null or default.
+    /// Wraps the repair stored procedures. GetRepair returns null on errors as on no rows; the
+    /// other methods pass database errors on to the caller.
     /// </summary>
     public class RepairsRepository
     {
@@ -67,10 +68,12 @@ namespace MerchantBLLWinForm.Repairs.Repository
                     return;
                 }
 
-                // The modal values are read but not saved here.
+                // Option 3 finishes the line with the dialog's outcome, as "Terminar" does on the
+                // detail screen.
                 _reasonId = _modal.reason_id;
                 _comment = _modal.comment;
                 _locationId = _modal.location_id;
+                AddRepair(_option, "3", _modal.workbench_id.ToString(), _detail_id, "", _modal.repairer_id.ToString(), _reasonId.ToString(), _comment, _locationId, "", "", _modal.repaired ? "1" : "0");
             }
             catch (Exception ex)
             {
@@ -110,7 +113,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             )
         {
             // The return type picks the call: DataTable runs a query, Boolean executes and returns
-            // true, anything else returns default. Errors return default silently.
+            // true, anything else returns default. Errors are thrown to the caller.
             try {
                 //validate comments;
                 String _v_comment = var_comments.Replace("'", "");
@@ -163,7 +166,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
                     _transientDt = _cn.TraeDataTable(_query, _parameters, System.Data.CommandType.Text);
                     if (_transientDt == null || !(_transientDt.Rows.Count > 0))
                     {
-                        // An empty result gives null, same as an error.
+                        // An empty result gives null.
                         return default(T);
                     }
                     return (T)Convert.ChangeType(_transientDt, typeof(DataTable));
@@ -178,8 +181,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             catch (Exception ex)
             {
                 //  Block of code to handle errors
-                
-                return default(T);
+                throw;
             } 
         }
         /*Method to manipulate repairs add
@@ -196,7 +198,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             String productId="",String repaired=""
             )
         {
-            // Only options 3 and 4 do anything; others are ignored, and errors are hidden.
+            // Only options 3 and 4 do anything; others are ignored. Errors reach the caller.
             try
             {
                 switch (option)
@@ -238,7 +240,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             catch (Exception ex)
             {
                 //  Block of code to handle errors
-        
+                throw;
             }
         }
         /*Method to manipulate repairs add
@@ -252,7 +254,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             String workbenchId="", String detailId="")
         {
             // Only options 7 and 8 are handled; option 8 sends location in the product id slot and
-            // repaired in part1.
+            // repaired in part1. Errors reach the caller.
             try
             {
                 switch (option)
@@ -282,7 +284,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             catch (Exception ex)
             {
                 //  Block of code to handle errors
-        
+                throw;
             }
         }
 
@@ -366,7 +368,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
           *  "6".SP_RMA_GetReportRepairs where workbench_id and batch LIKE "%@search%"
           *  */
         public DataTable GetRepairs(String batchOrRepair, String dateFrom, String dateTo, int option) {
-            // Returns null for both no rows and errors, so callers cannot tell them apart.
+            // Returns null when there are no rows; errors reach the caller.
             try
             {
                 _transientDt = _cn.TraeDataTable(
@@ -389,8 +391,7 @@ namespace MerchantBLLWinForm.Repairs.Repository
             catch (Exception ex)
             {
                 //  Block of code to handle errors
-        
-                return null;
+                throw;
             }
         }
 

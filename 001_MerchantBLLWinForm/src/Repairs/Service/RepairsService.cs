@@ -57,8 +57,8 @@ namespace MerchantBLLWinForm.Repairs.Service
             Model.DB_Repairs dgvObj = new Model.DB_Repairs();
             try
             {
-                // 34 character scans keep the last 12; windowProps.Search is rewritten in place,
-                // so the caller sees the trimmed value.
+                // 34 character scans keep the last 12 and 20 character scans the last 10;
+                // windowProps.Search is rewritten in place, so the caller sees the trimmed value.
                 switch (windowProps.Search.Length)
                 {
                     case 34:
@@ -66,9 +66,7 @@ namespace MerchantBLLWinForm.Repairs.Service
                         break;
 
                     case 20:
-                        // Substring(10, 19) needs 29 characters, so a 20 character input always
-                        // throws here and lands in the catch as an error message.
-                        windowProps.Search = windowProps.Search.Substring(10, 19);
+                        windowProps.Search = windowProps.Search.Substring(10, 10);
                         break;
                 }
 
@@ -96,16 +94,16 @@ namespace MerchantBLLWinForm.Repairs.Service
                     dgvObj.seller_sku = row["_seller_sku"].ToString();
                     dgvObj.provider = row["_provider"].ToString();
                     dgvObj.product_name = row["_item"].ToString();
-                    dgvObj.id_costo = ((row["_id_costo"] == null) ? "0" : row["_id_costo"].ToString());
-                    dgvObj.ultimo_costo = ((row["_UltimoCostoAgregado"] == null) ? "0" : row["_UltimoCostoAgregado"].ToString());
+                    dgvObj.id_costo = ((row["_id_costo"] == DBNull.Value) ? "0" : row["_id_costo"].ToString());
+                    dgvObj.ultimo_costo = ((row["_UltimoCostoAgregado"] == DBNull.Value) ? "0" : row["_UltimoCostoAgregado"].ToString());
                 }
 
                 // Adds a single row with quantity "1" and the current user and time; column order
                 // must match the grid.
                 mainDGV.Rows.Add(dgvObj.sale_order_id, dgvObj.seller_sku, dgvObj.product_id, dgvObj.product_name, dgvObj.provider, dgvObj.codebar, "1", dgvObj.id_costo, dgvObj.ultimo_costo, CurrentUserName, DateTime.Now.ToString());
 
-                mainDGV.Text = "";
-                mainDGV.Focus();
+                searchTBX.Text = "";
+                searchTBX.Focus();
             }
             catch (Exception ex)
             {
