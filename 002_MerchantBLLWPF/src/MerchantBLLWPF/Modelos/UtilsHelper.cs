@@ -52,7 +52,8 @@ namespace MerchantBLLWPF.Modelos
 
                 if (body != null)
                 {
-                    request.AddJsonBody(body);
+                    // body is JSON already, so it goes out as it is.
+                    request.AddParameter("application/json", body, ParameterType.RequestBody);
                 }
 
                 IRestResponse response = client.Execute(request);
