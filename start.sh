@@ -4,8 +4,8 @@ set -euo pipefail
 cd "$(dirname "$0")"
 ./setup.sh
 dotnet build stubs/PresentationFramework/PresentationFramework.csproj -nologo -v q -c Release
-dotnet build 001_MerchantBLLWinForm/MerchantBLLWinForm.csproj -nologo -v q -c Release
-out=001_MerchantBLLWinForm/bin/Release/net48
+dotnet build MerchantBLLWinForm/MerchantBLLWinForm.csproj -nologo -v q -c Release
+out=MerchantBLLWinForm/bin/Release/net48
 cp stubs/PresentationFramework/bin/Release/net48/PresentationFramework.dll "$out/"
 export DISPLAY="${DISPLAY:-:99}"
 mkdir -p run && cd run
