@@ -105,8 +105,8 @@ namespace MerchantBLLWinForm
 
             try
             {
-                // Only Enter (char 13) processes the scan. Other keys type into the box as usual.
-                if (e.KeyChar == (char)13)
+                // Only Enter processes the scan. Other keys type into the box as usual.
+                if (e.KeyChar == (char)Keys.Enter)
                 {
                     // A scan containing any of these words (case-insensitive, current culture) is
                     // cleared and dropped with no error message and no sound.
@@ -132,7 +132,7 @@ namespace MerchantBLLWinForm
                     if (Carrier_ID == 0) throw new Exception("Seleccione paqueteria");
                     if (warehouse_id == 0) throw new Exception("Seleccione Almacen");
 
-                    switch ((int)Carrier_ID)
+                    switch (Carrier_ID)
                     {
                         case 1:
                             {
@@ -195,7 +195,7 @@ namespace MerchantBLLWinForm
                                     }
 
 
-                                    if (TrackingNumberTXT.Text.Contains("MX2]") & Carrier_ID.Equals((int)7))
+                                    if (TrackingNumberTXT.Text.Contains("MX2]") & Carrier_ID.Equals(7))
                                     {
                                         //Hemos detectado un QR.
                                         var_references_number = TrackingNumberTXT.Text;
@@ -372,7 +372,7 @@ namespace MerchantBLLWinForm
                                             var_tracking_number = var_tracking_number.Substring(0, minIndex);
                                         }
 
-                                        if (TrackingNumberTXT.Text.Contains("MX2|") & Carrier_ID.Equals((int)7))
+                                        if (TrackingNumberTXT.Text.Contains("MX2|") & Carrier_ID.Equals(7))
                                         {
                                             //Hemos detectado un QR.
                                             var_references_number = TrackingNumberTXT.Text;
@@ -533,21 +533,21 @@ namespace MerchantBLLWinForm
                                         Estafeta _rastreoMercadoLibre = new Estafeta(cn);
                                         Repairs.Service.AppService _AppService = new Repairs.Service.AppService(cn);
 
-                                        // An empty URL is retried once after a one-second pause
+                                        // An empty evidence is retried once after a one-second pause
                                         // that blocks the UI thread. A second empty result aborts
                                         // the scan with "Si información".
-                                        string url_buscar_mercado_lbre = _rastreoMercadoLibre.GetEvidence(var_tracking_number);
-                                        if (string.IsNullOrEmpty(url_buscar_mercado_lbre))
+                                        string evidencia_base64 = _rastreoMercadoLibre.GetEvidence(var_tracking_number);
+                                        if (string.IsNullOrEmpty(evidencia_base64))
                                         {
                                             System.Threading.Thread.Sleep(1000);
-                                            url_buscar_mercado_lbre = _rastreoMercadoLibre.GetEvidence(var_tracking_number);
+                                            evidencia_base64 = _rastreoMercadoLibre.GetEvidence(var_tracking_number);
                                         }
-                                        if (string.IsNullOrEmpty(url_buscar_mercado_lbre))
+                                        if (string.IsNullOrEmpty(evidencia_base64))
                                         {
                                             throw new Exception("Si información");
                                         }
 
-                                        var trackingInfo = _AppService.ExtractTrackingFromPdf(url_buscar_mercado_lbre);
+                                        var trackingInfo = _AppService.ExtractTrackingFromPdf(evidencia_base64);
 
                                         string TrackingNumber = trackingInfo.Item1;
                                         // An empty value or the literal "referencia:" means the
@@ -643,7 +643,7 @@ namespace MerchantBLLWinForm
                                 // non-digit. firstIndex ends one past it, so only the trailing
                                 // digits are kept, e.g. "GIN-00123" gives "00123". An all-digit
                                 // scan leaves firstIndex at 0 and keeps the whole text.
-                                for (int i = TrackingNumberTXT.Text.Length; i >= 1; i += -1)
+                                for (int i = TrackingNumberTXT.Text.Length; i >= 1; i--)
                                 {
                                     int value = 0;
                                     bool success = int.TryParse(TrackingNumberTXT.Text[i - 1].ToString(), out value);
@@ -677,7 +677,7 @@ namespace MerchantBLLWinForm
                                     // 36-character value. For example,
                                     // "0123456789abcdef0123456789abcdef" becomes
                                     // "01234567-89ab-cdef-0123-456789abcdef".
-                                    var_tracking_number = var_tracking_number.ToString().Substring(0, 8) + "-" + var_tracking_number.ToString().Substring(8, 4) + "-" + var_tracking_number.ToString().Substring(12, 4) + "-" + var_tracking_number.ToString().Substring(16, 4) + "-" + var_tracking_number.ToString().Substring(20, 12);
+                                    var_tracking_number = var_tracking_number.Substring(0, 8) + "-" + var_tracking_number.Substring(8, 4) + "-" + var_tracking_number.Substring(12, 4) + "-" + var_tracking_number.Substring(16, 4) + "-" + var_tracking_number.Substring(20, 12);
                                     var_references_number = "";
                                 }
                                 else
@@ -698,7 +698,6 @@ namespace MerchantBLLWinForm
                         case 42:
                             {
                                 //Guia A Más
-                                TrackingNumberTXT.Text = TrackingNumberTXT.Text;
                                 if (TrackingNumberTXT.Text.Length < 3) throw new Exception("Guia Invalida");
 
                                 // Apostrophes become hyphens and newlines are dropped. The
@@ -723,7 +722,6 @@ namespace MerchantBLLWinForm
                             {
                                 //Guia Amas
 
-                                TrackingNumberTXT.Text = TrackingNumberTXT.Text;
                                 if (TrackingNumberTXT.Text.Length < 3) throw new Exception("Guia Invalida");
 
                                 var_tracking_number = TrackingNumberTXT.Text.Trim();
@@ -762,7 +760,7 @@ namespace MerchantBLLWinForm
 
                     // Carriers 42 and 1 always take the reference path. The others take it only
                     // when a reference was extracted.
-                    if (var_references_number != "" || Carrier_ID == (int)42 || Carrier_ID == (int)1)
+                    if (var_references_number != "" || Carrier_ID == 42 || Carrier_ID == 1)
                     {
                         sincronizaReferencia(var_tracking_number, var_references_number);
                         // The total shown is the grid's row count. Each sincroniza or
@@ -863,13 +861,12 @@ namespace MerchantBLLWinForm
                 else
                 {
                     //tabla temporal
-                    DataTable dt_2 = new DataTable();
-                    dt_2 = recepcionPaquete.Sync(batch, var_tracking_number_2);
+                    DataTable dt_2 = recepcionPaquete.Sync(batch, var_tracking_number_2);
                     // This reads row 0 before the count check below. An empty result throws, and
                     // the catch block adds the "No Sincroniza" row.
-                    string obtenedIdsYC = dt_2.Rows[0]["id_return"].ToString();
+                    string id_return = dt_2.Rows[0]["id_return"].ToString();
 
-                    if (dt_2.Rows.Count > 0 && obtenedIdsYC != "")
+                    if (dt_2.Rows.Count > 0 && id_return != "")
                     {
                         filas_sincronizacion.Add(new string[] { var_tracking_number_2, reason_name, seller_sku, quantity });
                     }
@@ -949,13 +946,12 @@ namespace MerchantBLLWinForm
                 }
                 else
                 {
-                    DataTable dt_2;
-                    dt_2 = recepcionPaquete.Sync(batch, var_tracking_number_2);
+                    DataTable dt_2 = recepcionPaquete.Sync(batch, var_tracking_number_2);
                     // This throws on an empty table before the count check. The catch block then
                     // records "No Sincroniza".
-                    string obtenedIdsYC = dt_2.Rows[0]["id_return"].ToString();
+                    string id_return = dt_2.Rows[0]["id_return"].ToString();
 
-                    if (dt_2.Rows.Count > 0 && obtenedIdsYC != "")
+                    if (dt_2.Rows.Count > 0 && id_return != "")
                     {
                         filas_sincronizacion.Add(new string[] { var_tracking_number_2, reason_name, seller_sku, quantity });
                     }
@@ -1049,7 +1045,7 @@ namespace MerchantBLLWinForm
         public bool RefresToken(string nomEnpointRefresh)
         {
             WPF.FedexModels fedexModels = new WPF.FedexModels();
-            WPF.mldFedex Description_Error = new WPF.mldFedex();
+            WPF.mldFedex fedex = new WPF.mldFedex();
             WPF.clsConexion cn = new WPF.clsConexion();
             try
             {
@@ -1060,7 +1056,6 @@ namespace MerchantBLLWinForm
                 fedexModels.Params_value = dt.Rows[0]["params_values"].ToString();
                 fedexModels.Class_Response = dt.Rows[0]["class_response"].ToString();
 
-                Dictionary<string, string> dichHeader = new Dictionary<string, string>();
                 Dictionary<string, string> paramsDict = new Dictionary<string, string>();
 
                 string[] Params_key = fedexModels.Params_key.Split('|');
@@ -1082,7 +1077,7 @@ namespace MerchantBLLWinForm
                     // The stored token joins the header value and content type with '|', the same
                     // separator MDOFedex splits header values on.
                     token = "Bearer " + token + "|application/json";
-                    var rs = Description_Error.upd_Token(token);
+                    fedex.upd_Token(token);
                 }
                 return true;    
             }
@@ -1100,7 +1095,7 @@ namespace MerchantBLLWinForm
         public string MDOFedex(string trackingNumber, bool renovado = false)
         {
             WPF.FedexModels fedexModels = new WPF.FedexModels();
-            WPF.mldFedex Description_Error = new WPF.mldFedex();
+            WPF.mldFedex fedex = new WPF.mldFedex();
             WPF.clsConexion cn = new WPF.clsConexion();
             string response_1 = "";
 
@@ -1133,8 +1128,6 @@ namespace MerchantBLLWinForm
                     dichHeader.Add(key, value);
                 }
 
-
-                paramsDict = new Dictionary<string, string>(); 
                 // The placeholder becomes the quoted tracking number, e.g. {"n":#trackingNumber}
                 // becomes {"n":"123456789012"}.
                 string template = fedexModels.Body_template.Replace("#trackingNumber", "\"" + fedexModels.Body_key + "\"");
@@ -1150,7 +1143,7 @@ namespace MerchantBLLWinForm
                 {
                     if (deserializedResponse != null)
                     {
-                        response_1 = Description_Error.GetFedex(deserializedResponse);
+                        response_1 = fedex.GetFedex(deserializedResponse);
                     }
                 }
                 else if (response.StatusDescription == "Unauthorized" && !renovado)

@@ -26,7 +26,6 @@ namespace MerchantBLLWinForm.Entities
             try
             {
                 #region GetCredentials
-                ApiCredentials = new Dictionary<string, string>();
                 ApiCredentials = GetCredentialsDic("ESTAFETA");
                 #endregion
 
