@@ -103,7 +103,7 @@ namespace MerchantBLLWinForm.Repairs
                 }
                 repaired = CHK_repaired.Checked;
                 reason_id = Convert.ToInt32(CMBX_reason.SelectedValue);
-                comment = TBX_comment.Text.ToString();
+                comment = TBX_comment.Text;
                 // The caller should treat the choices as valid only when Response is true: a known
                 // location and a nonzero reason_id.
                 if (location_id == "0" || reason_id == 0) Response = false;

@@ -212,7 +212,7 @@ namespace MerchantBLLWinForm.Repairs
                     CurrentUserName = this.CurrentUserName,
                     Batch = Convert.ToString(row.Cells["_batch"].Value),
                     CreatedAt = row.Cells["_date_created"].Value.ToString(),
-                    RepairId = Convert.ToString(row.Cells["_repair_id"].Value.ToString())
+                    RepairId = row.Cells["_repair_id"].Value.ToString()
                 };
 
                 repairDetail.StartPosition = FormStartPosition.CenterParent;

@@ -165,8 +165,8 @@ namespace MerchantBLLWinForm.Repairs
             try
             {
                 ResetErrorsTBX();
-                // 13 is Enter, which ends each scan. Other keys only clear the previous error.
-                if (e.KeyChar != 13) return;
+                // Enter ends each scan. Other keys only clear the previous error.
+                if (e.KeyChar != (char)Keys.Enter) return;
 
                 if (TBX_search.Text.Length == 0)
                 {
@@ -259,7 +259,7 @@ namespace MerchantBLLWinForm.Repairs
             }
             catch (Exception ex)
             {
-                RadMessageBox.Show($"{ex.Message}", "Error", System.Windows.Forms.MessageBoxButtons.OK, RadMessageIcon.Error);
+                RadMessageBox.Show(ex.Message, "Error", System.Windows.Forms.MessageBoxButtons.OK, RadMessageIcon.Error);
             }
         }
     }

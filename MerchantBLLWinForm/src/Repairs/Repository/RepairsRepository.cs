@@ -33,11 +33,11 @@ namespace MerchantBLLWinForm.Repairs.Repository
             {
                 int _reasonId = 0;
                 int _option = 3;
-                String _comment = ""; ;
-                String _locationId = ""; ;
+                String _comment = "";
+                String _locationId = "";
                 String _input = uiProps.Search;
-                String _some = "";
-                String _someMore = "";
+                String _saleOrderId = "";
+                String _sellerSku = "";
                 _input = _input.Replace(@"'", "-");
                 _input = _input.Replace(@",", "-");
                 _input = _input.Replace(@"_", "-");
@@ -51,15 +51,15 @@ namespace MerchantBLLWinForm.Repairs.Repository
                     Telerik.WinControls.RadMessageBox.Show("Error al terminar reparacion. Intentelo de nuevo.", "Error", MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Error);
                     return;
                 }
-                _some = _transientDt.Rows[0]["sale_order_id"].ToString();
-                _someMore = _transientDt.Rows[0]["seller_sku"].ToString();
+                _saleOrderId = _transientDt.Rows[0]["sale_order_id"].ToString();
+                _sellerSku = _transientDt.Rows[0]["seller_sku"].ToString();
 
                 WarehouseRepairModuleEndRepairModal _modal = new WarehouseRepairModuleEndRepairModal(this);
                 _modal.StartPosition = FormStartPosition.CenterParent;
-                _modal.repair_detail_id = _detail_id.ToString();
-                _modal.pallet_id = _pallet_id.ToString();
-                _modal.sale_order_id = _some;
-                _modal.seller_sku = _someMore;
+                _modal.repair_detail_id = _detail_id;
+                _modal.pallet_id = _pallet_id;
+                _modal.sale_order_id = _saleOrderId;
+                _modal.seller_sku = _sellerSku;
                 _modal.ShowDialog();
 
                 if (!_modal.Response)

@@ -92,7 +92,7 @@ namespace MerchantBLLWinForm.Repairs.Service
 
                     return;
                 }
-                var _workbenchId = "";
+                var _repairId = "";
                 var _repstatus = "";
                 var _batch = "";
 
@@ -100,9 +100,7 @@ namespace MerchantBLLWinForm.Repairs.Service
                 foreach (DataGridViewRow sRow in rows)
                 {
                       var rowIndex = sRow.Index;
-                      // The repair id, not a workbench, ends up in _workbenchId and is only used
-                      // in messages.
-                      _workbenchId = DG_repairsList.Rows[@rowIndex].Cells["_repair_id"].Value.ToString();
+                      _repairId = DG_repairsList.Rows[@rowIndex].Cells["_repair_id"].Value.ToString();
                       _batch =  DG_repairsList.Rows[@rowIndex].Cells["_batch"].Value.ToString();
                       _repstatus = DG_repairsList.Rows[@rowIndex].Cells["_status_name"].Value.ToString();
 
@@ -114,12 +112,12 @@ namespace MerchantBLLWinForm.Repairs.Service
                             // A finished row aborts the whole run, including rows after it.
                             if (_repstatus == "Terminado")
                             {
-                                Telerik.WinControls.RadMessageBox.Show("El estatus de la reparacion "+ _workbenchId + " ya se encuentra en estatus " + _repstatus + ", Verifique.", "Advertencia", MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Exclamation);
+                                Telerik.WinControls.RadMessageBox.Show("El estatus de la reparacion "+ _repairId + " ya se encuentra en estatus " + _repstatus + ", Verifique.", "Advertencia", MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Exclamation);
                                 return;
                             }
 
                             //Confirmación del cambio de estatus
-                            var _result = Telerik.WinControls.RadMessageBox.Show("El estatus de la reparacion No. " + _workbenchId + " se actualizará a Terminado deseas continuar?", "Advertencia", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Exclamation);
+                            var _result = Telerik.WinControls.RadMessageBox.Show("El estatus de la reparacion No. " + _repairId + " se actualizará a Terminado deseas continuar?", "Advertencia", MessageBoxButtons.YesNo, Telerik.WinControls.RadMessageIcon.Exclamation);
                             if (_result != DialogResult.Yes)
                             {
                                 return;
