@@ -285,7 +285,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pageSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pageSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
                 Document document = new Document(pageSize, 0, 0, 0, 0);
                 document.AddAuthor("Lormelix");
                 document.AddCreator("Merchant Ultimate");
@@ -342,7 +342,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pageSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pageSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
                 Document document = new Document(pageSize, 0, 0, 0, 0);
                 document.AddAuthor("Lormelix");
                 document.AddCreator("Merchant Ultimate");
@@ -400,14 +400,14 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
                 float percentStretchHeight = heightNew / height;
                 float percentStretchWidth = widthNew / width;
 
-                bool readerWith = (width > CmAUnits((float)11));
+                bool readerWith = (width > CmAUnits(11f));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
                 FileStream salida = new FileStream(destinoURL, FileMode.Create);
@@ -461,9 +461,9 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                bool readerWith = (width > CmAUnits((float)11));
+                bool readerWith = (width > CmAUnits(11f));
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -520,7 +520,7 @@ namespace MerchantBLLWPF.Modelos
 
                 PdfReader reader = new PdfReader(new MemoryStream(archivoBytes));
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
                 FileStream salida = new FileStream(destinoURL, FileMode.Create);
@@ -560,7 +560,7 @@ namespace MerchantBLLWPF.Modelos
 
                 PdfReader reader = new PdfReader(new MemoryStream(archivoBytes));
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
                 FileStream salida = new FileStream(destinoURL, FileMode.Create);
@@ -606,9 +606,9 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                bool readerWith = (width > CmAUnits((float)11));
+                bool readerWith = (width > CmAUnits(11f));
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -669,7 +669,7 @@ namespace MerchantBLLWPF.Modelos
 
                     for (int p = 0; p < images.Count; p++)
                     {
-                        images[p].Crop((uint)CmADPI((double)21.59), (uint)(p < images.Count -1  ? CmADPI((double)13.5) : CmADPI((double)16)));
+                        images[p].Crop((uint)CmADPI(21.59), (uint)(p < images.Count -1  ? CmADPI(13.5) : CmADPI(16)));
                         images[p].ResetPage();
                     }
 
@@ -692,7 +692,7 @@ namespace MerchantBLLWPF.Modelos
 
         private float CmAUnits(float cm)
         {
-            return (cm / (float)2.54) * 72;
+            return (cm / 2.54f) * 72;
         }
 
         public string GetLabelPDF(long shipmentId, string sale_order_id)
@@ -739,7 +739,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -786,7 +786,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -834,7 +834,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -1507,7 +1507,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -1526,7 +1526,7 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)85);
+                    img.ScalePercent(85f);
                     img.SetAbsolutePosition(30, 100);
                     document.Add(img);
                 }
@@ -1559,7 +1559,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -1578,7 +1578,7 @@ namespace MerchantBLLWPF.Modelos
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
                     img.RotationDegrees = 90;
-                    img.ScalePercent((float)70);
+                    img.ScalePercent(70f);
                     img.SetAbsolutePosition(10, 100);
                     document.Add(img);
                 }
@@ -1605,7 +1605,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -1624,7 +1624,7 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)95);                   
+                    img.ScalePercent(95f);                   
                     document.Add(img);
                 }
                 document.Close();
@@ -1650,7 +1650,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -1696,7 +1696,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -1716,7 +1716,7 @@ namespace MerchantBLLWPF.Modelos
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
                     img.RotationDegrees = 90;
-                    img.ScalePercent((float)120);
+                    img.ScalePercent(120f);
                     img.SetAbsolutePosition(0, 0);
                     document.Add(img);
                 }
@@ -1743,7 +1743,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -1762,8 +1762,8 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)90);
-                    img.SetAbsolutePosition(0, (float)170);
+                    img.ScalePercent(90f);
+                    img.SetAbsolutePosition(0, 170f);
                     document.Add(img);
                 }
                 document.Close();
@@ -1785,7 +1785,7 @@ namespace MerchantBLLWPF.Modelos
 
                 PdfReader reader = new PdfReader(new MemoryStream(archivoBytes));
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 Document document = new Document(pgNewSize, 0f, 0f, 0f, 0f);
                 FileStream salida = new FileStream(destinoURL, FileMode.Create);
@@ -1800,7 +1800,7 @@ namespace MerchantBLLWPF.Modelos
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
                     img.RotationDegrees = 270;
-                    img.ScalePercent((float)90);
+                    img.ScalePercent(90f);
                     img.SetAbsolutePosition(-20, 10);
                     document.Add(img);
                 }
@@ -1828,7 +1828,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -1864,7 +1864,7 @@ namespace MerchantBLLWPF.Modelos
                             PdfImportedPage page = writer.GetImportedPage(reader, p);
                             Image img = Image.GetInstance(page);
                             img.RotationDegrees = 90;
-                            img.ScalePercent((float)90);
+                            img.ScalePercent(90f);
                             img.SetAbsolutePosition(60, 20);
                             document.Add(img);
                         }
@@ -1881,7 +1881,7 @@ namespace MerchantBLLWPF.Modelos
                             PdfImportedPage page = writer.GetImportedPage(reader, p);
                             Image img = Image.GetInstance(page);
                             img.RotationDegrees = 90;
-                            img.ScalePercent((float)90);
+                            img.ScalePercent(90f);
                             img.SetAbsolutePosition(60, 20);
                             document.Add(img);
                         }
@@ -1897,7 +1897,7 @@ namespace MerchantBLLWPF.Modelos
                         PdfImportedPage page = writer.GetImportedPage(reader, p);
                         Image img = Image.GetInstance(page);
                         img.RotationDegrees = 90;
-                        img.ScalePercent((float)90);
+                        img.ScalePercent(90f);
                         img.SetAbsolutePosition(60, 20);
                         document.Add(img);
                     }
@@ -1927,7 +1927,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -1963,7 +1963,7 @@ namespace MerchantBLLWPF.Modelos
                             PdfImportedPage page = writer.GetImportedPage(reader, p);
                             Image img = Image.GetInstance(page);
                             img.RotationDegrees = 180;
-                            img.ScalePercent((float)68);
+                            img.ScalePercent(68f);
                             img.SetAbsolutePosition(60, -28);
                             document.Add(img);
                         }
@@ -1980,7 +1980,7 @@ namespace MerchantBLLWPF.Modelos
                             PdfImportedPage page = writer.GetImportedPage(reader, p);
                             Image img = Image.GetInstance(page);
                             img.RotationDegrees = 180;
-                            img.ScalePercent((float)68);
+                            img.ScalePercent(68f);
                             img.SetAbsolutePosition(60, -28);
                             document.Add(img);
                         }
@@ -1996,7 +1996,7 @@ namespace MerchantBLLWPF.Modelos
                         PdfImportedPage page = writer.GetImportedPage(reader, p);
                         Image img = Image.GetInstance(page);
                         img.RotationDegrees = 180;
-                        img.ScalePercent((float)68);
+                        img.ScalePercent(68f);
                         img.SetAbsolutePosition(60, -28);
                         document.Add(img);
                     }
@@ -2025,7 +2025,7 @@ namespace MerchantBLLWPF.Modelos
                 float height = pgSize.Height;
                 float width = pgSize.Width;
 
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -2044,7 +2044,7 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)60);
+                    img.ScalePercent(60f);
                     img.SetAbsolutePosition(-50, 100);
                     document.Add(img);
                 }
@@ -2070,11 +2070,11 @@ namespace MerchantBLLWPF.Modelos
             float height = pgSize.Height;
             float width = pgSize.Width;
 
-            bool readerWith = (width > CmAUnits((float)11));
+            bool readerWith = (width > CmAUnits(11f));
 
             if (readerWith)
             {
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -2095,7 +2095,7 @@ namespace MerchantBLLWPF.Modelos
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
                     img.RotationDegrees = 360;
-                    img.ScalePercent((float)90);
+                    img.ScalePercent(90f);
                     img.SetAbsolutePosition(-10, 30);
                     document.Add(img);
                 }
@@ -2117,11 +2117,11 @@ namespace MerchantBLLWPF.Modelos
             float height = pgSize.Height;
             float width = pgSize.Width;
 
-            bool readerWith = (width > CmAUnits((float)11));
+            bool readerWith = (width > CmAUnits(11f));
 
             if (readerWith)
             {
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -2141,7 +2141,7 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)90);
+                    img.ScalePercent(90f);
                     img.SetAbsolutePosition(-10, -130);
                     document.Add(img);
                 }
@@ -2163,11 +2163,11 @@ namespace MerchantBLLWPF.Modelos
             float height = pgSize.Height;
             float width = pgSize.Width;
 
-            bool readerWith = (width > CmAUnits((float)10));
+            bool readerWith = (width > CmAUnits(10f));
 
             if (readerWith)
             {
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -2187,7 +2187,7 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)100);
+                    img.ScalePercent(100f);
                     img.SetAbsolutePosition(0, 90);
                     document.Add(img);
                 }
@@ -2209,11 +2209,11 @@ namespace MerchantBLLWPF.Modelos
             float height = pgSize.Height;
             float width = pgSize.Width;
 
-            bool readerWith = (width > CmAUnits((float)10));
+            bool readerWith = (width > CmAUnits(10f));
 
             if (readerWith)
             {
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -2233,7 +2233,7 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)100);
+                    img.ScalePercent(100f);
                     img.SetAbsolutePosition(0, 90);
                     document.Add(img);
                 }
@@ -2242,7 +2242,7 @@ namespace MerchantBLLWPF.Modelos
             }
             else
             {
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -2262,7 +2262,7 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)100);
+                    img.ScalePercent(100f);
                     img.SetAbsolutePosition(0, 90);
                     document.Add(img);
                 }
@@ -2284,11 +2284,11 @@ namespace MerchantBLLWPF.Modelos
             float height = pgSize.Height;
             float width = pgSize.Width;
 
-            bool readerWith = (width > CmAUnits((float)10));
+            bool readerWith = (width > CmAUnits(10f));
 
             if (readerWith)
             {
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -2308,7 +2308,7 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)80);
+                    img.ScalePercent(80f);
                     img.SetAbsolutePosition(0, 100);
                     document.Add(img);
                 }
@@ -2317,7 +2317,7 @@ namespace MerchantBLLWPF.Modelos
             }
             else
             {
-                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits((float)10), CmAUnits((float)20));
+                iTextSharp.text.Rectangle pgNewSize = new iTextSharp.text.Rectangle(CmAUnits(10f), CmAUnits(20f));
 
                 float heightNew = pgNewSize.Height;
                 float widthNew = pgNewSize.Width;
@@ -2337,7 +2337,7 @@ namespace MerchantBLLWPF.Modelos
                     document.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, p);
                     Image img = Image.GetInstance(page);
-                    img.ScalePercent((float)50);
+                    img.ScalePercent(50f);
                     img.SetAbsolutePosition(0, 100);
                     document.Add(img);
                 }
