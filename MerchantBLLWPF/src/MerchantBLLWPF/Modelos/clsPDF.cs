@@ -1344,7 +1344,7 @@ namespace MerchantBLLWPF.Modelos {
                 writer.StrictImageSequence = true;
                 doc.Open();
 
-                int totalPagesSource = (int)(reader.NumberOfPages);
+                int totalPagesSource = reader.NumberOfPages;
                 for (int i = 1; i <= totalPagesSource; i++) {
                     doc.NewPage();
                     PdfImportedPage page = writer.GetImportedPage(reader, i);
