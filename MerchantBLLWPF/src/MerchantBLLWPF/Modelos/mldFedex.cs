@@ -147,8 +147,7 @@ namespace MerchantBLLWPF.Modelos
                 // An empty result throws on Rows[0] and is caught, so null means "not found" as
                 // well as "query failed".
                 DataRow reg = dtOrdersFedex.Rows[0];
-                string val1 = reg["tracking_return"].ToString();
-                return val1;
+                return reg["tracking_return"].ToString();
             }
             catch (Exception)
             {
