@@ -115,7 +115,7 @@ namespace MerchantBLLWPF.Modelos
             DataTable dt = c.TraeDataTable("SELECT * FROM v_getSaleOrderDetailList2 WHERE reference_order_number=@reference_order_number AND combination=@combination", new MySqlConnector.MySqlParameter[]
             {
             new MySqlConnector.MySqlParameter("@reference_order_number", referencia),
-            new MySqlConnector.MySqlParameter("@combination", (object)pedido.SuccessResponse.Body.OrderItems.OrderItem.OrderItemId)
+            new MySqlConnector.MySqlParameter("@combination", pedido.SuccessResponse.Body.OrderItems.OrderItem.OrderItemId)
             }, CommandType.Text);
             // Throws when the view has no matching row. The update is then skipped and 0 is
             // returned.
