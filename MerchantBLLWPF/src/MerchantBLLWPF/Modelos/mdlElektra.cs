@@ -225,8 +225,7 @@ namespace MerchantBLLWPF.Modelos
                         }
                     };
 
-                    clsEnviaPaqueteElektra dataObj = dataPaqueteElektra;
-                    request.AddJsonBody(dataObj);
+                    request.AddJsonBody(dataPaqueteElektra);
 
 
                     IRestResponse response = client.Execute(request);
