@@ -606,7 +606,7 @@ namespace MerchantBLLWPF.Modelos
                     var ahora = DateTime.Now;
                     var hora = ahora.ToString("THH");
 
-                    fechahora = fechahora = ahora.ToString("yyyy-MM-dd") + hora + ahora.ToString(":mm") + ahora.ToString(":ss");
+                    fechahora = ahora.ToString("yyyy-MM-dd") + hora + ahora.ToString(":mm") + ahora.ToString(":ss");
                     Console.WriteLine("El horario de verano no está activo en la zona horaria actual.");
 
                 }
