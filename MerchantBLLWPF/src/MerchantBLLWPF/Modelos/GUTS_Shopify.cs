@@ -153,8 +153,3 @@ namespace MerchantBLLWPF.Modelos
     {
     }
 }
-
-// mdlDordevio, mdlRalverix and mdlTelrizo import this namespace; their types live in MerchantBLLWPF.Modelos above.
-namespace MerchantBLLWPF.Modelos.Fulfillment
-{
-}

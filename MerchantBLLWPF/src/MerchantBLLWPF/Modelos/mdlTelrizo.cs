@@ -1,4 +1,3 @@
-using MerchantBLLWPF.Modelos.Fulfillment;
 using Newtonsoft.Json;
 using RestSharp;
 using System;
