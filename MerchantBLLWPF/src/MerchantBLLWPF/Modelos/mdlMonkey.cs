@@ -54,8 +54,7 @@ namespace MerchantBLLWPF.Modelos
                 DataTable dt_2 = c.TraeDataTable("SELECT `value` FROM m_configuration WHERE `name`= 'ENDPOINT_SHOPIFY_LM';", new MySqlParameter[] { }, CommandType.Text);
 
                 DataRow row = dt_2.Rows[0];
-                string ulr2 = row["value"].ToString();
-                var url = ulr2;
+                var url = row["value"].ToString();
                 // The endpoint is joined to the path with no separator, so the stored value must
                 // end with a slash. For example, ".../api/" with id "123" gives
                 // ".../api/orders/123/fulfillment_orders.json".
