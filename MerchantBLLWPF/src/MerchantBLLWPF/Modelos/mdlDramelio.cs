@@ -30,28 +30,24 @@ namespace MerchantBLLWPF.Modelos
                 // Four configuration rows are required. If any is missing, Rows[0] throws and the
                 // method returns null.
                 DataTable dt = c.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'USERNAME_DRAMELIO';", new MySqlParameter[] { }, CommandType.Text);
-                string urlusername = dt.Rows[0]["value"].ToString();
-                string username = urlusername.ToString();
+                string username = dt.Rows[0]["value"].ToString();
 
                 DataTable dt2 = c.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'PASSWORD_DRAMELIO';", new MySqlParameter[] { }, CommandType.Text);
-                string urlpassword = dt2.Rows[0]["value"].ToString();
-                string password = urlpassword.ToString();
+                string password = dt2.Rows[0]["value"].ToString();
 
 
                 DataTable dt_auth = c.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'AUTHORIZATION_DRAMELIO';", new MySqlParameter[] { }, CommandType.Text);
                 string url_auth = dt_auth.Rows[0]["value"].ToString();
-                string url_auth2 = url_auth.ToString();
 
                 DataTable dt3 = c.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_DRAMELIO_URL';", new MySqlParameter[] { }, CommandType.Text);
                 string urlapi = dt3.Rows[0]["value"].ToString();
-                string urlapireplace = urlapi.ToString();
 
                 // The endpoint holds @user and @password placeholders. For example,
                 // ".../token?u=@user&p=@password" with user "u1" and password "p1" becomes
                 // ".../token?u=u1&p=p1".
-                string urlget = urlapireplace.Replace("@user", username).Replace("@password", password);
+                string urlget = urlapi.Replace("@user", username).Replace("@password", password);
                 
-                Dictionary<string, string> headers = new Dictionary<string, string>() { { "Authorization", url_auth2 } };
+                Dictionary<string, string> headers = new Dictionary<string, string>() { { "Authorization", url_auth } };
                 IRestResponse response = UtilsHelper.ApiManager(urlget, Method.POST, headers, null, null);
 
                 // Only HTTP 200 is accepted. Any other status gives null, as does an exception.
@@ -89,15 +85,13 @@ namespace MerchantBLLWPF.Modelos
         public string ConfirmDramelio(string tracking, string carrier_name, string reference, int qty, string item_id, string so)
         {
             clsConexion c = new clsConexion();
-            UtilsHelper u = new UtilsHelper();
             try
             {
                 DataTable dt2 = c.TraeDataTable("SELECT value FROM m_configuration WHERE name = 'ENDPOINT_DRAMELIO_CONFIRM';", new MySqlParameter[] { }, CommandType.Text);
                 string urlconsole = dt2.Rows[0]["value"].ToString();
-                string urlconsole2 = urlconsole.ToString();
 
                 // The @order_id placeholder in the endpoint is replaced with reference.
-                string urlconsolereemplaza = urlconsole2.Replace("@order_id", reference);
+                string urlconsolereemplaza = urlconsole.Replace("@order_id", reference);
                 // A carrier with no row in the carrier table makes URLTraking throw, and the catch
                 // below turns that into "ALERT".
                 string traki_url = URLTraking(tracking, carrier_name);
