@@ -96,7 +96,7 @@ namespace MerchantBLLWPF.Formas
                 dtInicio.SelectedDate = DateTime.Now;
                 // The default range runs from today to tomorrow.
                 dtFin.SelectedDate = DateTime.Now.AddDays(1);
-    }
+            }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
@@ -209,18 +209,18 @@ namespace MerchantBLLWPF.Formas
                 // error.
                 var drRecord = dtRecords.Rows[0];
 
-                OpenFileDialog openFileDialog; bool flag; string rutaOutputFile; System.Diagnostics.Process process;
+                OpenFileDialog openFileDialog; bool adjuntar; string rutaOutputFile; System.Diagnostics.Process process;
                 // The cases follow the order of the cmbAccion items: 0 attach, 1 view, 2
                 // authorise.
                 switch (cmbAccion.SelectedIndex)
                 {
                     case 0:
                         openFileDialog = new OpenFileDialog { Title = "Adjuntar comprobante", Filter = "Archivos PDF (*.pdf)|*.pdf" };
-                        flag = true;
+                        adjuntar = true;
                         // An existing receipt is replaced only after the user confirms. Answering
                         // No, or cancelling the file dialog, changes nothing.
-                        if (!drRecord.IsNull("Comprobante")) if (MessageBox.Show("El reembolso " + saleID + " ya tiene un comprobante adjuntado. ¿Desea reemplazarlo?", "Reemplazar comprobante", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) flag = false;
-                        if (flag) if ((bool)openFileDialog.ShowDialog())
+                        if (!drRecord.IsNull("Comprobante")) if (MessageBox.Show("El reembolso " + saleID + " ya tiene un comprobante adjuntado. ¿Desea reemplazarlo?", "Reemplazar comprobante", MessageBoxButton.YesNo, MessageBoxImage.Question) == MessageBoxResult.No) adjuntar = false;
+                        if (adjuntar) if ((bool)openFileDialog.ShowDialog())
                             {
                                 // The whole PDF file is read into memory and stored as bytes in
                                 // Comprobante.
