@@ -127,8 +127,7 @@ namespace Services.ResponseCodigoEnvio
     }
 
     /// <summary>
-    /// There is no To class in this namespace. The to member of ResponseCodigoEnvio resolves to a
-    /// To type from the imported namespaces.
+    /// origen
     /// </summary>
     public class From
     {
