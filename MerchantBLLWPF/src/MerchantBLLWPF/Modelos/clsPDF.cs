@@ -399,7 +399,7 @@ namespace MerchantBLLWPF.Modelos {
                     // Branch order matters. This customer's non-matching carriers are handled
                     // first, so the later customer-100 carrier branches only see the carriers
                     // excluded here.
-                    if (customer_id == 100 && (!carrier_name.ToUpper().ToString().Contains("FEDEX") && !carrier_name.ToUpper().ToString().Contains("ESTAFETA"))) {
+                    if (customer_id == 100 && (!carrier_name.ToUpper().Contains("FEDEX") && !carrier_name.ToUpper().Contains("ESTAFETA"))) {
                         // Removes every hyphen followed by a digit. Example: "1234-5" becomes
                         // "1234". A "-A" suffix is not touched by this step.
                         string _livpedido = Regex.Replace(reference_order_number, "-[0-9]", c => "");
@@ -415,7 +415,7 @@ namespace MerchantBLLWPF.Modelos {
                         // ToUpper() == "FEDEX" matches any casing of the bare name, but not longer
                         // names such as the "T1" or "Express Saver" variants.
                         over.EndText();
-                    } else if (customer_id == 102 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    } else if (customer_id == 102 && carrier_name.ToUpper() == "FEDEX") {
 
                         if (_estacarta == true) {
                             _angulo = 270;
@@ -436,7 +436,7 @@ namespace MerchantBLLWPF.Modelos {
                             over.ShowTextAligned(Element.ALIGN_LEFT, "C O P P E L", _x_adicional, _y_adicional, _angulo);
                             over.EndText();
                         }
-                    } else if (customer_id == 81 && carrier_name.ToUpper().ToString() == "FEDEX"  && _ObtieneTipoEnvio == "custom") {
+                    } else if (customer_id == 81 && carrier_name.ToUpper() == "FEDEX"  && _ObtieneTipoEnvio == "custom") {
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "Reference: " + reference_order_number, posx_border, posy_border + 10, _angulo);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SKU: " + product_id, posx_border, posy_border + 20, _angulo);
@@ -447,7 +447,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.EndText();
                     }
 
-                    else if (customer_id == 81 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "estandar") {
+                    else if (customer_id == 81 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "estandar") {
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "Reference: " + reference_order_number, posx_border, posy_border + 10, _angulo);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SKU: " + product_id, posx_border, posy_border + 20, _angulo);
@@ -457,7 +457,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.ShowTextAligned(Element.ALIGN_LEFT, "W A L M A R T", _x_adicional + 5, _y_adicional + 525, _angulo);
                         over.EndText();
                     }
-                    else if (customer_id == 80 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
+                    else if (customer_id == 80 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 8);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id + " | QTY: " + quantity.ToString() + " + SKU: " + product_id, posx_border, posy_border, _angulo);
@@ -465,7 +465,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional, _y_adicional, _angulo);
                         over.EndText();
-                    } else if (customer_id == 103 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
+                    } else if (customer_id == 103 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 8);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id + " | QTY: " + quantity.ToString() + " + SKU: " + product_id, posx_border, posy_border, _angulo);
@@ -474,7 +474,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional, _y_adicional, _angulo);
                         over.EndText();
                     }
-                    else if (customer_id == 103 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "standard") {
+                    else if (customer_id == 103 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "standard") {
                         // This branch overrides the switch coordinates and anchors the block near
                         // the bottom-left.
                         posx_border = 100;
@@ -486,7 +486,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.ShowTextAligned(Element.ALIGN_LEFT, "QTY: " + quantity.ToString(), posx_border, posy_border + 40, _angulo);
                         over.EndText();
                     }
-                    else if (customer_id == 100 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "") {
+                    else if (customer_id == 100 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "") {
                         posx_border = 180;
                         posy_border = 300;
                         _x_adicional = 320;
@@ -504,7 +504,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.EndText();
                     }
 
-                    else if (customer_id == 23 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    else if (customer_id == 23 && carrier_name.ToUpper() == "FEDEX") {
                         _angulo = 0;
                         over.SetFontAndSize(helvetica, 8);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id + " | QTY: " + quantity.ToString() + " + SKU: " + product_id, posx_border, posy_border, _angulo);
@@ -514,7 +514,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.EndText();
                     }
 
-                    else if (customer_id == 100 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    else if (customer_id == 100 && carrier_name.ToUpper() == "FEDEX") {
                         _angulo = 270;
                         string _livpedido = Regex.Replace(reference_order_number, "-[0-9]", c => "");
                         _livpedido = Regex.Replace(_livpedido, "-A[0-9]", c => "-A");
@@ -527,7 +527,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.EndText();
                     }
 
-                    else if (customer_id == 53 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    else if (customer_id == 53 && carrier_name.ToUpper() == "FEDEX") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 8);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id + " | QTY: " + quantity.ToString() + " + SKU: " + product_id, posx_border, posy_border, _angulo);
@@ -536,7 +536,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional, _y_adicional, _angulo);
                         over.EndText();
                     }
-                    else if (customer_id == 96 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    else if (customer_id == 96 && carrier_name.ToUpper() == "FEDEX") {
                         _angulo = 270;
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "Reference: " + reference_order_number, posx_border + 10, posy_border, _angulo);
@@ -546,7 +546,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.SetFontAndSize(helvetica30, 35);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional + 8, _y_adicional + 275, _angulo);
                         over.EndText();
-                    } else if (customer_id == 127 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    } else if (customer_id == 127 && carrier_name.ToUpper() == "FEDEX") {
                         posx_border = 150;
                         posy_border = 200;
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
@@ -558,7 +558,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional + 5, _y_adicional + 40, _angulo);
                         over.EndText();
                     }
-                    else if (customer_id == 27 && carrier_name.ToUpper().ToString() == "FEDEX" && (_ObtieneTipoEnvio == "custom" || _ObtieneTipoEnvio == "me1")) {
+                    else if (customer_id == 27 && carrier_name.ToUpper() == "FEDEX" && (_ObtieneTipoEnvio == "custom" || _ObtieneTipoEnvio == "me1")) {
                         _angulo = 270;
                         over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "Reference: " + reference_order_number, posx_border + 10, posy_border, _angulo);
@@ -573,7 +573,7 @@ namespace MerchantBLLWPF.Modelos {
                     else {
                         // The listed customers share one rotated layout. The switch above also
                         // gives them identical coordinates.
-                        if ((customer_id == 108 || customer_id == 107 || customer_id == 110 || customer_id == 111 || customer_id == 116 || customer_id == 98 || customer_id == 112 || customer_id == 113 || customer_id == 62 || customer_id == 20) && carrier_name.ToUpper().ToString() == "FEDEX") {
+                        if ((customer_id == 108 || customer_id == 107 || customer_id == 110 || customer_id == 111 || customer_id == 116 || customer_id == 98 || customer_id == 112 || customer_id == 113 || customer_id == 62 || customer_id == 20) && carrier_name.ToUpper() == "FEDEX") {
                             _angulo = 270;
                             over.SetFontAndSize(helvetica, 8);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id + " | QTY: " + quantity.ToString() + " + SKU: " + product_id, posx_border, posy_border, _angulo);
@@ -581,14 +581,14 @@ namespace MerchantBLLWPF.Modelos {
                             over.SetFontAndSize(helvetica30, 30);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional, _y_adicional, _angulo);
                             over.EndText();
-                        } else if (customer_id == 80 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "standard") {
+                        } else if (customer_id == 80 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "standard") {
                             _angulo = 0;
                             posx_border = 50;
                             posy_border = 20;
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id + " | QTY: " + quantity.ToString() + " + SKU: " + product_id, posx_border, posy_border, _angulo);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "-" + seller_sku + "  | Reference: " + reference_order_number, posx_border, posy_border - 10, _angulo);
                             over.EndText();
-                        } else if (customer_id == 132 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
+                        } else if (customer_id == 132 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
                             _angulo = 270;
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "Reference: " + reference_order_number, posx_border + 10, posy_border, _angulo);
@@ -598,7 +598,7 @@ namespace MerchantBLLWPF.Modelos {
                             over.SetFontAndSize(helvetica30, 35);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional + 8, _y_adicional + 780, _angulo);
                             over.EndText();
-                        } else if (carrier_name.ToUpper().ToString() == "FEDEX"  && (customer_id == 133 || customer_id == 129 || customer_id == 131 || customer_id == 134)) {
+                        } else if (carrier_name.ToUpper() == "FEDEX"  && (customer_id == 133 || customer_id == 129 || customer_id == 131 || customer_id == 134)) {
                             _angulo = 270;
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "Reference: " + reference_order_number, posx_border + 10, posy_border, _angulo);
@@ -674,7 +674,7 @@ namespace MerchantBLLWPF.Modelos {
                             over.ShowTextAligned(Element.ALIGN_LEFT, "ENTREGA-MELI", _x_adicional + 40, _y_adicional + 230, _angulo);
                             over.EndText();
 
-                        } else if (carrier_name.ToUpper().ToString() == "FEDEX T1") {
+                        } else if (carrier_name.ToUpper() == "FEDEX T1") {
 
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "Reference: " + reference_order_number, posx_border, posy_border + 10, _angulo);
@@ -685,7 +685,7 @@ namespace MerchantBLLWPF.Modelos {
                             over.ShowTextAligned(Element.ALIGN_LEFT, "F E D E X - T 1", _x_adicional + 8, _y_adicional + 250, _angulo);
                             over.EndText();
 
-                        } else if (customer_id == 140 && carrier_name.ToUpper().ToString() == "ESTAFETA") {
+                        } else if (customer_id == 140 && carrier_name.ToUpper() == "ESTAFETA") {
                             // The banner here is drawn at 90 degrees, held in a separate local,
                             // while the detail lines keep _angulo.
                             int barcodex = 40;
@@ -716,7 +716,7 @@ namespace MerchantBLLWPF.Modelos {
                             // just before.
                             img128.ScaleToFit(200, 100);
                             over.AddImage(img128);
-                        } else if (customer_id == 102 && carrier_name.ToUpper().ToString() == "ESTAFETA") {
+                        } else if (customer_id == 102 && carrier_name.ToUpper() == "ESTAFETA") {
                             int barcodex = 40;
                             int barcodey = 20;
 
@@ -737,7 +737,7 @@ namespace MerchantBLLWPF.Modelos {
                             img128.SetAbsolutePosition(barcodex + 8, barcodey + 60);
                             img128.ScaleToFit(200, 100);
                             over.AddImage(img128);
-                        } else if (customer_id == 100 && carrier_name.ToUpper().ToString() == "ESTAFETA") {
+                        } else if (customer_id == 100 && carrier_name.ToUpper() == "ESTAFETA") {
                             int barcodex = 50;
                             int barcodey = 40;
 
@@ -759,7 +759,7 @@ namespace MerchantBLLWPF.Modelos {
                             img128.ScaleToFit(200, 100);
                             over.AddImage(img128);
 
-                        } else if (carrier_name.ToUpper().ToString() == "ESTAFETA EC") {
+                        } else if (carrier_name.ToUpper() == "ESTAFETA EC") {
                             int barcodex = 50;
                             int barcodey = 10;
 
@@ -780,7 +780,7 @@ namespace MerchantBLLWPF.Modelos {
                             img128.SetAbsolutePosition(barcodex + 8, barcodey + 60);
                             img128.ScaleToFit(200, 100);
                             over.AddImage(img128);
-                        } else if (carrier_name.ToUpper().ToString() == "ESTAFETA LTL") {
+                        } else if (carrier_name.ToUpper() == "ESTAFETA LTL") {
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SO: " + sale_order_id, posx_border, posy_border, _angulo);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "Reference: " + reference_order_number, posx_border, posy_border + 10, _angulo);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "SKU: " + product_id, posx_border, posy_border + 20, _angulo);
@@ -1133,7 +1133,7 @@ namespace MerchantBLLWPF.Modelos {
 
                     int _angulo = 0;
 
-                    if (int.Parse(_customer_id) == 100 && (!carrier_name.ToUpper().ToString().Contains("FEDEX"))) {
+                    if (int.Parse(_customer_id) == 100 && (!carrier_name.ToUpper().Contains("FEDEX"))) {
                         over.SetFontAndSize(helvetica, 30);
                         string _livpedido = Regex.Replace(reference_order_number, "-[0-9]", c => "");
                         _livpedido = Regex.Replace(_livpedido, "-A[0-9]", c => "-A");
@@ -1141,7 +1141,7 @@ namespace MerchantBLLWPF.Modelos {
                         // concatenate, which already turns null into an empty string.
                         over.ShowTextAligned(Element.ALIGN_LEFT, comments ?? "", posx_border, posy_border, _angulo);
                         over.EndText();
-                    } else if (int.Parse(_customer_id) == 102 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    } else if (int.Parse(_customer_id) == 102 && carrier_name.ToUpper() == "FEDEX") {
 
                         if (_estacarta == true) {
                             _angulo = 270;
@@ -1153,48 +1153,48 @@ namespace MerchantBLLWPF.Modelos {
                             over.ShowTextAligned(Element.ALIGN_LEFT, comments ?? "", posx_border, posy_border, _angulo);
                             over.EndText();
                         }
-                    } else if (int.Parse(_customer_id) == 81 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
+                    } else if (int.Parse(_customer_id) == 81 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
                         over.SetFontAndSize(helvetica, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, comments ?? "", posx_border, posy_border, _angulo);
                         over.EndText();
                     }
 
-                    else if (int.Parse(_customer_id) == 81 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "estandar") {
+                    else if (int.Parse(_customer_id) == 81 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "estandar") {
                         over.SetFontAndSize(helvetica, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, comments ?? "", posx_border, posy_border, _angulo);
                         over.EndText();
                     }
-                    else if (int.Parse(_customer_id) == 80 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
+                    else if (int.Parse(_customer_id) == 80 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, comments ?? "", posx_border, posy_border, _angulo);
                         over.EndText();
-                    } else if(int.Parse(_customer_id) == 103 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
+                    } else if(int.Parse(_customer_id) == 103 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, comments ?? "", posx_border, posy_border, _angulo);
                         over.EndText();
                     } 
-                     else if (int.Parse(_customer_id) == 103 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "standard") {
+                     else if (int.Parse(_customer_id) == 103 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "standard") {
                         posx_border = 100;
                         posy_border = 20;
                         over.SetFontAndSize(helvetica, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
                     }
-                    else if (int.Parse(_customer_id) == 100 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "") {
+                    else if (int.Parse(_customer_id) == 100 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "") {
                         posx_border = 100;
                         posy_border = 20;
                         over.SetFontAndSize(helvetica30, 30);
                         // This block is drawn at a fixed 180 degrees.
                         over.ShowTextAligned(Element.ALIGN_LEFT, comments ?? "", posx_border, posy_border, 180);
                         over.EndText();
-                    } else if (int.Parse(_customer_id) == 23 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    } else if (int.Parse(_customer_id) == 23 && carrier_name.ToUpper() == "FEDEX") {
                         _angulo = 0;
                         over.SetFontAndSize(helvetica, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
-                    } else if (int.Parse(_customer_id) == 100 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    } else if (int.Parse(_customer_id) == 100 && carrier_name.ToUpper() == "FEDEX") {
                         _angulo = 270;
                         string _livpedido = Regex.Replace(reference_order_number, "-[0-9]", c => "");
                         _livpedido = Regex.Replace(_livpedido, "-A[0-9]", c => "-A");
@@ -1203,49 +1203,49 @@ namespace MerchantBLLWPF.Modelos {
                         over.EndText();
                     }
 
-                    else if (int.Parse(_customer_id) == 53 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    else if (int.Parse(_customer_id) == 53 && carrier_name.ToUpper() == "FEDEX") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
                     }
-                    else if (int.Parse(_customer_id) == 96 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    else if (int.Parse(_customer_id) == 96 && carrier_name.ToUpper() == "FEDEX") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
-                    } else if (int.Parse(_customer_id) == 127 && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    } else if (int.Parse(_customer_id) == 127 && carrier_name.ToUpper() == "FEDEX") {
                         posx_border = 150;
                         posy_border = 200;
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
                     }
-                    else if (int.Parse(_customer_id) == 27 && carrier_name.ToUpper().ToString() == "FEDEX" && (_ObtieneTipoEnvio == "custom" || _ObtieneTipoEnvio == "me1")) {
+                    else if (int.Parse(_customer_id) == 27 && carrier_name.ToUpper() == "FEDEX" && (_ObtieneTipoEnvio == "custom" || _ObtieneTipoEnvio == "me1")) {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
                     }
 
-                    else if ((int.Parse(_customer_id) == 108 || int.Parse(_customer_id) == 107 || int.Parse(_customer_id) == 110 || int.Parse(_customer_id) == 111 || int.Parse(_customer_id) == 116 || int.Parse(_customer_id) == 98 || int.Parse(_customer_id) == 112 || int.Parse(_customer_id) == 113 || int.Parse(_customer_id) == 62 || int.Parse(_customer_id) == 20) && carrier_name.ToUpper().ToString() == "FEDEX") {
+                    else if ((int.Parse(_customer_id) == 108 || int.Parse(_customer_id) == 107 || int.Parse(_customer_id) == 110 || int.Parse(_customer_id) == 111 || int.Parse(_customer_id) == 116 || int.Parse(_customer_id) == 98 || int.Parse(_customer_id) == 112 || int.Parse(_customer_id) == 113 || int.Parse(_customer_id) == 62 || int.Parse(_customer_id) == 20) && carrier_name.ToUpper() == "FEDEX") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
-                    } else if (int.Parse(_customer_id) == 80 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "standard") {
+                    } else if (int.Parse(_customer_id) == 80 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "standard") {
                         _angulo = 0;
                         posx_border = 50;
                         posy_border = 20;
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
-                    } else if (int.Parse(_customer_id) == 132 && carrier_name.ToUpper().ToString() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
+                    } else if (int.Parse(_customer_id) == 132 && carrier_name.ToUpper() == "FEDEX" && _ObtieneTipoEnvio == "custom") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
-                    } else if (carrier_name.ToUpper().ToString() == "FEDEX" && (int.Parse(_customer_id) == 133 || int.Parse(_customer_id) == 129 || int.Parse(_customer_id) == 131 || int.Parse(_customer_id) == 134)) {
+                    } else if (carrier_name.ToUpper() == "FEDEX" && (int.Parse(_customer_id) == 133 || int.Parse(_customer_id) == 129 || int.Parse(_customer_id) == 131 || int.Parse(_customer_id) == 134)) {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
@@ -1281,7 +1281,7 @@ namespace MerchantBLLWPF.Modelos {
                         over.ShowTextAligned(Element.ALIGN_LEFT, " " + comments, posx_border, posy_border, _angulo);
                         over.EndText();
 
-                    } else if (carrier_name.ToUpper().ToString() == "FEDEX T1") {
+                    } else if (carrier_name.ToUpper() == "FEDEX T1") {
 
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, comments ?? "", posx_border, posy_border, _angulo);
@@ -1597,10 +1597,10 @@ namespace MerchantBLLWPF.Modelos {
                     // Unlike the main stamper, these checks use Contains on the upper-cased
                     // carrier name, so "FEDEX T1" and similar names also match the carrier
                     // branches.
-                    if (customer_id == 100 && !carrier_name.ToUpper().ToString().Contains("FEDEX")) {
+                    if (customer_id == 100 && !carrier_name.ToUpper().Contains("FEDEX")) {
                         over.ShowTextAligned(Element.ALIGN_LEFT, " GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.EndText();
-                    } else if (customer_id == 102 && carrier_name.ToUpper().ToString().Contains("FEDEX")) {
+                    } else if (customer_id == 102 && carrier_name.ToUpper().Contains("FEDEX")) {
                         if (_estacarta == true) {
                             _angulo = 270;
                             over.SetFontAndSize(helvetica, 8);
@@ -1615,51 +1615,51 @@ namespace MerchantBLLWPF.Modelos {
                             over.ShowTextAligned(Element.ALIGN_LEFT, "C O P P E L", _x_adicional, _y_adicional, _angulo);
                             over.EndText();
                         }
-                    } else if (customer_id == 81 && carrier_name.ToUpper().ToString().Contains("FEDEX")) {
+                    } else if (customer_id == 81 && carrier_name.ToUpper().Contains("FEDEX")) {
                         over.ShowTextAligned(Element.ALIGN_LEFT, "GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional + 8, _y_adicional + 100, _angulo);
                         over.EndText();
-                    } else if (customer_id == 80 && carrier_name.ToUpper().ToString().Contains("FEDEX") && _ObtieneTipoEnvio == "custom") {
+                    } else if (customer_id == 80 && carrier_name.ToUpper().Contains("FEDEX") && _ObtieneTipoEnvio == "custom") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 8);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional, _y_adicional, _angulo);
                         over.EndText();
-                    } else if (customer_id == 103 && carrier_name.ToUpper().ToString().Contains("FEDEX") && _ObtieneTipoEnvio == "custom") {
+                    } else if (customer_id == 103 && carrier_name.ToUpper().Contains("FEDEX") && _ObtieneTipoEnvio == "custom") {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 8);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional, _y_adicional, _angulo);
                         over.EndText();
-                    } else if (customer_id == 23 && carrier_name.ToUpper().ToString().Contains("FEDEX")) {
+                    } else if (customer_id == 23 && carrier_name.ToUpper().Contains("FEDEX")) {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 8);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "L I N I O", _x_adicional, _y_adicional, _angulo);
                         over.EndText();
-                    } else if (customer_id == 100 && carrier_name.ToUpper().ToString().Contains("FEDEX")) {
+                    } else if (customer_id == 100 && carrier_name.ToUpper().Contains("FEDEX")) {
                         _angulo = 270;
                         over.ShowTextAligned(Element.ALIGN_LEFT, "GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.SetFontAndSize(helvetica30, 30);
                         over.EndText();
-                    } else if (customer_id == 53 && carrier_name.ToUpper().ToString().Contains("FEDEX")) {
+                    } else if (customer_id == 53 && carrier_name.ToUpper().Contains("FEDEX")) {
                         _angulo = 270;
                         over.SetFontAndSize(helvetica, 8);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.SetFontAndSize(helvetica30, 30);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional, _y_adicional, _angulo);
                         over.EndText();
-                    } else if (customer_id == 96 && carrier_name.ToUpper().ToString().Contains("FEDEX")) {
+                    } else if (customer_id == 96 && carrier_name.ToUpper().Contains("FEDEX")) {
                         _angulo = 270;
                         over.ShowTextAligned(Element.ALIGN_LEFT, "GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.SetFontAndSize(helvetica30, 35);
                         over.ShowTextAligned(Element.ALIGN_LEFT, "N O R V E N T A", _x_adicional + 8, _y_adicional + 275, _angulo);
                         over.EndText();
-                    }else if (customer_id == 27 && carrier_name.ToUpper().ToString().Contains("FEDEX")) {
+                    }else if (customer_id == 27 && carrier_name.ToUpper().Contains("FEDEX")) {
                         _angulo = 270;
                         over.ShowTextAligned(Element.ALIGN_LEFT, "GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
                         over.SetFontAndSize(helvetica30, 35);
@@ -1668,7 +1668,7 @@ namespace MerchantBLLWPF.Modelos {
                     }
 
                     else {
-                        if ((customer_id == 108 || customer_id == 107 || customer_id == 110 || customer_id == 111 || customer_id == 116 || customer_id == 98 || customer_id == 112 || customer_id == 113 || customer_id == 62) && carrier_name.ToUpper().ToString().Contains("FEDEX")) {
+                        if ((customer_id == 108 || customer_id == 107 || customer_id == 110 || customer_id == 111 || customer_id == 116 || customer_id == 98 || customer_id == 112 || customer_id == 113 || customer_id == 62) && carrier_name.ToUpper().Contains("FEDEX")) {
                             _angulo = 270;
                             over.SetFontAndSize(helvetica, 8);
                             over.ShowTextAligned(Element.ALIGN_LEFT, "GARANTIA SO: " + sale_order_id, posx_border, posy_border, _angulo);
